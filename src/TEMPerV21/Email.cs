@@ -114,7 +114,6 @@ namespace TEMPerV21
             //第一个参数发送smtp服务器，根据发送邮箱的不同，配置不同的主机地址
             SmtpClient client = new SmtpClient();
             client.Host = textBox4.Text.Trim();
-            client.UseDefaultCredentials = true;
             //如果是Gmail的smtp服务器，使用587端口>,不然不能通过验证
             if (client.Host == "smtp.gmail.com")
             {
@@ -246,7 +245,6 @@ namespace TEMPerV21
             //第一个参数发送smtp服务器，根据发送邮箱的不同，配置不同的主机地址
             SmtpClient client = new SmtpClient();
             client.Host = textBox4.Text.Trim();
-            client.UseDefaultCredentials = true;
             //如果是Gmail的smtp服务器，使用587端口>,不然不能通过验证
             if (client.Host == "smtp.gmail.com")
             {
@@ -416,7 +414,6 @@ namespace TEMPerV21
 
             //第一个参数发送smtp服务器，根据发送邮箱的不同，配置不同的主机地址
             SmtpClient client = new SmtpClient(textBox4.Text);
-            client.UseDefaultCredentials = true;
             //如果是Gmail的smtp服务器，使用587端口>,不然不能通过验证
             if (client.Host == "smtp.gmail.com")
             {

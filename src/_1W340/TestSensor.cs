@@ -1055,7 +1055,7 @@ namespace _1W340
                 }
             }
             int index = 0;
-            if (tantou.Tantouname.Contains("1"))
+            if (tantou.Tantouname.Contains("-1"))
             {
                 foreach (var item in templist1)
                 {
@@ -1066,7 +1066,7 @@ namespace _1W340
                     index++;
                 }
             }
-            else if (tantou.Tantouname.Contains("2"))
+            else if (tantou.Tantouname.Contains("-2"))
             {
                 foreach (var item in templist2)
                 {

@@ -685,9 +685,8 @@ namespace TcpTest.ZALDEREN
                                 // SH10 temperature is raw × 0.01 − 40. For example, 0x19, 0x64 =
                                 // 6500 gives 25 °C, plus the temperature offset.
                                 tt = (double)(mybytes[index1] * 256 + mybytes[index1 + 1]) * 0.01 - 40 + model.Temxiaoyan;
-                                // Humidity compensation uses model.Tem, which is the temperature
-                                // already stored, not tt.
-                                hh = GetHUM(model.Tem, mybytes[index1 + 2], mybytes[index1 + 3]) + model.HumCalib;
+                                // Humidity compensation uses tt, the temperature of this same reading.
+                                hh = GetHUM(tt, mybytes[index1 + 2], mybytes[index1 + 3]) + model.HumCalib;
                                 //判断如是温度异常为死值不跳转
                                 if (tt > 120)
                                 {
@@ -824,7 +823,7 @@ namespace TcpTest.ZALDEREN
                 Thread.Sleep(100);
                 if (socket.Connected)
                 {
-                    GetMax6565Temp(bytes6, clienttest, devicemodel, ref bl);
+                    GetMax6565Temp(bytes6, socket, devicemodel, ref bl);
                     if (bl)
                     {
                         continue;
@@ -958,10 +957,10 @@ namespace TcpTest.ZALDEREN
            bool bl = false;
            int num = 0;
            // num counts the attempts before success, and GetTem treats 5 as a failed connection.
-           // bl is never reset inside the loop, so once one pass fails, every later pass also
-           // continues.
+           // bl is reset for each pass, so only a pass that fails continues.
            for (int i = 0; i < 5; i++, num++)
            {
+               bl = false;
                socket = DBHerpal.GetSocket(devicemodel.Ip, devicemodel.Duankong);
                Thread.Sleep(100);
                if (socket.Connected)
@@ -2195,7 +2194,7 @@ namespace TcpTest.ZALDEREN
                                 {
                                     for (int k = 0; k < 4; k++)
                                     {
-                                        item1.Adxiaoyan[readbyte] = Convert.ToDouble(info[index]);
+                                        item1.Adxiaoyan[k] = Convert.ToDouble(info[index]);
                                         index++;
                                     }
                                 }
