@@ -34,7 +34,7 @@ namespace _1W340
             Controls.Add(rowUnitView1);
             Name = "Real_time_data";
             Text = en ? "Real-time data" : "实时数据";
-            Size = new System.Drawing.Size(900, 360);
+            Size = new System.Drawing.Size(740, 300);
             FormClosing += new FormClosingEventHandler(Real_time_data_FormClosing);
         }
 

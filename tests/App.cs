@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using _1W340;
+using _1W340.Properties;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the program's MainForm as Program.Main does, on a UI thread of its own, once for the
+    /// whole test run. Tests reach its controls through Ui(). MainForm is never closed: its
+    /// FormClosing ends the process.
+    /// </summary>
+    public static class App
+    {
+        private static MainForm main;
+
+        /// <summary>Whether the search form was shown when MainForm had loaded.</summary>
+        public static bool SearchShownAtStart;
+
+        public static MainForm Main
+        {
+            get
+            {
+                lock (typeof(App))
+                {
+                    if (main == null) Start();
+                }
+                return main;
+            }
+        }
+
+        private static void Start()
+        {
+            // The forms load their icons from Application.StartupPath, here the test host's folder.
+            string programFolder = Path.GetDirectoryName(new Uri(typeof(MainForm).Assembly.CodeBase).LocalPath);
+            foreach (string icon in new string[] { "rding.ico", "evleno.ico" })
+                if (!File.Exists(Path.Combine(Application.StartupPath, icon)))
+                    File.Copy(Path.Combine(programFolder, icon), Path.Combine(Application.StartupPath, icon));
+            Settings.Default.Reset();
+            Settings.Default.beginIp = "127.0.0.2";
+            Settings.Default.endIp = "127.0.0.2";
+            Settings.Default.Save();
+            ManualResetEvent loaded = new ManualResetEvent(false);
+            Thread ui = new Thread(delegate ()
+            {
+                MainForm form = new MainForm();
+                form.Load += delegate { main = form; SearchShownAtStart = form.selectDevice.Visible; loaded.Set(); };
+                Application.Run(form);
+            });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(loaded.WaitOne(60000), "MainForm did not load");
+        }
+
+        public static T Ui<T>(Func<T> f)
+        {
+            return (T)Main.Invoke(f);
+        }
+
+        public static void Ui(Action a)
+        {
+            Main.Invoke(a);
+        }
+
+        /// <summary>Waits until the condition, checked on the UI thread, holds.</summary>
+        public static bool WaitFor(Func<bool> condition, int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                if (Ui(condition)) return true;
+                Thread.Sleep(100);
+            }
+            return Ui(condition);
+        }
+
+        /// <summary>Closes every open message box and returns their texts.</summary>
+        public static List<string> CloseMessageBoxes()
+        {
+            return Ui(delegate ()
+            {
+                List<string> texts = new List<string>();
+                List<Form> boxes = new List<Form>();
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name == "MessageBoxForm") boxes.Add(f);
+                foreach (Form f in boxes)
+                {
+                    foreach (Control c in f.Controls) texts.Add(c.Text);
+                    texts.Add(f.Text);
+                    f.Close();
+                }
+                return texts;
+            });
+        }
+    }
+}

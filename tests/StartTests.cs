@@ -1,0 +1,16 @@
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void MainFormShowsTheSearchFormAndTheDeviceTreeRoot()
+        {
+            Assert.NotNull(App.Main);
+            Assert.True(App.SearchShownAtStart);
+            Assert.Equal(1, App.Ui(() => App.Main.treeView1.Nodes.Count));
+            Assert.True(App.Ui(() => App.Main.emial != null && !App.Main.emial.Visible));
+        }
+    }
+}
