@@ -43,8 +43,6 @@ namespace Tests
                 if (!File.Exists(Path.Combine(Application.StartupPath, icon)))
                     File.Copy(Path.Combine(programFolder, icon), Path.Combine(Application.StartupPath, icon));
             Settings.Default.Reset();
-            Settings.Default.beginIp = "127.0.0.2";
-            Settings.Default.endIp = "127.0.0.2";
             Settings.Default.Save();
             ManualResetEvent loaded = new ManualResetEvent(false);
             Thread ui = new Thread(delegate ()

@@ -1,3 +1,4 @@
+using System;
 using _1W340;
 using DeviceStub;
 using TcpTest.Model;
@@ -11,8 +12,10 @@ namespace Tests
     /// </summary>
     public static class Devices
     {
-        public const string B = "127.0.0.2";
-        public const string D = "127.0.0.3";
+        /// <summary>The first three octets of the devices' addresses: DEVICE_NET, else 127.0.0.</summary>
+        public static readonly string Net = Environment.GetEnvironmentVariable("DEVICE_NET") ?? "127.0.0.";
+        public static readonly string B = Net + "2";
+        public static readonly string D = Net + "3";
         private static DeviceServer server;
 
         public static DeviceServer Server
