@@ -1,5 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
+using _1W340;
 using _1W340.Properties;
+using DeviceStub;
 using TcpTest.Model;
 using Xunit;
 
@@ -52,6 +56,94 @@ namespace Tests
                 App.Ui(() => Settings.Default.Units = true);
                 Devices.Server.SetValue(Devices.B, 1, 22.5, 45);
             }
+        }
+        [Fact]
+        public void AddDeviceAddsOneDeviceAndRefusesAListedOrSilentAddress()
+        {
+            Devices.Found();
+            string ip = Devices.Net + "4";
+            using (DeviceServer third = new DeviceServer())
+            {
+                third.Start(ip + ":B:ds18b20=21.5");
+                try
+                {
+                    AddDevice add = App.Ui(delegate ()
+                    {
+                        AddDevice f = new AddDevice();
+                        f.mainForm = App.Main;
+                        f.MdiParent = App.Main;
+                        f.Show();
+                        return f;
+                    });
+                    Assert.Contains("already", Type(add, Devices.B));
+                    Assert.Contains("No device answers", Type(add, Devices.Net + "9"));
+                    Assert.Contains("added", Type(add, ip));
+                    Assert.True(App.WaitFor(() => add.IsDisposed && App.Main.RealTempTimer.Enabled, 10000));
+                    App.Ui(delegate
+                    {
+                        Assert.NotNull(ArryModel.GetDevice(ip));
+                        Assert.Equal(3, App.Main.treeView1.Nodes[0].Nodes.Count);
+                        Assert.Equal(3, App.Main.tsmlogin.DropDownItems.Count);
+                    });
+                    Devices.Shows(ip, "B0", 3, "21.50C");
+                }
+                finally
+                {
+                    Devices.Search(Devices.B, Devices.D);
+                    Assert.True(App.WaitFor(() => !App.Main.selectDevice.Visible && ArryModel.devicelist.Count == 2, 60000));
+                }
+            }
+        }
+
+        /// <summary>Types an IP in the AddDevice form, clicks Add and returns the message shown.</summary>
+        private static string Type(AddDevice add, string ip)
+        {
+            App.Ui(() => add.txtip.Text = ip);
+            App.Main.BeginInvoke(new Action(() => add.btnAdd.PerformClick()));
+            string shown = "";
+            App.WaitFor(delegate () { shown = string.Join(" ", App.CloseMessageBoxes()); return shown != ""; }, 30000);
+            return shown;
+        }
+
+        [Fact]
+        public void PollingWritesCsvRowsAndRollsToTheNextFilePastTheLimit()
+        {
+            Devices.Found();
+            string folder = Path.Combine(Path.GetTempPath(), "csv" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string path = App.Ui(() => Settings.Default.FilePath);
+            int max = App.Ui(() => Settings.Default.MaxFileNum);
+            try
+            {
+                App.Ui(delegate { Settings.Default.FilePath = folder; Settings.Default.MaxFileNum = 3; App.Main.RealTempTimer.Enabled = true; });
+                string next = Path.Combine(folder, Devices.D + "-1.csv");
+                Assert.True(App.WaitFor(() => File.Exists(next) && File.ReadAllText(next).Contains("26.25,-10.25,19.00,"), 60000));
+                string first = File.ReadAllText(Path.Combine(folder, Devices.D + ".csv"));
+                Assert.Contains("NO,time,F0-1,F0-2,B0,", first);
+                Assert.Contains(",26.25,-10.25,19.00,", first);
+            }
+            finally
+            {
+                App.Ui(delegate { Settings.Default.FilePath = path; Settings.Default.MaxFileNum = max; });
+            }
+        }
+
+        [Fact]
+        public void ADeviceThatStopsAnsweringShowsOffLineAndComesBack()
+        {
+            Devices.Found();
+            App.Ui(() => App.Main.RealTempTimer.Enabled = true);
+            Devices.Shows(Devices.D, "B0", 3, "19.00C");
+            Devices.Server.Drop(Devices.D);
+            try
+            {
+                Devices.Shows(Devices.D, "B0", 3, "off line");
+            }
+            finally
+            {
+                Devices.Server.Back(Devices.D);
+            }
+            Devices.Shows(Devices.D, "B0", 3, "19.00C");
         }
     }
 }

@@ -83,7 +83,7 @@ namespace AxTeeChart
                         pts.Add(new PointF((float)(plot.Left + (p.X - minX) / (maxX - minX) * plot.Width),
                             (float)(plot.Bottom - (p.Y - min) / (max - min) * plot.Height)));
                     if (pts.Count > 1) g.DrawLines(pen, pts.ToArray());
-                    else if (pts.Count == 1) g.DrawEllipse(pen, pts[0].X - 2, pts[0].Y - 2, 4, 4);
+                    if (pts.Count > 0) g.DrawEllipse(pen, pts[pts.Count - 1].X - 2, pts[pts.Count - 1].Y - 2, 4, 4);
                     if (Legend.Visible)
                     {
                         g.DrawLine(pen, plot.Right + 10, plot.Top + 8 + i * 18, plot.Right + 30, plot.Top + 8 + i * 18);
