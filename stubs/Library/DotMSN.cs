@@ -3,7 +3,7 @@
 // 1863). A contact opens a conversation by connecting there and sending its address as the first
 // line; each later line is a message to the program, and each SendMessage goes back as a line.
 // The contact list is the file DOTMSN_CONTACTS (default msn-contacts.txt in the program folder),
-// one address a line.
+// one address a line. CloseConnection signs out: it stops listening and ends the open conversations.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,6 +81,7 @@ namespace DotMSN
         public event ConversationCreatedHandler ConversationCreated;
 
         private TcpListener listener;
+        private readonly List<TcpClient> clients = new List<TcpClient>();
 
         public Messenger() { Owner = new Owner { Status = MSNStatus.Offline }; AllList = new List<Contact>(); }
 
@@ -131,6 +132,7 @@ namespace DotMSN
             Owner.Status = MSNStatus.Offline;
             if (listener != null) listener.Stop();
             listener = null;
+            lock (clients) { foreach (TcpClient c in clients) c.Close(); clients.Clear(); }
         }
 
         private void AcceptLoop(object state)
@@ -141,6 +143,7 @@ namespace DotMSN
                 TcpClient client;
                 try { client = l.AcceptTcpClient(); }
                 catch (Exception) { return; }
+                lock (clients) clients.Add(client);
                 Thread t = new Thread(Serve);
                 t.IsBackground = true;
                 t.Start(client);
@@ -165,6 +168,7 @@ namespace DotMSN
                         conversation.Receive(line.Trim());
                 }
                 catch (IOException) { }
+                catch (ObjectDisposedException) { }
             }
         }
     }
