@@ -59,6 +59,9 @@ namespace TEMPerV21
             }
             catch(Exception e1)
             {
+                // The ticker is still null when the failure happens before it was created.
+                if (thShowLoadingTimer != null)
+                    thShowLoadingTimer.Abort();
                 ShowLoadString ssLoadStringShow1 = new ShowLoadString(ShowLoadingStringTips);
                 this.BeginInvoke(ssLoadStringShow1, new object[1] {""});
                 this.BeginInvoke(new ShowOffline(ShowOfflinepic));
@@ -66,9 +69,6 @@ namespace TEMPerV21
                     MessageBox.Show("Login failed. Please login again.");
                 else
                     MessageBox.Show("登录失败，请重新登录。");
-                // The ticker is still null when the failure happens before it was created.
-                if (thShowLoadingTimer != null)
-                    thShowLoadingTimer.Abort();
             }
         }
 
@@ -255,6 +255,7 @@ namespace TEMPerV21
             MSNname.Show(); MSNpassword.Show();
 
             lloadTimeTips.Hide();
+            panel_login.Visible = true; lb_hellomsnloading.Visible = false; s.Visible = false;
         }
 
         /// <summary>
