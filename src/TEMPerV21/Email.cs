@@ -462,14 +462,14 @@ namespace TEMPerV21
 
             if (textBox5.Text == "")
             {
-                mainform.tbxmessage.AppendText("Please enter the email sent");
+                mainform.tbxmessage.AppendText("Please enter the email sent" + "\n");
                 textBox5.Focus();
                 textBox5.SelectAll();
                 return false;
             }
             if (textBox4.Text == "")
             {
-                mainform.tbxmessage.AppendText("Please enter the SMTP");
+                mainform.tbxmessage.AppendText("Please enter the SMTP" + "\n");
                 textBox4.Focus();
                 textBox4.SelectAll();
                 return false;
@@ -477,7 +477,7 @@ namespace TEMPerV21
 
 
 
-            if (tbx_sendEMailName.Text.Trim() != "" && tbx_sendEMailPassword.Text.Trim() != "" && comboBox_emailType.Text.Trim() != "")
+            if (tbx_sendEMailName.Text.Trim() != "" && tbx_sendEMailPassword.Text.Trim() != "" && textBox5.Text != "")
             {
                 string mail = tbx_sendEMailName.Text + "@" + textBox5.Text;
                 if (!EvleNoHelp.checkemial(mail))
