@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using _1W340;
@@ -90,8 +91,8 @@ namespace Tests
                     if (f.GetType().Name == "MessageBoxForm") boxes.Add(f);
                 foreach (Form f in boxes)
                 {
-                    foreach (Control c in f.Controls) texts.Add(c.Text);
-                    texts.Add(f.Text);
+                    // Mono's message box paints its text from this field.
+                    texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
                     f.Close();
                 }
                 return texts;
