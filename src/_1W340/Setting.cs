@@ -82,10 +82,9 @@ namespace _1W340
             #region 检测日志记录的条数
             if (IsNum(tbxMaxLog.Text.Trim()))
             {
-                Settings.Default.MaxLogNum = Convert.ToInt32(tbxMaxLog.Text.Trim());
                 // A typed 0 is rejected, but an empty box stores 0. Load shows 0 as an empty box,
                 // so the two round-trip the same way.
-                if (Settings.Default.MaxLogNum == 0)
+                if (Convert.ToInt32(tbxMaxLog.Text.Trim()) == 0)
                 {
                     tbxMaxLog.Focus();
                     if (Settings.Default.Language)
@@ -96,6 +95,7 @@ namespace _1W340
                     MessageBox.Show("日志最大记录数不能为0");
                     return;
                 }
+                Settings.Default.MaxLogNum = Convert.ToInt32(tbxMaxLog.Text.Trim());
             }
             else if (tbxMaxLog.Text == "" || tbxMaxLog.Text == null)
             {
@@ -112,8 +112,7 @@ namespace _1W340
             #region 检测曲线记录的条数(曲线只能表示1000条)
             if (IsNum(txtMaxCurve.Text.Trim()))
             {
-                Settings.Default.MaxCurveNum = Convert.ToInt32(txtMaxCurve.Text.Trim());
-                if (Settings.Default.MaxCurveNum == 0)
+                if (Convert.ToInt32(txtMaxCurve.Text.Trim()) == 0)
                 {
                     txtMaxCurve.Focus();
                     if (Settings.Default.Language)
@@ -124,6 +123,7 @@ namespace _1W340
                     MessageBox.Show("曲线最大记录数不能为0");
                     return;
                 }
+                Settings.Default.MaxCurveNum = Convert.ToInt32(txtMaxCurve.Text.Trim());
             }
             else if (txtMaxCurve.Text == "" || txtMaxCurve.Text == null)
             {
@@ -966,7 +966,7 @@ namespace _1W340
         private void button3_Click(object sender, EventArgs e)
         {
             // Only the chosen path is stored. The file is not opened or checked here.
-            openFileDialog1.Filter = "WMA文件(*.wma)|*.wma|*.mp3|*.mp3";
+            openFileDialog1.Filter = Settings.Default.Language ? "WMA files(*.wma)|*.wma|*.mp3|*.mp3" : "WMA文件(*.wma)|*.wma|*.mp3|*.mp3";
             DialogResult dr = openFileDialog1.ShowDialog();
             if (dr == DialogResult.OK)
             {
