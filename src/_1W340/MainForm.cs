@@ -3005,7 +3005,11 @@ namespace _1W340
                     }
                     if (_1W340.Properties.Settings.Default.WriteDataText)
                     {
-                        CSVDemo.WriteTxt(device, oo, gv, this);
+                        // The file row number, as chang gives it when the log grid is on.
+                        device.FileCount += 1;
+                        oo[0] = device.FileCount;
+                        // WriteTxt may append to tbxmessage, so it runs on the UI thread, as chang does.
+                        this.Invoke((MethodInvoker)delegate { CSVDemo.WriteTxt(device, oo, gv, this); });
                     }
                     break;
                 }
@@ -3047,11 +3051,11 @@ namespace _1W340
                                 string msg = "";
                                 if (device.DeviceName == null)
                                 {
-                                    msg = device.Ip + "Curve reached the maximum number of records";
+                                    msg = device.Ip + "Curve reached the maximum number of records" + "\n";
                                 }
                                 else
                                 {
-                                    msg = device.DeviceName + "(" + device.Ip + ")" + "Curve reached the maximum number of records";
+                                    msg = device.DeviceName + "(" + device.Ip + ")" + "Curve reached the maximum number of records" + "\n";
                                 }
                                 settextmsg msgNEW = new settextmsg(setmsg);
                                 this.Invoke(msgNEW, new Object[] { msg });
