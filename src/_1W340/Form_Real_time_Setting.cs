@@ -48,17 +48,23 @@ namespace _1W340
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            bool changed = Settings.Default.IsOneForm != rbOneForm.Checked;
+            if (Settings.Default.IsOneForm == rbOneForm.Checked)
+            {
+                Close();
+                return;
+            }
+            // Polling reads IsOneForm on every tick but the views it fills were built at load, so
+            // the choice is saved only together with a restart (the 重启 menu).
+            DialogResult dr = Settings.Default.Language
+                ? MessageBox.Show("The new view takes effect after a restart. Save and restart now?", Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question)
+                : MessageBox.Show("新的实时界面重启后生效。现在保存并重启吗？", Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            if (dr != DialogResult.Yes)
+            {
+                return;
+            }
             Settings.Default.IsOneForm = rbOneForm.Checked;
             Settings.Default.Save();
-            if (changed)
-            {
-                if (Settings.Default.Language)
-                    MessageBox.Show("Saved. The new view takes effect after a restart (Operation > Restart).");
-                else
-                    MessageBox.Show("保存成功，重启程序后生效（操作 > 重启）。");
-            }
-            Close();
+            ((ToolStripMenuItem)mainform.menuStrip1.Items["操作ToolStripMenuItem"]).DropDownItems["重启ToolStripMenuItem"].PerformClick();
         }
     }
 }

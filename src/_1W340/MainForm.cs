@@ -2312,6 +2312,7 @@ namespace _1W340
                 {
                     f.Location = new Point(0, 0);
                     f.Select();
+                    f.Show();
                 }
                 else
                 {
