@@ -22,6 +22,8 @@ namespace _1W340
         public ShowData()
         {
             bool en = Settings.Default.Language;
+            // Sized before the anchored text box is added, or the anchors stretch it past the form.
+            ClientSize = new Size(684, 416);
             Label label = new Label();
             label.Text = en ? "Data file:" : "数据文件：";
             label.SetBounds(12, 15, 90, 20);
@@ -47,7 +49,6 @@ namespace _1W340
             Controls.Add(txtData);
             Name = "ShowData";
             Text = en ? "View data" : "查看数据";
-            ClientSize = new Size(684, 416);
             Load += new EventHandler(ShowData_Load);
         }
 

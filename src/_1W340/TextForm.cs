@@ -19,6 +19,7 @@ namespace _1W340
             txtContent.Multiline = true;
             txtContent.ReadOnly = true;
             txtContent.ScrollBars = ScrollBars.Vertical;
+            txtContent.TabStop = false;
             txtContent.SetBounds(12, 12, size.Width - 24, size.Height - 58);
             txtContent.Text = en ? textEn : textCn;
             Button close = new Button();

@@ -15,7 +15,7 @@ namespace _1W340
                 + "2. move this computer into the new segment.\r\n\r\n"
                 + "Then search the devices again.",
                 "新IP与本机不在同一网段，修改后将无法连接设备。\r\n\r\n"
-                + "1. 在本机网卡上添加一个新网段的IP地址（例如设备改为192.168.2.100时，添加192.168.2.x），或\r\n"
+                + "1. 在本机网卡上添加一个新网段的IP地址\r\n   （例如设备改为192.168.2.100时，添加192.168.2.x），或\r\n"
                 + "2. 把本机移到新网段。\r\n\r\n"
                 + "然后重新搜索设备。",
                 new Size(444, 238))
