@@ -506,6 +506,7 @@ namespace _1W340
             this.Name = "MainForm";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
             this.Load += new System.EventHandler(this.MainForm_Load);
+            this.MdiChildActivate += new System.EventHandler(this.MainForm_MdiChildActivate);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.panel1.ResumeLayout(false);
@@ -1901,7 +1902,7 @@ namespace _1W340
             gv.Columns.Add("NO", "NO");
             gv.Columns.Add("time", "time");
             gv.Columns[0].Width = 49;
-            gv.Columns[1].Width = 115;
+            gv.Columns[1].Width = 140;
             #region MyRegion
 
             gv.BackgroundColor = Color.White;
@@ -3577,6 +3578,19 @@ namespace _1W340
             if (Properties.Settings.Default.Autostart)
             {
                 selectDevice.button1.PerformClick();
+            }
+        }
+        /// <summary>
+        /// Raises the activated child above the others. Mono leaves a child that is shown again
+        /// (Show, Visible, Select) behind the children shown meanwhile; Windows raises it.
+        /// </summary>
+        private void MainForm_MdiChildActivate(object sender, EventArgs e)
+        {
+            Form child = ActiveMdiChild;
+            if (child != null)
+            {
+                child.SendToBack();
+                child.BringToFront();
             }
         }
         /// <summary>
