@@ -10,7 +10,9 @@ namespace DeviceStub
 {
     public enum ProbeKind { DS18B20, FM75, Max6675, SH10, AD, PIO }
 
-    /// <summary>One probe. Temp/Hum are the values the client should show; calibrations are the raw bytes the client wrote.</summary>
+    /// <summary>One probe. Temp/Hum are the sensor's values; calibrations are the raw bytes the client wrote. The client
+    /// shows the values plus the calibration: it adds FM75, Max6675 and SH10 calibrations itself (IpDAL.cs 519, 663-687),
+    /// the device adds a DS18B20 calibration to the reading it sends (the client does not).</summary>
     public class Probe
     {
         public ProbeKind Kind { get; internal set; }

@@ -378,13 +378,13 @@ namespace DeviceStub
         {
             switch (s)
             {
-                case 0x00: return Values(d, s, ProbeKind.DS18B20, p => Codec.Ds(p.Temp));
+                case 0x00: return Values(d, s, ProbeKind.DS18B20, p => Codec.Ds(p.Temp + Codec.DsCal(p.Cal)));
                 case 0x01: return Values(d, s, ProbeKind.AD, p => Codec.Word((int)Math.Round(p.Temp)));
                 case 0x02: return Values(d, s, ProbeKind.PIO, p => new byte[] { 0, (byte)(int)p.Temp });
                 case 0x03: return Frame(0x80, 3, 2, new[] { (byte)d.Input, (byte)d.Relay });
-                case 0x04: return Values(d, s, ProbeKind.FM75, p => Codec.Fm(p.Temp - Codec.FmCal(p.Cal)));
+                case 0x04: return Values(d, s, ProbeKind.FM75, p => Codec.Fm(p.Temp));
                 case 0x05: return Values(d, s, ProbeKind.SH10, Sh10);
-                case 0x06: return Values(d, s, ProbeKind.Max6675, p => Codec.Word((int)Math.Round((p.Temp - Codec.FmCal(p.Cal)) / 0.25, MidpointRounding.AwayFromZero)));
+                case 0x06: return Values(d, s, ProbeKind.Max6675, p => Codec.Word((int)Math.Round(p.Temp / 0.25, MidpointRounding.AwayFromZero)));
             }
             return Frame(0x80, s, 0, new byte[1]);
         }
@@ -396,13 +396,13 @@ namespace DeviceStub
         }
 
         /// <summary>SH10: tH tL hH hL. Humidity is compensated with the temperature of the same
-        /// reply, as the client decodes it.</summary>
+        /// reply, as the client decodes it (with the calibration it adds).</summary>
         byte[] Sh10(Probe p)
         {
             double cal = Codec.Sixteenths(p.Cal);
-            int t = Math.Max(0, Math.Min(65535, Codec.ShTemp(p.Temp, cal)));
+            int t = Math.Max(0, Math.Min(65535, Codec.ShTemp(p.Temp, 0)));
             double tt = t * 0.01 - 40 + cal;
-            int h = Codec.ShHum(p.Hum, Codec.Sixteenths(p.HumCal), tt);
+            int h = Codec.ShHum(p.Hum, 0, tt);
             return Codec.Word(t).Concat(Codec.Word(h)).ToArray();
         }
 
