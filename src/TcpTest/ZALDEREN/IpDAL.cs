@@ -465,11 +465,13 @@ namespace TcpTest.ZALDEREN
                             if (item == '1')
                             {
                                 TantouModel model = new TantouModel();
-                                // The ID is the bit position within its channel's mask, so the two
-                                // channels can produce the same ID.
+                                // The ID is the bit position within its channel's mask.
                                 model.TantouId = index.ToString();
                                 if (device.Type != "E" && device.Type != "G")
                                 {
+                                    // Channel-2 IDs start at 8, so they differ from channel 1's:
+                                    // the tree, the log columns, the curves and the XML key probes by ID.
+                                    model.TantouId = (index + 8 * (flag - 1)).ToString();
                                     // The name ends in "-1" or "-2" for the channel.
                                     // GetFMModellist splits probes by that suffix.
                                     model.Tantouname = "F" + index + "-" + flag;
@@ -1734,9 +1736,9 @@ namespace TcpTest.ZALDEREN
                         // example, 0x10 gives +1.0 and 0xF0 gives 256 − 240 = 16, so −1.0.
                         for (int j = 4; j < databyte.Length - 1; j = j + 2)
                         {
-                            // Tantoulist is read by position, and index advances only on SH10
-                            // entries. The pairs therefore attach to SH10 probes in the order the
-                            // list holds them, provided those come first.
+                            // The pairs attach to the SH10 probes in the order Tantoulist holds
+                            // them; the FM75 or Max6675 probes listed before them are skipped.
+                            while (devicemodel.Tantoulist[index].TantouType != "SH10") index++;
                             model = devicemodel.Tantoulist[index];
                             if (model.TantouType == "SH10")
                             {
@@ -1965,8 +1967,8 @@ namespace TcpTest.ZALDEREN
                                 list.Add(FM1[index]);
 
                                 // The copy into Tantoulist matches on TantouId, which is only a
-                                // bit position. An entry on the other channel with the same
-                                // position receives the same value.
+                                // bit position. An SH10 probe with the same bit receives the same
+                                // value until GetSH10Calib, read after this, sets its own.
                                 for (int ii = 0; ii < devicemodel.Tantoulist.Count; ii++)
                                 {
                                     if (devicemodel.Tantoulist[ii].TantouId == FM1[index].TantouId)
