@@ -4252,13 +4252,16 @@ namespace _1W340
                     DataGridView gv = (DataGridView)f.Controls.Find("gv", false)[0];
                     foreach (TantouModel tantou in device.Tantoulist)
                     {
-                        if (tantou.ProbeUserName == null)
+                        string name = tantou.ProbeUserName == null ? tantou.Tantouname : tantou.ProbeUserName;
+                        // LoadLog names the columns of a device with SH10 probes "<id>-Temp" and "<id>-Hum".
+                        if (device.Sht10Count == 0)
                         {
-                            gv.Columns[tantou.TantouId].HeaderText = tantou.Tantouname;
+                            gv.Columns[tantou.TantouId].HeaderText = name;
                         }
                         else
                         {
-                            gv.Columns[tantou.TantouId].HeaderText = tantou.ProbeUserName;
+                            gv.Columns[tantou.TantouId + "-Temp"].HeaderText = name + "-Temp";
+                            gv.Columns[tantou.TantouId + "-Hum"].HeaderText = name + "-Hum";
                         }
                     }
                     break;
