@@ -299,7 +299,7 @@ namespace _1W340
                             // Tree nodes are keyed by address, so the device node is removed here
                             // and rebuilt below under deviceModel.Ip instead of being renamed.
                             TreeNode[] treeNode = mainForm.treeView1.Nodes[0].Nodes.Find(cboips.Text.Trim(), false);
-                            mainForm.treeView1.Nodes.Remove(treeNode[0]);
+                            mainForm.treeView1.Nodes[0].Nodes.Remove(treeNode[0]);
    
                             UpdateForm(cboips.Text.Trim(), txtip.Text.Trim(), deviceModel);
 

@@ -41,7 +41,7 @@ namespace _1W340
         public static NetworkStream ns;
         public string banben;
         public byte[] refdata;
-        public static string ip = @"(2[5][0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})";
+        public static string ip = @"^(2[5][0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})$";
         //判断ip是否合法
         /// <summary>
         /// 判断输入的IP地址是否合法
@@ -73,8 +73,8 @@ namespace _1W340
             return true;
         }
         /// <summary>
-        /// Returns true only when both strings contain a dotted quad, under the same unanchored
-        /// pattern.
+        /// Returns true only when both strings are a dotted quad (the pattern is anchored, so
+        /// "127.0.0.300" is refused instead of passing on its prefix).
         /// </summary>
         public static bool VaildIpv4(string startIP, string endIP)
         {
