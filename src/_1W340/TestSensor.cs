@@ -197,10 +197,13 @@ namespace _1W340
             TestTempID.Items.Clear();
             cboFMidlist.Items.Clear();
             cboMax6675ID.Items.Clear();
+            cboSHProbeList.Items.Clear();
             btnFMset.Enabled = false;
+            button2.Enabled = false;
             TestTbtnSave.Enabled = false;
             //控制温度
             cbokongzhi.Items.Clear();
+            cbotantou.Items.Clear();
             lblname.Text = "";
             // Only a valid IPv4 selection is looked up, and the first device with that address is
             // used.
@@ -478,6 +481,14 @@ namespace _1W340
             {
                 TestTtbJZ.Focus();
                 TestTtbJZ.SelectAll();
+                if (Properties.Settings.Default.Language)
+                {
+                    MessageBox.Show("Please enter an integer between -7 to 7!");
+                }
+                else
+                {
+                    MessageBox.Show("请输入-7到7之间的整数!");
+                }
                 return;
             }
             int NumType = GetCalibraition(jzValue);
@@ -762,15 +773,16 @@ namespace _1W340
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public TantouModel GetProtById(string id)
+        public TantouModel GetProtById(string id, string type = null)
         {
             // Searches the device currently selected in TestIP. Returns null when no probe has
-            // that ID, and the first match when IDs repeat.
+            // that ID, and the first match when IDs repeat. SH10 IDs repeat FM75 IDs (bit
+            // numbers), so the SH10 panel gives the type too.
             TantouModel tantou = null;
             DeviceModel device = IpDAL.GetDeviceModelByIp(TestIP.Text);
             for (int i = 0; i < device.Tantoulist.Count; i++)
             {
-                if (device.Tantoulist[i].TantouId == id)
+                if (device.Tantoulist[i].TantouId == id && (type == null || device.Tantoulist[i].TantouType == type))
                 {
                     tantou = device.Tantoulist[i];
                     break;
@@ -1406,7 +1418,7 @@ namespace _1W340
 
         private void cboSHProbeList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            TantouModel tantou = GetProtById(cboSHProbeList.Text);
+            TantouModel tantou = GetProtById(cboSHProbeList.Text, "SH10");
             if (tantou != null)
             {
                 lblSHProbeName.Text = tantou.Tantouname;
@@ -1456,11 +1468,11 @@ namespace _1W340
                     flag = false;
                     if (!Properties.Settings.Default.Language)
                     {
-                        MessageBox.Show("请输入-8到8之间的整数!");
+                        MessageBox.Show("请输入-7到7之间的整数!");
                     }
                     else
                     {
-                        MessageBox.Show("Please enter an integer between -8 to 8!");
+                        MessageBox.Show("Please enter an integer between -7 to 7!");
                     }
                 }
             }
@@ -1513,7 +1525,7 @@ namespace _1W340
                     bool flag = IpDAL.SetSH10Calib(device, 1, this.cboSHProbeList.SelectedIndex, wc, sc);
                     if (flag)
                     {
-                        TantouModel tantou = GetProtById(this.cboSHProbeList.Text);
+                        TantouModel tantou = GetProtById(this.cboSHProbeList.Text, "SH10");
                         if (tantou != null)
                         {
                             // Stored offsets change only on success, and only if the probe is
