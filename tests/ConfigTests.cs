@@ -129,7 +129,7 @@ namespace Tests
             {
                 Assert.Equal("IP address has been taken", TypeIp(ipForm, Devices.B));
                 Assert.Equal("Please enter the correct IP address", TypeIp(ipForm, Devices.Net + "300"));
-                Assert.Equal("IP and the original IP is not on the same segment to segment, bridging, see Tips", TypeIp(ipForm, Devices.Net + "9"));
+                Assert.Equal("IP and the original IP is not on the same segment to segment, bridging, see Tips", TypeIp(ipForm, "127.0.200.9"));
                 Assert.True(App.WaitFor(() => Application.OpenForms["Tips"] != null, 5000));
                 App.Ui(() => Application.OpenForms["Tips"].Close());
                 Assert.Equal(Devices.D, Devices.Server.GetDevice(Devices.D).Ip);
