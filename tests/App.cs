@@ -80,6 +80,19 @@ namespace Tests
             return Ui(condition);
         }
 
+        /// <summary>Waits for a message box, closes it and returns its text; null if none shows.</summary>
+        public static string MessageBoxText(int milliseconds)
+        {
+            string text = null;
+            WaitFor(delegate ()
+            {
+                List<string> texts = CloseMessageBoxes();
+                if (texts.Count > 0) text = texts[0];
+                return text != null;
+            }, milliseconds);
+            return text;
+        }
+
         /// <summary>Closes every open message box and returns their texts.</summary>
         public static List<string> CloseMessageBoxes()
         {

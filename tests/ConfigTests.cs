@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using _1W340;
@@ -517,21 +516,7 @@ namespace Tests
         /// <summary>Waits for a message box, closes it and returns its text; null if none shows.</summary>
         public static string Box(int milliseconds)
         {
-            string text = null;
-            App.WaitFor(delegate ()
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        text = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                        f.Close();
-                        return true;
-                    }
-                }
-                return false;
-            }, milliseconds);
-            return text;
+            return App.MessageBoxText(milliseconds);
         }
 
         /// <summary>Waits until no poll runs (a form that pauses the timer leaves a started poll running).</summary>

@@ -100,9 +100,7 @@ namespace Tests
         {
             App.Ui(() => add.txtip.Text = ip);
             App.Main.BeginInvoke(new Action(() => add.btnAdd.PerformClick()));
-            string shown = "";
-            App.WaitFor(delegate () { shown = string.Join(" ", App.CloseMessageBoxes()); return shown != ""; }, 30000);
-            return shown;
+            return App.MessageBoxText(30000) ?? "";
         }
 
         [Fact]

@@ -189,20 +189,7 @@ namespace Tests
         /// <summary>Waits for a message box and closes it, returning its text (Mono keeps it in msgbox_text).</summary>
         private static string Box()
         {
-            Func<Form> box = delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                    if (f.GetType().Name == "MessageBoxForm") return f;
-                return null;
-            };
-            App.WaitFor(() => box() != null, 10000);
-            string text = App.Ui(delegate
-            {
-                Form f = box();
-                return f == null ? "" : "" + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-            });
-            App.CloseMessageBoxes();
-            return text;
+            return App.MessageBoxText(10000) ?? "";
         }
     }
 }
