@@ -80,6 +80,16 @@ namespace Tests
             return Ui(condition);
         }
 
+        /// <summary>A file's lines, read again while polling holds it open for writing.</summary>
+        public static string[] Lines(string path)
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                try { return File.ReadAllLines(path); }
+                catch (IOException) when (attempt < 50) { Thread.Sleep(100); }
+            }
+        }
+
         /// <summary>Waits for a message box, closes it and returns its text; null if none shows.</summary>
         public static string MessageBoxText(int milliseconds)
         {

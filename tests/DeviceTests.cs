@@ -115,9 +115,9 @@ namespace Tests
             {
                 App.Ui(delegate { Settings.Default.FilePath = folder; Settings.Default.MaxFileNum = 3; App.Main.RealTempTimer.Enabled = true; });
                 string next = Path.Combine(folder, Devices.D + "-1.csv");
-                Assert.True(App.WaitFor(() => File.Exists(next) && File.ReadAllText(next).Contains(",26.25,-10.25,19.00,"), 60000));
-                Assert.Contains("NO,time,F0-1,F0-2,B0,", File.ReadAllText(next));
-                Assert.Contains(",26.25,-10.25,19.00,", File.ReadAllText(Path.Combine(folder, Devices.D + ".csv")));
+                Assert.True(App.WaitFor(() => File.Exists(next) && string.Join("\n", App.Lines(next)).Contains(",26.25,-10.25,19.00,"), 60000));
+                Assert.Contains("NO,time,F0-1,F0-2,B0,", string.Join("\n", App.Lines(next)));
+                Assert.Contains(",26.25,-10.25,19.00,", string.Join("\n", App.Lines(Path.Combine(folder, Devices.D + ".csv"))));
             }
             finally
             {

@@ -34,9 +34,9 @@ namespace Tests
         }
 
         /// <summary>Clicks a control later on the UI thread: the click may show a modal message box.</summary>
-        public static void ClickLater(Action click)
+        public static IAsyncResult ClickLater(Action click)
         {
-            App.Main.BeginInvoke(click);
+            return App.Main.BeginInvoke(click);
         }
 
         /// <summary>Waits for a message box, clicks its button with this text (else closes it) and returns its texts.</summary>

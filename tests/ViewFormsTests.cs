@@ -41,7 +41,7 @@ namespace Tests
                 // Without the log windows the readings are still written to the device's file, row by row.
                 long size = new FileInfo(csv).Length;
                 Assert.True(SpinWait.SpinUntil(() => new FileInfo(csv).Length > size, 30000), "CSV not written without the log module");
-                Assert.Matches(@"^\d+,\d{4}-", File.ReadAllLines(csv).Last());
+                Assert.Matches(@"^\d+,\d{4}-", App.Lines(csv).Last());
                 Assert.DoesNotContain("unexpected error", App.Ui(() => App.Main.tbxmessage.Text));
             }
             finally
@@ -59,9 +59,10 @@ namespace Tests
             Form_Real_time_Setting view = SettingsUi.Open<Form_Real_time_Setting>("设置ToolStripMenuItem", "实时界面设置ToolStripMenuItem");
             Assert.True(App.Ui(() => view.rbOneForm.Checked));
             App.Ui(() => view.rbEachDevice.Checked = true);
-            SettingsUi.ClickLater(() => view.btnSave.PerformClick());
+            IAsyncResult click = SettingsUi.ClickLater(() => view.btnSave.PerformClick());
             // "Yes" restarts the program (by hand); declined, nothing changes.
             Assert.Contains("The new view takes effect after a restart. Save and restart now?", SettingsUi.Box("No"));
+            App.Main.EndInvoke(click);
             Assert.True(App.Ui(() => Settings.Default.IsOneForm));
             App.Ui(delegate { view.rbOneForm.Checked = true; view.btnSave.PerformClick(); });
             Assert.True(App.WaitFor(() => view.IsDisposed, 5000));
@@ -80,10 +81,10 @@ namespace Tests
                 App.Ui(() => data.cbofiles.SelectedItem = Devices.B + ".csv");
                 Assert.Contains("NO,time,H0-Temp,H0-Hum,B0-Temp,B0-Hum,", App.Ui(() => data.txtData.Text));
                 int shown = App.Ui(() => data.txtData.Lines.Length);
-                Assert.True(SpinWait.SpinUntil(() => File.ReadAllLines(csv).Length > shown, 30000), "polling wrote no row");
+                Assert.True(App.WaitFor(() => App.Lines(csv).Length > shown, 30000), "polling wrote no row");
                 App.Ui(() => data.btnRefresh.PerformClick());
                 Assert.True(App.Ui(() => data.txtData.Lines.Length) > shown);
-                Assert.Contains(File.ReadAllLines(csv).Last(), App.Ui(() => data.txtData.Text));
+                Assert.Contains(App.Lines(csv).Last(), App.Ui(() => data.txtData.Text));
             }
             finally
             {
