@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Net;
 using System.Windows.Forms;
 using _1W340.Properties;
 
@@ -33,8 +32,7 @@ namespace _1W340
         /// <summary>A dotted quad that parses as an IPv4 address.</summary>
         public static bool IsIPv4(string text)
         {
-            IPAddress address;
-            return IPClass.VaildIpv4(text, text) && text.Split('.').Length == 4 && IPAddress.TryParse(text, out address);
+            return IPClass.VaildIpv4(text, text);
         }
 
         protected override void OnLoad(EventArgs e)
