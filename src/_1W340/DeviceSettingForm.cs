@@ -8,8 +8,8 @@ namespace _1W340
 {
     /// <summary>
     /// Base of ModifyGateway, ModifyHostAddress and UpdateNetmask: choose a device, see its
-    /// current value, type a new one and send it. The device resets after a change; polling
-    /// reconnects by itself.
+    /// current value, type a new one and send it. The device resets after a change; the next
+    /// change, or the next poll, reconnects.
     /// </summary>
     public abstract class DeviceSettingForm : DeviceChangeForm
     {
@@ -106,6 +106,11 @@ namespace _1W340
             bool ok = false;
             try
             {
+                // A change just before may have reset the device and ended the stored connection.
+                if (!DBHerpal.sockets.ContainsKey(device.Ip) || !DBHerpal.sockets[device.Ip].Connected)
+                {
+                    AddDevice.CkeckSocket(device.Ip);
+                }
                 ok = SendValue(device, value);
             }
             catch (Exception)

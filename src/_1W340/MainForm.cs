@@ -3152,8 +3152,8 @@ namespace _1W340
                                 }
                             }
                             // The temperature and humidity charts share each probe's Hang. It is
-                            // advanced only here, after a valid humidity point, so both series
-                            // stay on the same X values.
+                            // advanced once per reading, after both points, so both series stay on
+                            // the same X values.
                             for (int c = 0; c < tchart1.SeriesCount; c++)
                             {
 
@@ -3165,11 +3165,11 @@ namespace _1W340
                                     {
                                         tchart1.Axis.Left.SetMinMax(0, 100);
                                         tchart1.Series(c).AddXY(tantou.Hang, tantou.Hum.Value, DateTime.Now.ToString("HH-mm-ss"), 5);
-                                        tantou.Hang++;
                                         break;
                                     }
                                 }
                             }
+                            tantou.Hang++;
                         }
                     }
 
@@ -4538,14 +4538,14 @@ namespace _1W340
             string maxtem = "";
             string mintem = "";
             string avgtem = "";
-            string huminit = "";
-            string maxhum = "";
-            string minhum = "";
-            string avghum = "";
             double min = 0;
             double max = 0;
             foreach (TantouModel tantou in device.Tantoulist)
             {
+                string huminit = "";
+                string maxhum = "";
+                string minhum = "";
+                string avghum = "";
                 if (tantou.TantouType == "Max6675")
                 {
                     min = 0.4;
@@ -4812,10 +4812,10 @@ namespace _1W340
             List<string> keylist = new List<string>();
             foreach (string key in ArryModel.gvrows.Keys)
             {
-                if (key.Contains(ip))
+                if (key == ip || key.StartsWith(ip + ":"))
                 {
                     keylist.Add(key);
-                    string newkey = key.Replace(ip, newip);
+                    string newkey = newip + key.Substring(ip.Length);
                     ArryModel.gvrows[key].Cells[1].Value = newip;
                     DataGridViewRow row = ArryModel.gvrows[key];
                     values.Add(newkey, row);
