@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Xml;
 using _1W340;
+using _1W340.Properties;
 using DeviceStub;
 using TcpTest.Model;
 using TcpTest.ZALDEREN;
@@ -46,12 +47,20 @@ namespace Tests
             string ip = segment + "121";
             DeviceModel device = App.Ui(() => ArryModel.GetDevice(Devices.D));
             string mac = device.MAC;
+            string csv = Path.Combine(App.Ui(() => Settings.Default.FilePath), ip + ".csv");
+            File.Delete(csv);
+            // The row of a listed address that begins with the moved one.
+            DataGridViewRow other = new DataGridViewRow();
+            App.Ui(delegate { other.CreateCells(App.Main.gvtest.rowUnitView1, "", Devices.D + "1", "B0"); ArryModel.gvrows.Add(Devices.D + "1:B0", other); });
             try
             {
+                Assert.True(App.WaitFor(() => device.Isloadwrite, 30000), "no CSV of " + Devices.D);
                 App.Ui(() => App.Main.treeView1.SelectedNode = App.Main.treeView1.Nodes[0].Nodes[Devices.D]);
                 CommunicationSet form = Ui.Open<CommunicationSet>("修改设备IPToolStripMenuItem", "CommunicationSet");
                 Assert.Equal(Devices.D, App.Ui(() => form.cboips.Text));
                 Ui.Idle();
+                // A host address change just before has reset the device and ended its connection.
+                Assert.True(IpDAL.UpdateHostAddress(device, device.HostAddress));
                 App.Ui(() => Ui.Find<TextBox>(form, "txtip").Text = ip);
                 Assert.Equal("Successfully modified", Ui.Press(() => Ui.Find<Button>(form, "btnSave").PerformClick()));
                 Assert.True(App.WaitFor(() => form.IsDisposed, 5000));
@@ -70,13 +79,19 @@ namespace Tests
                     Assert.Equal(ip, App.Main.tsmcurr.DropDownItems[ip].Text);
                     Assert.Equal(ip, ArryModel.gvrows[ip + ":F0-2"].Cells[1].Value);
                     Assert.False(ArryModel.gvrows.Keys.Any(k => k.StartsWith(Devices.D + ":")));
+                    Assert.Same(other, ArryModel.gvrows[Devices.D + "1:B0"]);
+                    Assert.Equal(Devices.D + "1", other.Cells[1].Value);
                 });
                 Assert.Equal(ip, Address(mac).Attributes["IP"].Value);
                 Devices.Server.SetValue(Devices.D, 0, 27);
                 Devices.Shows(ip, "F0-1", 3, "27.00C");
+                // The new address's CSV begins with its section header and row 1.
+                Assert.True(App.WaitFor(() => File.Exists(csv) && App.Lines(csv).Length > 4, 30000), "no row in " + csv);
+                Assert.Equal(new[] { "NO,time,F0-1,F0-2,B0,", "1" }, new[] { App.Lines(csv)[3], App.Lines(csv)[4].Split(',')[0] });
             }
             finally
             {
+                App.Ui(() => ArryModel.gvrows.Remove(Devices.D + "1:B0"));
                 Devices.Server.SetValue(Devices.D, 0, 26.25);
                 Ui.Pause();
                 if (device.Ip == ip)
@@ -96,11 +111,11 @@ namespace Tests
             string gateway = b.Gateway, host = d.Host, netmask = b.Netmask;
             try
             {
-                Change("修改设备网关ToolStripMenuItem", "ModifyGateway", Devices.B, gateway, Devices.Net + "254", m => m.Wangguan);
+                Change("修改设备网关ToolStripMenuItem", "ModifyGateway", Devices.B, gateway, m => m.Wangguan, Devices.Net + "253", Devices.Net + "254");
                 Assert.Equal(Devices.Net + "254", b.Gateway);
-                Change("修改主机ToolStripMenuItem", "ModifyHostAddress", Devices.D, host, Devices.Net + "1", m => m.HostAddress);
+                Change("修改主机ToolStripMenuItem", "ModifyHostAddress", Devices.D, host, m => m.HostAddress, Devices.Net + "1");
                 Assert.Equal(Devices.Net + "1", d.Host);
-                Change("修改子网页码ToolStripMenuItem", "UpdateNetmask", Devices.B, netmask, "255.255.0.0", m => m.Netmask);
+                Change("修改子网页码ToolStripMenuItem", "UpdateNetmask", Devices.B, netmask, m => m.Netmask, "255.255.0.0");
                 Assert.Equal("255.255.0.0", b.Netmask);
             }
             finally
@@ -365,7 +380,7 @@ namespace Tests
         // ---- steps a user takes ----
 
         /// <summary>Changes one setting with its form and reads it back from the device on a new connection.</summary>
-        private static void Change(string menu, string name, string ip, string current, string value, Func<DeviceModel, string> read)
+        private static void Change(string menu, string name, string ip, string current, Func<DeviceModel, string> read, params string[] values)
         {
             DeviceSettingForm form = Ui.Open<DeviceSettingForm>(menu, name);
             try
@@ -373,14 +388,18 @@ namespace Tests
                 App.Ui(() => form.cboips.SelectedItem = ip);
                 Assert.Equal(current, App.Ui(() => form.lblCurrent.Text));
                 Ui.Idle();
-                App.Ui(() => form.txtValue.Text = value);
-                Assert.Equal("Successfully modified", Ui.Press(() => form.btnSave.PerformClick()));
-                Assert.Equal(value, App.Ui(() => form.lblCurrent.Text));
+                // A value after the first is sent from the same form, after the device's reset.
+                foreach (string value in values)
+                {
+                    App.Ui(() => form.txtValue.Text = value);
+                    Assert.Equal("Successfully modified", Ui.Press(() => form.btnSave.PerformClick()));
+                    Assert.Equal(value, App.Ui(() => form.lblCurrent.Text));
+                }
                 // The device has reset and closed the connection; a search reads it this way.
                 Assert.True(AddDevice.CkeckSocket(ip));
                 DeviceModel device = new DeviceModel(ip, 5200);
                 IpDAL.getAllVersion(device);
-                Assert.Equal(value, read(device).Trim());
+                Assert.Equal(values.Last(), read(device).Trim());
             }
             finally
             {

@@ -44,6 +44,10 @@ namespace Tests
             Devices.Shows(Devices.B, "B0", 3, "25.50C");
             Devices.Shows(Devices.B, "H0", 3, "22.50C");
             Assert.InRange(double.Parse(Devices.Cell(Devices.B, "H0", 7)), 44.97, 45.03);
+            // The DS18B20 after the SH10 has no humidity of its own, and its curve moves on as the SH10's does.
+            Assert.Equal("", Devices.Cell(Devices.B, "B0", 7));
+            string b0 = App.Ui(() => ArryModel.GetDevice(Devices.B).Tantoulist.Single(t => t.Tantouname == "B0").TantouId);
+            Assert.True(App.WaitFor(() => SettingsUi.Series(Devices.B, b0).Points.Select(p => p.X).Distinct().Count() > 1, 30000), "B0's curve stays at one X");
             Devices.Server.SetValue(Devices.B, 1, 30, 60);
             try
             {

@@ -39,6 +39,7 @@ namespace Tests
                     Assert.False(Settings.Default.LogModel);
                 });
                 // Without the log windows the readings are still written to the device's file, row by row.
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(csv), 30000), "no CSV of " + Devices.B);
                 long size = new FileInfo(csv).Length;
                 Assert.True(SpinWait.SpinUntil(() => new FileInfo(csv).Length > size, 30000), "CSV not written without the log module");
                 Assert.Matches(@"^\d+,\d{4}-", App.Lines(csv).Last());
