@@ -28,10 +28,15 @@ namespace Tests
         {
             get
             {
+                bool start;
                 lock (typeof(App))
                 {
-                    if (main == null) Start();
+                    start = main == null;
+                    if (start) Start();
                 }
+                // First, as a user does, the search form shown at the start finds the devices (under
+                // Xvfb an MDI child opened while it is still up does not close).
+                if (start) Devices.Found();
                 return main;
             }
         }
