@@ -87,7 +87,8 @@ namespace Tests
                 Devices.Shows(ip, "F0-1", 3, "27.00C");
                 // The new address's CSV begins with its section header and row 1.
                 Assert.True(App.WaitFor(() => File.Exists(csv) && App.Lines(csv).Length > 4, 30000), "no row in " + csv);
-                Assert.Equal(new[] { "NO,time,F0-1,F0-2,B0,", "1" }, new[] { App.Lines(csv)[3], App.Lines(csv)[4].Split(',')[0] });
+                string[] lines = App.Lines(csv);
+                Assert.Equal(new[] { "NO,time,F0-1,F0-2,B0,", "1" }, new[] { lines[3], lines[4].Split(',')[0] });
             }
             finally
             {

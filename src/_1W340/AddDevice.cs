@@ -61,6 +61,18 @@ namespace _1W340
             }
         }
 
+        /// <summary>
+        /// Reconnects when DBHerpal.sockets holds no connected socket for ip: a device reset after
+        /// a configuration change ends the stored connection.
+        /// </summary>
+        public static void Reconnect(string ip)
+        {
+            if (!DBHerpal.sockets.ContainsKey(ip) || !DBHerpal.sockets[ip].Connected)
+            {
+                CkeckSocket(ip);
+            }
+        }
+
         private void btnAdd_Click(object sender, EventArgs e)
         {
             string ip = txtip.Text.Trim();

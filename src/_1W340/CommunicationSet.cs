@@ -270,11 +270,7 @@ namespace _1W340
                 else
                 {
                     TcpTest.Model.DeviceModel deviceModel = TcpTest.ZALDEREN.IpDAL.GetDeviceModelByIp(cboips.Text);
-                    // A change just before may have reset the device and ended the stored connection.
-                    if (!TcpTest.ZALDEREN.DBHerpal.sockets.ContainsKey(deviceModel.Ip) || !TcpTest.ZALDEREN.DBHerpal.sockets[deviceModel.Ip].Connected)
-                    {
-                        AddDevice.CkeckSocket(deviceModel.Ip);
-                    }
+                    AddDevice.Reconnect(deviceModel.Ip);
                     bool b = TcpTest.ZALDEREN.IpDAL.UpdateIp(deviceModel, txtip.Text);
                     if (b == true)
                     {

@@ -106,11 +106,7 @@ namespace _1W340
             bool ok = false;
             try
             {
-                // A change just before may have reset the device and ended the stored connection.
-                if (!DBHerpal.sockets.ContainsKey(device.Ip) || !DBHerpal.sockets[device.Ip].Connected)
-                {
-                    AddDevice.CkeckSocket(device.Ip);
-                }
+                AddDevice.Reconnect(device.Ip);
                 ok = SendValue(device, value);
             }
             catch (Exception)
