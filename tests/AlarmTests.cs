@@ -43,6 +43,8 @@ namespace Tests
                 string said = App.Ui(() => App.Main.tbxmessage.Text.Substring(start));
                 Assert.Contains(Devices.B + ": Device sounds an alarm", said);
                 Assert.DoesNotContain(Devices.D + ": Device sounds", said);
+                // The poll of the other device, with no probe past a limit, leaves the sound on.
+                Assert.False(App.WaitFor(() => !Playing(), 6000), "sound stopped by " + Devices.D + "'s poll");
 
                 // Stop between two polls, as a poll already running still raises its alarm.
                 Assert.True(App.WaitFor(() => !App.Main.thread.IsAlive && Playing() && App.Main.btnStop.Enabled && Stop(), 20000));

@@ -220,6 +220,14 @@ namespace Tests
             string ds = App.Ui(() => ArryModel.GetDevice(Devices.B).Tantoulist.Single(t => t.TantouType == "DS18B20").TantouId);
             try
             {
+                // A rename whose saving fails (Address.xml gone) leaves the names as they were.
+                string named = App.Ui(() => ArryModel.GetDevice(Devices.D).DeviceName);
+                File.Delete(MainForm.xmlurl);
+                Assert.Contains("System Error", Rename(Devices.D, "8", "Freezer"));
+                File.WriteAllBytes(MainForm.xmlurl, address);
+                TantouModel f8 = App.Ui(() => ArryModel.GetProbe(Devices.D, "8"));
+                Assert.True(App.WaitFor(() => ArryModel.GetDevice(Devices.D).DeviceName == named && f8.Tantouname == "F0-2" && f8.ProbeUserName == null, 5000),
+                    App.Ui(() => ArryModel.GetDevice(Devices.D).DeviceName + "/" + f8.Tantouname + "/" + f8.ProbeUserName));
                 Assert.Null(Rename(Devices.D, null, "Lab"));
                 // The channel-2 FM75 probe F0-2, and a probe of a device with an SH10 probe (two
                 // log columns per probe).

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using _1W340;
 using _1W340.Properties;
 using DeviceStub;
@@ -49,14 +50,19 @@ namespace Tests
             string b0 = App.Ui(() => ArryModel.GetDevice(Devices.B).Tantoulist.Single(t => t.Tantouname == "B0").TantouId);
             Assert.True(App.WaitFor(() => SettingsUi.Series(Devices.B, b0).Points.Select(p => p.X).Distinct().Count() > 1, 30000), "B0's curve stays at one X");
             Devices.Server.SetValue(Devices.B, 1, 30, 60);
+            bool offUi = false;
+            DataGridViewCellEventHandler written = (s, e) => offUi |= App.Main.InvokeRequired;
+            App.Ui(() => App.Main.gvtest.rowUnitView1.CellValueChanged += written);
             try
             {
                 App.Ui(() => Settings.Default.Units = false);
                 Devices.Shows(Devices.B, "H0", 3, "86.00F");
                 Assert.InRange(double.Parse(Devices.Cell(Devices.B, "H0", 7)), 59.97, 60.03);
+                Assert.False(offUi, "the polling thread wrote the table's cells");
             }
             finally
             {
+                App.Ui(() => App.Main.gvtest.rowUnitView1.CellValueChanged -= written);
                 App.Ui(() => Settings.Default.Units = true);
                 Devices.Server.SetValue(Devices.B, 1, 22.5, 45);
             }

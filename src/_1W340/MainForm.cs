@@ -838,7 +838,8 @@ namespace _1W340
             if (_1W340.Properties.Settings.Default.SoundFunction)//声音报警
             {
                 // The sound plays while any limit is exceeded and is stopped on the first poll
-                // where none is, so the alarm lasts as long as the condition.
+                // where no device has a probe past its limits, so the alarm lasts as long as the
+                // condition.
                 if (msg != "Send alarm" + "\n" + "Device:" + device.Ip + "\n")
                 {
                     axWindowsMediaPlayer1.URL = _1W340.Properties.Settings.Default.SoundPath;//音乐路径
@@ -847,7 +848,7 @@ namespace _1W340
                     isplay = true;
                     tbxmessage.AppendText(device.Ip + ": Device sounds an alarm" + "\n");
                 }
-                else
+                else if (ArryModel.devicelist.TrueForAll(d => sendmsg(d) == "Send alarm" + "\n" + "Device:" + d.Ip + "\n"))
                 {
                     isplay = false;
                     axWindowsMediaPlayer1.Ctlcontrols.stop();
@@ -1153,8 +1154,9 @@ namespace _1W340
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                setvalue(device.Ip, ex.Message);
             }
         }
         public void Changtongji(DataGridView gv, Object[] o)
@@ -1519,7 +1521,7 @@ namespace _1W340
                             // after one sample, a new reading of 23.00 and n = 2, this gives 20 +
                             // 3/2 = 21.50.
                             x.Avgtem = ((x.Tem - x.Avgtem) / x.Avgcount) + x.Avgtem;
-                            strs[o] = (x.Tantouname);
+                            strs[o] = x.ProbeUserName == null ? x.Tantouname : x.ProbeUserName;
                             o++;
                             strs[o] = (32 + x.Tem * canshu).ToString("F2") + "F";
                             o++;
@@ -2347,7 +2349,6 @@ namespace _1W340
         public void btnopen_onclick(object sender, EventArgs e)
         {
             RadioButton colse = (RadioButton)sender;
-            bool btn_isclose = colse.Checked;
             DeviceModel device = IpDAL.GetDeviceModelByIp(colse.Tag.ToString());
             bool iscurE = false;
             // Polling is paused and the running poll aborted, so the relay command does not share
@@ -2393,8 +2394,9 @@ namespace _1W340
                 }
                 else
                 {
-                    // On failure or cancel, the radio goes back to the state it had at click time.
-                    colse.Checked = btn_isclose;
+                    // On failure or cancel, the radios go back to the relay's state (the clicked
+                    // radio is already checked when Click is raised).
+                    ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
                     if (_1W340.Properties.Settings.Default.Language)
                     {
                         MessageBox.Show("open fail");
@@ -2408,7 +2410,7 @@ namespace _1W340
             else
             {
 
-                colse.Checked = btn_isclose;
+                ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
             }
             // Polling resumes only if it was running before the click.
             if (iscurE == true)
@@ -2419,7 +2421,6 @@ namespace _1W340
         private void btncolse_onclick(object sender, EventArgs e)
         {
             RadioButton colse = (RadioButton)sender;
-            bool btn_isclose = colse.Checked;
             DeviceModel device = IpDAL.GetDeviceModelByIp(colse.Tag.ToString());
             bool iscurE = false;
             if (RealTempTimer.Enabled == true)
@@ -2463,7 +2464,7 @@ namespace _1W340
                 }
                 else
                 {
-                    colse.Checked = btn_isclose;
+                    ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
                     if (_1W340.Properties.Settings.Default.Language)
                     {
                         MessageBox.Show("colse fail");
@@ -2477,7 +2478,7 @@ namespace _1W340
             else
             {
 
-                colse.Checked = btn_isclose;
+                ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
             }
             if (iscurE == true)
             {
@@ -2761,7 +2762,7 @@ namespace _1W340
                     {
                         if (_1W340.Properties.Settings.Default.IsOneForm)
                         {
-                            SetDeviceoffText(device);
+                            this.Invoke((MethodInvoker)delegate { SetDeviceoffText(device); });
                         }
                     }
                     settext text = new settext(setvalue);
@@ -2785,11 +2786,11 @@ namespace _1W340
                         {
                             if (_1W340.Properties.Settings.Default.IsOneForm)
                             {
-                                ReadTempChangColor(device);
+                                this.Invoke((MethodInvoker)delegate { ReadTempChangColor(device); });
                             }
                             if (_1W340.Properties.Settings.Default.IsOneForm)
                             {
-                                BindRealTemp(device);
+                                this.Invoke((MethodInvoker)delegate { BindRealTemp(device); });
                             }
                             else
                             {
@@ -2837,7 +2838,7 @@ namespace _1W340
             catch (Exception ex)
             {
                 settext text = new settext(setvalue);
-                this.Invoke(text, new Object[] { device.Ip, ex.Message });
+                this.Invoke(text, new Object[] { device == null ? "" : device.Ip, ex.Message });
 
                 deviceindex += 1;
             }
@@ -3071,6 +3072,10 @@ namespace _1W340
                                 for (int i = 0; i < tchart.SeriesCount; i++)
                                 {
                                     tchart.Series(i).Clear();
+                                }
+                                for (int i = 0; tchart1 != null && i < tchart1.SeriesCount; i++)
+                                {
+                                    tchart1.Series(i).Clear();
                                 }
                                 isclearcure = true;
                             }
@@ -4191,9 +4196,11 @@ namespace _1W340
             }
             DeviceModel device = null;
             TantouModel tantou = null;
+            string oldname = null;
             if (e.Node.Level == 1)
             {
                 device = ArryModel.GetDevice(e.Node.Name);
+                oldname = device.DeviceName;
                 device.DeviceName = e.Label;
             }
             else
@@ -4201,6 +4208,7 @@ namespace _1W340
                 TreeNode n = e.Node.Parent;
                 device = ArryModel.GetDevice(n.Name);
                 tantou = ArryModel.GetProbe(n.Name, e.Node.Name);
+                oldname = tantou.ProbeUserName;
                 tantou.ProbeUserName = e.Label;
             }
             try
@@ -4235,16 +4243,16 @@ namespace _1W340
                 {
                     MessageBox.Show("System Error! Modification failed");
                 }
-                // On failure the edit is cancelled and the model name is restored from the node's
-                // unchanged text.
+                // On failure the edit is cancelled and the edited name (the device's, or the
+                // probe's user name) is restored to what it was before the edit.
                 e.CancelEdit = true;
-                if (device != null)
+                if (device != null && tantou == null)
                 {
-                    device.DeviceName = e.Node.Text;
+                    device.DeviceName = oldname;
                 }
                 if (tantou != null)
                 {
-                    tantou.Tantouname = e.Node.Text;
+                    tantou.ProbeUserName = oldname;
                 }
             }
             #endregion
