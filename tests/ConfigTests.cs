@@ -269,13 +269,14 @@ namespace Tests
         public void ProbesOfEachDeviceAreListedAndCalibrationsLcdAndRelayReachTheDeviceAndTheReadings()
         {
             Devices.Found();
-            // Two more devices: a thermocouple one, and one whose SH10 and FM75 probes share bit 0.
-            string e = Devices.Net + "5", c = Devices.Net + "6";
+            // Three more devices: one without probes, a thermocouple one, and one whose SH10 and
+            // FM75 probes share bit 0.
+            string n = Devices.Net + "4", e = Devices.Net + "5", c = Devices.Net + "6";
             DeviceServer more = new DeviceServer();
-            more.Start(e + ":E:max6675=100", c + ":C:fm75=30,sh10=20/50");
+            more.Start(n + ":C", e + ":E:max6675=100", c + ":C:fm75=30,sh10=20/50");
             try
             {
-                Ui.Search(Devices.B, c, 4);
+                Ui.Search(Devices.B, c, 5);
                 Form form = Ui.Open<Form>("测试ToolStripMenuItem", "TestSensor");
                 try
                 {
@@ -289,6 +290,8 @@ namespace Tests
                     Assert.Equal("Succeed", Set(form, "tabPage2", "TestTbtnSave", "TestTtbJZ", "2"));
                     Assert.Equal("Succeed", Set(form, "tabPage1", "rbtinput1", null, null));
                     Assert.Equal(1, Devices.Server.GetRelay(Devices.B));
+                    // The relay went on; the input's radios (rbtrelay) still show input 0.
+                    Assert.True(App.Ui(() => Ui.Find<RadioButton>(form, "rbtinput1").Checked && Ui.Find<RadioButton>(form, "rbtrelay1").Checked));
                     Assert.Equal("Succeed", Set(form, "tabPage1", "rbtinput0", null, null));
                     Assert.Equal(0, Devices.Server.GetRelay(Devices.B));
 
@@ -310,8 +313,11 @@ namespace Tests
                     Assert.Equal("H0", App.Ui(() => Ui.Find<Label>(form, "lblSHProbeName").Text));
                     Assert.Equal("Succeed!", Set(form, "tabPage4", "button2", "txttempcalib", "1", "txthumcalib", "2"));
 
+                    Pick(form, n);
+                    Assert.Empty(App.Ui(() => Items(form, "cbokongzhi")));
                     Pick(form, e);
                     Assert.Equal(new[] { "0" }, App.Ui(() => Items(form, "cboMax6675ID")));
+                    Assert.False(App.Ui(() => Ui.Find<Button>(form, "btnFMset").Enabled));
                     Assert.Equal("Success", Set(form, "tabPage6", "button4", "txtMax6675Calibration", "-4"));
                 }
                 finally
@@ -336,7 +342,7 @@ namespace Tests
                     Assert.InRange(double.Parse(Devices.Cell(c, "H0", 7)), 51.97, 52.03);
                     Devices.Shows(c, "F0-1", 3, "30.00C");
                     Devices.Shows(e, "TH0", 3, "96.00C");
-                    if (i == 0) Ui.Search(Devices.B, c, 4);
+                    if (i == 0) Ui.Search(Devices.B, c, 5);
                 }
                 App.Ui(delegate
                 {

@@ -244,10 +244,13 @@ namespace _1W340
                 // c keeps the Celsius button image and f keeps the Fahrenheit one.
                 c = rbUnits2.Image;
                 f = rbUnits1.Image;
-                // If the icon file is missing this throws, and the catch skips everything after it
-                // in the block, so devices are not listed and the email, sound, humidity and
-                // autostart controls keep their designer defaults.
-                Icon = new System.Drawing.Icon(Application.StartupPath + "/rding.ico");
+                // A missing icon file keeps the designer's icon; the rest still loads.
+                try
+                {
+                    Icon = new System.Drawing.Icon(Application.StartupPath + "/rding.ico");
+                }
+                catch (Exception)
+                { }
                 BindDevices();
                
                 // These CheckedChanged handlers save immediately, so loading the stored values
@@ -424,7 +427,6 @@ namespace _1W340
                     // The path is quoted so an executable path containing spaces starts as one
                     // command. ProductName is the value name that the delete branch removes.
                     rk2.SetValue(Application.ProductName, "\"" + FilePath + "\"");
-                    rk.Close();
                 }
                 catch { }
             }
@@ -437,6 +439,7 @@ namespace _1W340
                 catch (Exception)
                 { }
             }
+            rk2.Close();
         }
         #endregion
 
@@ -710,6 +713,7 @@ namespace _1W340
                 else
                 {
                     button2.Enabled = false;
+                    return;
                 }
                 //第一个参数
                 if (tamodel.AlarmValue == null && tamodel.DelayValue == null)
@@ -771,6 +775,7 @@ namespace _1W340
                 else
                 {
                     button2.Enabled = false;
+                    return;
                 }
                 #endregion
 

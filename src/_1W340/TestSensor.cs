@@ -295,7 +295,10 @@ namespace _1W340
                             // be set on any of them.
                             cbokongzhi.Items.Add(t.TantouId);
                         }
-                        cbokongzhi.SelectedIndex = 0;
+                        if (cbokongzhi.Items.Count > 0)
+                        {
+                            cbokongzhi.SelectedIndex = 0;
+                        }
                         break;
                     }
                 }
@@ -686,7 +689,7 @@ namespace _1W340
                 // The stored status is updated only after Channljidianstate reports success; both
                 // radio pairs are then redrawn from the model. Setting Checked from code does not
                 // raise Click, so this redraw sends no further command.
-                device.InPutStatus = 0;
+                device.InRelayStatus = 0;
                 if (device.InPutStatus == 1)
                 {
                     rbtrelay2.Checked = true;
@@ -735,7 +738,7 @@ namespace _1W340
                 }
                 // As in rbtinput0_Click, the model changes only on success, and redrawing the
                 // radios from code does not raise Click again.
-                device.InPutStatus = 1;
+                device.InRelayStatus = 1;
                 if (device.InPutStatus == 1)
                 {
                     rbtrelay2.Checked = true;
@@ -1443,7 +1446,7 @@ namespace _1W340
             }
             else
             {
-                button2.Enabled = true;
+                button2.Enabled = false;
             }
         }
 
@@ -1653,7 +1656,8 @@ namespace _1W340
                 if (tantou != null)
                 {
                     button4.Enabled = true;
-                    btnFMset.Enabled = true;
+                    // A device with Max6675 probes lists no FM75 probe for the FM75 button.
+                    btnFMset.Enabled = false;
                     lblAlias.Text = tantou.Tantouname;
                     lblMax6675Name.Text = tantou.ProbeUserName;
                     // Readings outside 0..1024 show "error". With the Units setting off, 100 C

@@ -56,11 +56,11 @@ namespace Garvoria.LanguageLibrary
                 System.Windows.Forms.MenuStrip menustrip1 = (System.Windows.Forms.MenuStrip)control;
                 if (menustrip1.Items.Count > 0)
                 {
-                    // The same cast rule applies to main-menu items; the explicit casts pick the
-                    // ToolStripMenuItem overload of AppLang.
-                    foreach (ToolStripMenuItem item in menustrip1.Items)
+                    // A separator, combo box or text box item is passed as null, which the
+                    // ToolStripMenuItem overload of AppLang skips.
+                    foreach (ToolStripItem item in menustrip1.Items)
                     {
-                        AppLang(item, resources);
+                        AppLang(item as ToolStripMenuItem, resources);
                     }
                 }
             }
@@ -90,9 +90,9 @@ namespace Garvoria.LanguageLibrary
                 resources.ApplyResources(item, item.Name);
                 if (item.DropDownItems.Count > 0)
                 {
-                    foreach (ToolStripMenuItem item1 in item.DropDownItems)
+                    foreach (ToolStripItem item1 in item.DropDownItems)
                     {
-                        AppLang(item1, resources);
+                        AppLang(item1 as ToolStripMenuItem, resources);
                     }
                 }
             }

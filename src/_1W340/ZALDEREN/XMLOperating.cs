@@ -474,6 +474,7 @@ namespace _1W340.ZALDEREN
                 {
                     address = xmldoc.CreateElement("address");
                     address.SetAttribute("value", device.Ip);
+                    address.SetAttribute("IP", device.Ip);
                     foreach (TantouModel tantou in device.Tantoulist)
                     {
                         if (tantou != null)
