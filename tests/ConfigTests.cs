@@ -55,6 +55,8 @@ namespace Tests
             try
             {
                 Assert.True(App.WaitFor(() => device.Isloadwrite, 30000), "no CSV of " + Devices.D);
+                // A device with a name, shown in its menu entries with the address.
+                App.Ui(delegate { device.DeviceName = "Lab"; App.Main.UpdateToolStrip(device); });
                 App.Ui(() => App.Main.treeView1.SelectedNode = App.Main.treeView1.Nodes[0].Nodes[Devices.D]);
                 CommunicationSet form = Ui.Open<CommunicationSet>("修改设备IPToolStripMenuItem", "CommunicationSet");
                 Assert.Equal(Devices.D, App.Ui(() => form.cboips.Text));
@@ -71,12 +73,12 @@ namespace Tests
                     Assert.Same(device, ArryModel.GetDevice(ip));
                     TreeNodeCollection nodes = App.Main.treeView1.Nodes[0].Nodes;
                     Assert.Equal(2, nodes.Count);
-                    Assert.Equal(ip, nodes[ip].Text);
+                    Assert.Equal("Lab", nodes[ip].Text);
                     Assert.Equal(3, nodes[ip].Nodes.Count);
-                    Assert.Equal(ip + " Log", LogForm.loglist.Single(f => f.Name == ip).Text);
-                    Assert.Equal(ip + " Curve", LogForm.curlist.Single(f => f.Name == ip).Text);
-                    Assert.Equal(ip, App.Main.tsmlogin.DropDownItems[ip].Text);
-                    Assert.Equal(ip, App.Main.tsmcurr.DropDownItems[ip].Text);
+                    Assert.Equal("Lab(" + ip + ") Log", LogForm.loglist.Single(f => f.Name == ip).Text);
+                    Assert.Equal("Lab(" + ip + ") Curve", LogForm.curlist.Single(f => f.Name == ip).Text);
+                    Assert.Equal("Lab(" + ip + ")", App.Main.tsmlogin.DropDownItems[ip].Text);
+                    Assert.Equal("Lab(" + ip + ")", App.Main.tsmcurr.DropDownItems[ip].Text);
                     Assert.Equal(ip, ArryModel.gvrows[ip + ":F0-2"].Cells[1].Value);
                     Assert.False(ArryModel.gvrows.Keys.Any(k => k.StartsWith(Devices.D + ":")));
                     Assert.Same(other, ArryModel.gvrows[Devices.D + "1:B0"]);

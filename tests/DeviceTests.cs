@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Windows.Forms;
 using _1W340;
 using _1W340.Properties;
 using DeviceStub;
@@ -15,6 +17,18 @@ namespace Tests
         public void SearchFindsBothDevicesWithTheirProbesTreeWindowsAndMenus()
         {
             Devices.Found();
+            // A scan paused and stopped, then one of a range crossing octets: the last address of
+            // the /24 before the devices' (126.255.255.255) up to D, five addresses.
+            byte[] a = IPAddress.Parse(Devices.Net + "0").GetAddressBytes();
+            uint before = ((uint)a[0] << 16 | (uint)a[1] << 8 | a[2]) - 1;
+            App.Ui(delegate
+            {
+                Devices.Search(Devices.B, Devices.D);
+                ((Button)App.Main.selectDevice.Controls.Find("button3", true)[0]).PerformClick();
+                ((Button)App.Main.selectDevice.Controls.Find("button2", true)[0]).PerformClick();
+            });
+            Ui.Search((before >> 16) + "." + (before >> 8 & 255) + "." + (before & 255) + ".255", Devices.D, 2);
+            Assert.Equal(5, App.Ui(() => ((ProgressBar)App.Main.selectDevice.Controls.Find("pbar", true)[0]).Maximum));
             App.Ui(delegate
             {
                 DeviceModel b = ArryModel.GetDevice(Devices.B), d = ArryModel.GetDevice(Devices.D);

@@ -163,6 +163,7 @@ namespace _1W340
                 else
                     MessageBox.Show("IP已经占用");
             }
+            clientSocket.Close();
             return flag;
         }
         private long IPToLong(string ip)
@@ -281,8 +282,9 @@ namespace _1W340
                         try
                         {
                             // The connection dictionary is keyed by trimmed address. The old entry
-                            // is removed before the new one is added. Add throws if the new key
-                            // already exists, which lands in the catch below.
+                            // is closed and removed before the new one is added. Add throws if the
+                            // new key already exists, which lands in the catch below.
+                            TcpTest.ZALDEREN.DBHerpal.sockets[cboips.Text.Trim()].Close();
                             TcpTest.ZALDEREN.DBHerpal.sockets.Remove(cboips.Text.Trim());
                             Socket clientsocket = TcpTest.ZALDEREN.DBHerpal.GetSocket(txtip.Text, 5200);
                             TcpTest.ZALDEREN.DBHerpal.sockets.Add(txtip.Text.Trim(), clientsocket);
@@ -436,9 +438,9 @@ namespace _1W340
         {
             for (int i = 0; i < tools.Count; i++)
             {
-                // Items are matched on their displayed text, so only an item whose text is exactly
-                // the old address is found.
-                if (tools[i].Text == oldip)
+                // Items are matched on their Name, the address, as their text may hold the device
+                // name as well.
+                if (tools[i].Name == oldip)
                 {
                     if (device.DeviceName == null)
                     {

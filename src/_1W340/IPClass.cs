@@ -101,7 +101,8 @@ namespace _1W340
                 string[] ipEnd = strIPEnd.Split('.');
                 // Split assumes dotted IPv4; TryParse also accepts forms such as "10.1" whose
                 // split has fewer than four parts, which would throw here.
-                if (int.Parse(ipStart[0]) > int.Parse(ipEnd[0]) || int.Parse(ipStart[1]) > int.Parse(ipEnd[1]) || int.Parse(ipStart[2]) > int.Parse(ipEnd[2]) || int.Parse(ipStart[3]) > int.Parse(ipEnd[3]))
+                if (int.Parse(ipStart[0]) * 16777216L + int.Parse(ipStart[1]) * 65536 + int.Parse(ipStart[2]) * 256 + int.Parse(ipStart[3])
+                    > int.Parse(ipEnd[0]) * 16777216L + int.Parse(ipEnd[1]) * 65536 + int.Parse(ipEnd[2]) * 256 + int.Parse(ipEnd[3]))
                 {
                     return -1;
                 }
@@ -141,11 +142,11 @@ namespace _1W340
             //循环计算搜索IP区域内的每一个IP地址  
             for (int i = ipFieldStart_1; i <= ipFieldStop_1; i++)
             {
-                for (int j = ipFieldStart_2; j <= ipFieldStop_2; j++)
+                for (int j = i > ipFieldStart_1 ? 0 : ipFieldStart_2; j <= (i < ipFieldStop_1 ? 255 : ipFieldStop_2); j++)
                 {
-                    for (int k = ipFieldStart_3; k <= ipFieldStop_3; k++)
+                    for (int k = i > ipFieldStart_1 || j > ipFieldStart_2 ? 0 : ipFieldStart_3; k <= (i < ipFieldStop_1 || j < ipFieldStop_2 ? 255 : ipFieldStop_3); k++)
                     {
-                        for (int m = ipFieldStart_4; m <= ipFieldStop_4; m++)
+                        for (int m = i > ipFieldStart_1 || j > ipFieldStart_2 || k > ipFieldStart_3 ? 0 : ipFieldStart_4; m <= (i < ipFieldStop_1 || j < ipFieldStop_2 || k < ipFieldStop_3 ? 255 : ipFieldStop_4); m++)
                         {
                             try
                             {
@@ -155,8 +156,7 @@ namespace _1W340
                                 Socket tcpSend = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                                 IAsyncResult asyncResult = tcpSend.BeginConnect(iep, null, tcpSend);
                                 // Waits at most 500 ms per address, so a /24 of silent hosts takes
-                                // about two minutes; sockets that do not connect in time are never
-                                // closed here.
+                                // about two minutes.
                                 asyncResult.AsyncWaitHandle.WaitOne(500, true);
                                 if (tcpSend.Connected)
                                 {
@@ -164,8 +164,8 @@ namespace _1W340
                                     deviceIP.Add(alreadySendIP);
                                     // Counted but never returned or read.
                                     i_tmp++;
-                                    tcpSend.Close();
                                 }
+                                tcpSend.Close();
                             }
                             catch (Exception ex)
                             {
@@ -179,7 +179,7 @@ namespace _1W340
         }
 
         /// <summary>
-        /// Same box-shaped scan as the overload above, but also advances a progress bar once per
+        /// Same scan as the overload above, but also advances a progress bar once per
         /// address up to num steps and retries a slow connect.
         /// </summary>
         public static ArrayList Find_Device_IP(string beginSearchIP, string endSearchIP, int port, int num, ProgressBar pbar)
@@ -206,11 +206,11 @@ namespace _1W340
             //循环计算搜索IP区域内的每一个IP地址  
             for (int i = ipFieldStart_1; i <= ipFieldStop_1; i++)
             {
-                for (int j = ipFieldStart_2; j <= ipFieldStop_2; j++)
+                for (int j = i > ipFieldStart_1 ? 0 : ipFieldStart_2; j <= (i < ipFieldStop_1 ? 255 : ipFieldStop_2); j++)
                 {
-                    for (int k = ipFieldStart_3; k <= ipFieldStop_3; k++)
+                    for (int k = i > ipFieldStart_1 || j > ipFieldStart_2 ? 0 : ipFieldStart_3; k <= (i < ipFieldStop_1 || j < ipFieldStop_2 ? 255 : ipFieldStop_3); k++)
                     {
-                        for (int m = ipFieldStart_4; m <= ipFieldStop_4; m++)
+                        for (int m = i > ipFieldStart_1 || j > ipFieldStart_2 || k > ipFieldStart_3 ? 0 : ipFieldStart_4; m <= (i < ipFieldStop_1 || j < ipFieldStop_2 || k < ipFieldStop_3 ? 255 : ipFieldStop_4); m++)
                         {
                             // Runs on the caller's thread, so a UI-thread caller blocks for every
                             // sleep plus every connect wait.
@@ -264,6 +264,7 @@ namespace _1W340
                                         }
                                     }
                                 }
+                                tcpSend.Close();
                             }
                             catch (Exception ex)
                             {
@@ -302,10 +303,6 @@ namespace _1W340
                 //定义局部变量用于接收服务器传输的数据
                 refdata = new byte[tcpclient.ReceiveBufferSize];
                 ns.BeginRead(refdata, 0, refdata.Length, new AsyncCallback(ReadData), tcpclient);
-   
-                // Closes the client right after queuing the read, so ReadData can find the stream
-                // disposed; its exception is swallowed and banben keeps its previous value.
-                tcpclient.Close();
             }
 
             catch (Exception ex)
@@ -315,7 +312,7 @@ namespace _1W340
             }
         }
         /// <summary>
-        /// Stores the reply text in banben; any failure leaves banben unchanged.
+        /// Stores the reply text in banben, null if the read fails, and closes the client.
         /// </summary>
         public void ReadData(IAsyncResult iar)
         {
@@ -326,7 +323,9 @@ namespace _1W340
             }
             catch (Exception ex)
             {
+                banben = null;
             }
+            ((TcpClient)iar.AsyncState).Close();
         }
         public void SendCallBack(IAsyncResult iar)//发送数据时回调的方法
         {
@@ -370,7 +369,7 @@ namespace _1W340
             IPEndPoint ipe = new IPEndPoint(IPAddress.Parse(ip), 5200);
             IAsyncResult CSresult = serverSocket.BeginConnect(ipe, null, serverSocket);
             // Connected is checked after at most 3 s; an unreachable device returns "error"
-            // without throwing, but the unconnected socket is not closed.
+            // without throwing.
             CSresult.AsyncWaitHandle.WaitOne(3000, true);
             if (serverSocket.Connected == true)
             {
@@ -384,8 +383,7 @@ namespace _1W340
                 str = Encoding.ASCII.GetString(retData, 0, rec);
                 if (str.Contains("enter config state.") == false)
                 {
-                    // Returns without closing the socket when the device does not confirm config
-                    // mode.
+                    serverSocket.Close();
                     return redata;
                 }
 
@@ -394,10 +392,7 @@ namespace _1W340
                 serverSocket.Send(sedBytes1, sedBytes1.Length, SocketFlags.None);
                 Thread.Sleep(100);
                 rec = serverSocket.Receive(retData);
-                // Appends to the initial "error", so a successful result starts with "error"
-                // followed by the configuration text; callers must strip or test for that prefix
-                // rather than compare equality.
-                redata += Encoding.ASCII.GetString(retData, 0, rec);
+                redata = Encoding.ASCII.GetString(retData, 0, rec);
 
                 //发送退出命令
                 byte[] sedBytes2 = Encoding.Default.GetBytes("bye pcsensor!".ToCharArray());
@@ -412,6 +407,7 @@ namespace _1W340
             else//该Socket未建立连接
             {
                 redata = "error";
+                serverSocket.Close();
 
             }
             return redata;
@@ -432,10 +428,9 @@ namespace _1W340
                 int length = revData.Length;
                 int t = 0;
                 int z = 0;
-                // Stops while fewer than six bytes remain past i; a record that then runs past the
-                // buffer end throws IndexOutOfRangeException. For a 20-byte reply, records start
-                // at 4 and 12.
-                for (int i = 4; i < length - 5; i += 8)
+                // Stops while fewer than eight bytes remain past i, so a short trailer is not read
+                // as a record. For a 20-byte reply, records start at 4 and 12.
+                for (int i = 4; i < length - 7; i += 8)
                 {
                     int j=i;
                     t = j;
@@ -508,8 +503,8 @@ namespace _1W340
                     devicemodel.InPutStatus = revdata[4];
                     devicemodel.InRelayStatus = revdata[5];
                 }
-                tcpSend.Close();
             }
+            tcpSend.Close();
 
         }
         /// <summary>
@@ -539,7 +534,7 @@ namespace _1W340
                 int length = s;
                 int t = 0;
                 int z = 0;
-                for (int i = 4; i < length - 5; i += 8)
+                for (int i = 4; i < length - 7; i += 8)
                 {
                     int j = i;
                     t = j;
@@ -574,8 +569,8 @@ namespace _1W340
                     models.Add(model);
 
                 }
-                tcpSend.Close();
             }
+            tcpSend.Close();
             return models;
         }
 
@@ -585,14 +580,14 @@ namespace _1W340
             int totleVar = 0;
             string[] ia_start = tBIPStart.Trim().Split('.');
             string[] ia_end = tBIPEnd.Trim().Split('.');
-            int span_1 = int.Parse(ia_end[0]) - int.Parse(ia_start[0]) == 0 ? 1 : int.Parse(ia_end[0]) - int.Parse(ia_start[0]);
-            int span_2 = int.Parse(ia_end[1]) - int.Parse(ia_start[1]) == 0 ? 1 : int.Parse(ia_end[1]) - int.Parse(ia_start[1]);
-            int span_3 = int.Parse(ia_end[2]) - int.Parse(ia_start[2]) == 0 ? 1 : int.Parse(ia_end[2]) - int.Parse(ia_start[2]);
-            int span_4 = int.Parse(ia_end[3]) - int.Parse(ia_start[3]) == 0 ? 1 : int.Parse(ia_end[3]) - int.Parse(ia_start[3]);
+            int span_1 = int.Parse(ia_end[0]) - int.Parse(ia_start[0]);
+            int span_2 = int.Parse(ia_end[1]) - int.Parse(ia_start[1]);
+            int span_3 = int.Parse(ia_end[2]) - int.Parse(ia_start[2]);
+            int span_4 = int.Parse(ia_end[3]) - int.Parse(ia_start[3]);
 
 
 
-            totleVar = span_1 * span_2 * span_3 * span_4;
+            totleVar = span_1 * 16777216 + span_2 * 65536 + span_3 * 256 + span_4 + 1;
             return totleVar;
         }
     }

@@ -259,9 +259,9 @@ namespace _1W340
         /// <returns></returns>
         public int FindIPnum(string tBIPStart, string tBIPEnd)
         {
-            // Returns the product of the per-octet differences, with an equal octet counting as 1.
-            // Both strings need four dot-separated numbers, otherwise int.Parse or the array index
-            // throws.
+            // Returns the end address less the start address, both read as one number (0 for a
+            // single address). Both strings need four dot-separated numbers, otherwise int.Parse
+            // or the array index throws.
             int num = 0;
             //分割开始IP
             string[] array1;
@@ -271,12 +271,12 @@ namespace _1W340
             array2 = tBIPEnd.Trim().Split('.');
             //横向IP计数
 
-            int rankNum = (int.Parse(array2[0]) - int.Parse(array1[0]) == 0 ? 1 : int.Parse(array2[0]) - int.Parse(array1[0]));
-            int rankNum2 = (int.Parse(array2[1]) - int.Parse(array1[1]) == 0 ? 1 : int.Parse(array2[1]) - int.Parse(array1[1]));
-            int rankNum3 = (int.Parse(array2[2]) - int.Parse(array1[2]) == 0 ? 1 : int.Parse(array2[2]) - int.Parse(array1[2]));
-            int rankNum4 = (int.Parse(array2[3]) - int.Parse(array1[3]) == 0 ? 1 : int.Parse(array2[3]) - int.Parse(array1[3]));
+            int rankNum = int.Parse(array2[0]) - int.Parse(array1[0]);
+            int rankNum2 = int.Parse(array2[1]) - int.Parse(array1[1]);
+            int rankNum3 = int.Parse(array2[2]) - int.Parse(array1[2]);
+            int rankNum4 = int.Parse(array2[3]) - int.Parse(array1[3]);
             //总IP计数
-            num = rankNum * rankNum2 * rankNum3 * rankNum4;
+            num = rankNum * 16777216 + rankNum2 * 65536 + rankNum3 * 256 + rankNum4;
             return num;
         }
         /// <summary>
@@ -327,7 +327,7 @@ namespace _1W340
                 int ADnum = 0;
                 int PIOnum = 0;
                 //遍历返回数据，获得探头数量
-                for (int i = 4; i < n - 5; i += 8)
+                for (int i = 4; i < n - 7; i += 8)
                 {
                     //设备前面有4个数据
                     int index = i;
@@ -378,6 +378,10 @@ namespace _1W340
             catch (Exception)
             {
                 if (Properties.Settings.Default.Language)
+                {
+                    MessageBox.Show("Probe read error!");
+                }
+                else
                 {
                     MessageBox.Show("探头读取出错!");
                 }
@@ -762,11 +766,11 @@ namespace _1W340
 
             for (int i1 = oneIP1; i1 <= twoIP1; i1++)
             {
-                for (int i2 = oneIP2; i2 <= twoIP2; i2++)
+                for (int i2 = i1 > oneIP1 ? 0 : oneIP2; i2 <= (i1 < twoIP1 ? 255 : twoIP2); i2++)
                 {
-                    for (int i3 = oneIP3; i3 <= twoIP3; i3++)
+                    for (int i3 = i1 > oneIP1 || i2 > oneIP2 ? 0 : oneIP3; i3 <= (i1 < twoIP1 || i2 < twoIP2 ? 255 : twoIP3); i3++)
                     {
-                        for (int i4 = oneIP4; i4 <= twoIP4; i4++)
+                        for (int i4 = i1 > oneIP1 || i2 > oneIP2 || i3 > oneIP3 ? 0 : oneIP4; i4 <= (i1 < twoIP1 || i2 < twoIP2 || i3 < twoIP3 ? 255 : twoIP4); i4++)
                         {
                             // Pause point, checked once per address. A fresh event per pause means
                             // an earlier Set cannot let the loop through; button4_Click releases
@@ -826,6 +830,10 @@ namespace _1W340
                                     this.Invoke(hd, device);
 
                                 }
+                                else
+                                {
+                                    sock.Close();
+                                }
 
                             }
                             catch (Exception)
@@ -874,6 +882,7 @@ namespace _1W340
                 // Abort ends the scan at once. Unlike ResetForm, this leaves btnStart off and this
                 // form visible.
                 thread.Abort();
+                i = 0;
                 button2.Visible = false;
                 button1.Visible = true;
                 mianForm.treeView1.ExpandAll();
