@@ -715,7 +715,7 @@ namespace _1W340
             mianForm.tsmshi.DropDownItems.Clear();
             mianForm.treeView1.Nodes[0].Nodes.Clear();
             pbar.Value = 0;
-            // A single address would give num + 1 = 2, so Maximum is pinned to 1. For .10 to .20,
+            // A single address has Maximum 1, as num + 1 also gives. For .10 to .20,
             // num is 10 and Maximum is 11, one step per address.
             if (txtbeginSearchIP.Text.Trim().Equals(txtendSearchIP.Text.Trim()))
             {
