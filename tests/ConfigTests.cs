@@ -309,6 +309,11 @@ namespace Tests
                     Pick(form, c);
                     Assert.Equal("H0", App.Ui(() => Ui.Find<Label>(form, "lblSHProbeName").Text));
                     Assert.Equal("Succeed!", Set(form, "tabPage4", "button2", "txttempcalib", "1", "txthumcalib", "2"));
+                    // Off line, the first try breaks the connection; the second finds it closed.
+                    more.Drop(c);
+                    Assert.Equal("Fail！", Set(form, "tabPage4", "button2", "txttempcalib", "3", "txthumcalib", "2"));
+                    Assert.Equal("Fail！", Set(form, "tabPage4", "button2", "txttempcalib", "3", "txthumcalib", "2"));
+                    more.Back(c);
 
                     Pick(form, e);
                     Assert.Equal(new[] { "0" }, App.Ui(() => Items(form, "cboMax6675ID")));
@@ -343,6 +348,16 @@ namespace Tests
                     DeviceModel lcd = ArryModel.GetDevice(Devices.D);
                     Assert.Equal(new int?[] { 0, 2, 0 }, new[] { lcd.Show, lcd.BackLight, lcd.Units });
                 });
+                // A thermocouple device whose connection broke is read again on a new one.
+                Ui.Pause();
+                DeviceModel em = App.Ui(() => ArryModel.GetDevice(e));
+                more.SetValue(e, 0, 110);
+                more.Drop(e);
+                more.Back(e);
+                string msg = "";
+                IpDAL.GetTem(em, ref msg);
+                Assert.Equal("", msg);
+                Assert.Equal(106, em.Tantoulist[0].Tem);
             }
             finally
             {

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using _1W340;
 using _1W340.Properties;
 using DeviceStub;
 using TcpTest.Model;
+using TcpTest.ZALDEREN;
 using Xunit;
 
 namespace Tests
@@ -145,6 +147,30 @@ namespace Tests
                 Devices.Server.Back(Devices.D);
             }
             Devices.Shows(Devices.D, "B0", 3, "19.00C");
+            // A missed reply: the device's other probes are still read, and a reconnect that meets
+            // one goes on after the receive timeout.
+            Ui.Pause();
+            DeviceModel b = App.Ui(() => ArryModel.GetDevice(Devices.B));
+            Devices.Server.SetValue(Devices.B, 1, 30, 60);
+            try
+            {
+                Devices.Server.Mute(Devices.B, 1);
+                IpDAL.CheckAlarmTemp(b);
+                Assert.Equal(30, b.Tantoulist.Single(t => t.TantouType == "SH10").Tem, 2);
+                Devices.Server.Drop(Devices.B);
+                Devices.Server.Back(Devices.B);
+                Devices.Server.Mute(Devices.B, 1);
+                string msg = "";
+                Thread poll = new Thread(() => IpDAL.GetTem(b, ref msg)) { IsBackground = true };
+                poll.Start();
+                Assert.True(poll.Join(30000), "the reconnect waits for ever");
+                Assert.Equal("", msg);
+            }
+            finally
+            {
+                Devices.Server.SetValue(Devices.B, 1, 22.5, 45);
+                App.Ui(() => App.Main.RealTempTimer.Enabled = true);
+            }
         }
     }
 }

@@ -424,7 +424,7 @@ namespace _1W340
         {
             //"bb84000B"
             byte[] hexs = new byte[3] { Convert.ToByte("bb", 16), Convert.ToByte("84", 16), Convert.ToByte("00", 16) };
-            // TcpGetData waits only 200 ms and may return null or the data of a previous request.
+            // TcpGetData waits at most 200 ms for the reply and returns null when none came.
             byte[] revData = tcpcommand.TcpGetData(hexs, ip, port);
             List<TantouModel> models = new List<TantouModel>();
             if (revData != null)

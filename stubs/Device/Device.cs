@@ -64,6 +64,8 @@ namespace DeviceStub
         /// <summary>Probes in command-line order (the index used by SetValue and `set`).</summary>
         public IReadOnlyList<Probe> Probes { get { return probes; } }
         public bool Dropped { get; internal set; }
+        /// <summary>Requests still to be left unanswered (DeviceServer.Mute).</summary>
+        internal int Muted;
 
         internal readonly byte[] rule = new byte[6];
         internal readonly List<Probe> probes = new List<Probe>();

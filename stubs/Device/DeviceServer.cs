@@ -76,6 +76,9 @@ namespace DeviceStub
         public void SetRelay(string ip, int state) { var d = GetDevice(ip); lock (d.Sync) d.Relay = state; }
         public void SetInput(string ip, int state) { var d = GetDevice(ip); lock (d.Sync) d.Input = state; }
 
+        /// <summary>Leaves the next `requests` requests unanswered, on any connection, as a device that misses them.</summary>
+        public void Mute(string ip, int requests) { var d = GetDevice(ip); lock (d.Sync) d.Muted = requests; }
+
         /// <summary>Stops answering: closes the listener and resets every connection.</summary>
         public void Drop(string ip) { Drop(GetDevice(ip)); }
 
@@ -248,6 +251,7 @@ namespace DeviceStub
                     byte[] reply;
                     lock (d.Sync)
                     {
+                        if (d.Muted > 0) { d.Muted--; continue; }
                         if (req[0] == 0xBB) reply = Binary(d, req);
                         else reply = Text(d, Encoding.ASCII.GetString(req).Trim('\0', ' ', '\r', '\n'), out reset);
                     }

@@ -26,13 +26,14 @@ namespace TcpTest.ZALDEREN
         /// <param name="mainForm">Interface</param>
         public static void WriteTxt(TcpTest.Model.DeviceModel device, object[] text, DataGridView gv, MainForm mainForm)
         {
+            // Declared outside the try, so the catch can close what was opened.
+            StreamWriter sw = null;
+            StreamReader sr = null;
+            FileStream fs = null;
             try
             {
                 string path = _1W340.Properties.Settings.Default.FilePath;//Path
                 string filePath = path + "\\" + device.Ip + ".csv"; //Equipment log path
-                StreamWriter sw = null;
-                StreamReader sr = null;
-                FileStream fs = null;
                 int count = 0;// Used to record the number of files saved
                 int filenum = _1W340.Properties.Settings.Default.MaxFileNum;//Number of drop files
                 // A MaxFileNum of zero turns off the row limit, and every write goes straight to
@@ -257,6 +258,15 @@ namespace TcpTest.ZALDEREN
                 }
 
                 mainForm.tbxmessage.AppendText(str22);
+                // The streams opened before the failure are closed, so the file is not left locked.
+                if (sw != null)
+                {
+                    sw.Close();
+                }
+                if (fs != null)
+                {
+                    fs.Close();
+                }
             }
         }
         #endregion

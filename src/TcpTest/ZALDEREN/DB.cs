@@ -33,11 +33,13 @@ namespace TcpTest.ZALDEREN
         /// </summary>
         public static Socket GetSocket(string ip, int port)
         {
-            Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-
             // IPAddress.Parse throws FormatException on a malformed ip before any socket work
             // starts.
             IPEndPoint hostEP = new IPEndPoint(IPAddress.Parse(ip), port); //声明一个指定的主机和端口
+            Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            // The same 5 second receive timeout as the IpDAL methods set, so a device that leaves a
+            // request on a reconnect unanswered does not block the poll for ever.
+            s.ReceiveTimeout = 5000;
 
             IAsyncResult result = s.BeginConnect(hostEP, null, s);
             // The wait result is ignored, so the socket comes back whether or not the connection
@@ -137,9 +139,8 @@ namespace TcpTest.ZALDEREN
                 macAddress = macAddress.PadLeft(12, '0');
             }
             string macstr = "";
-            // Any lookup that leaves MacInfo at zero pads to twelve zeros, which is not "0000", so
-            // it yields 00-00-00-00-00-00 rather than an empty string.
-            if (!(macAddress == "0000") && macAddress.Length == 12)
+            // A lookup that leaves MacInfo at zero pads to twelve zeros and yields an empty string.
+            if (!(macAddress == "000000000000") && macAddress.Length == 12)
             {
                 string p5 = macAddress.Substring(10, 2); //char(5)
                 string p4 = macAddress.Substring(8, 2);

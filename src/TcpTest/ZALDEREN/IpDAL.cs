@@ -109,7 +109,7 @@ namespace TcpTest.ZALDEREN
             // if the result exceeds 255.
             byte bytes = Convert.ToByte(((units << 3) | (backline << 1) | show));
             byte[] cmd = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("81", 16), Convert.ToByte("07", 16), Convert.ToByte("01", 16), bytes, Convert.ToByte("ff", 16) };
-            byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55"), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
+            byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
             Socket socket = DBHerpal.sockets[device.Ip];
             socket.ReceiveTimeout = 5000;
             if (socket.Connected)
@@ -125,15 +125,20 @@ namespace TcpTest.ZALDEREN
                     {
                         receivedata[j] = mybytes[j];
                     }
-                    if (receivedata.Length == 5)
+                    // Success requires exactly the four bytes 81 55 55 55.
+                    if (receivedata.Length == 4)
                     {
-                        for (int j = 0; j < 5; j++)
+                        for (int j = 0; j < 4; j++)
                         {
                             if (receivedata[j] != requescammad[j])
                             {
                                 ISsucess = false;
                             }
                         }
+                    }
+                    else
+                    {
+                        ISsucess = false;
                     }
                 }
                 catch (Exception ex)
@@ -496,7 +501,7 @@ namespace TcpTest.ZALDEREN
         }
         /// <summary>
         /// Reads Max6675 temperatures into the existing probe models. Any exception sets bl to
-        /// false.
+        /// true, as GetTemdata does, so the caller reconnects.
         /// </summary>
         private static void GetMax6565Temp(byte[] by,Socket clienttest,TcpTest.Model.DeviceModel device,ref bool bl)
         {
@@ -525,7 +530,7 @@ namespace TcpTest.ZALDEREN
             }
             catch (Exception)
             {
-                bl = false;
+                bl = true;
             }
         }
 
@@ -578,8 +583,10 @@ namespace TcpTest.ZALDEREN
                 catch
                 {
                     // bl = true tells the caller that a send or receive failed, which makes GetTem
-                    // reconnect. The remaining commands are still tried.
+                    // reconnect. flag still advances, so the remaining commands are still tried
+                    // and matched to their own lists.
                     bl = true;
+                    flag++;
                     continue;
                 }
                 try
@@ -726,6 +733,8 @@ namespace TcpTest.ZALDEREN
                 }
                 catch (Exception)
                 {
+                    // A reply that does not fit its list still moves flag on to the next list.
+                    flag++;
                 }
                 
             }
@@ -821,6 +830,8 @@ namespace TcpTest.ZALDEREN
             int num = 0;
             for (int i = 0; i < 5; i++, num++)
             {
+                // bl is reset for each pass, so only a pass that fails continues.
+                bl = false;
                 socket = DBHerpal.GetSocket(devicemodel.Ip, devicemodel.Duankong);
                 Thread.Sleep(100);
                 if (socket.Connected)
@@ -970,15 +981,20 @@ namespace TcpTest.ZALDEREN
                    GetTemdata(devicemodel, arraylist, blist, alist, plist, rlist, slist, socket, ref bl);
                    if (bl)
                    {
+                       socket.Close();
                        continue;
                    }
                    
+                   // The replaced socket is closed, as is each socket of a failed attempt.
+                   Socket old;
+                   if (DBHerpal.sockets.TryGetValue(devicemodel.Ip, out old)) old.Close();
                    DBHerpal.sockets.Remove(devicemodel.Ip);
                    DBHerpal.sockets.Add(devicemodel.Ip, socket);
                    break;
                }
                else
                {
+                   socket.Close();
                    conncount ++;
                }
            }
@@ -1779,7 +1795,6 @@ namespace TcpTest.ZALDEREN
             byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
             Socket socket = DBHerpal.sockets[device.Ip];
             socket.ReceiveTimeout = 5000;
-            // When the socket is not connected, ISsucess stays true.
             if (socket.Connected)
             {
                 byte[] requescammadone = ReadData(socket, tcmd);
@@ -1804,6 +1819,10 @@ namespace TcpTest.ZALDEREN
                 {
                     ISsucess = false;
                 }
+            }
+            else
+            {
+                ISsucess = false;
             }
 
             return ISsucess;
@@ -1966,12 +1985,11 @@ namespace TcpTest.ZALDEREN
                                 }
                                 list.Add(FM1[index]);
 
-                                // The copy into Tantoulist matches on TantouId, which is only a
-                                // bit position. An SH10 probe with the same bit receives the same
-                                // value until GetSH10Calib, read after this, sets its own.
+                                // The copy into Tantoulist matches on TantouId and type, so an SH10
+                                // probe with the same bit number keeps its own value.
                                 for (int ii = 0; ii < devicemodel.Tantoulist.Count; ii++)
                                 {
-                                    if (devicemodel.Tantoulist[ii].TantouId == FM1[index].TantouId)
+                                    if (devicemodel.Tantoulist[ii].TantouId == FM1[index].TantouId && devicemodel.Tantoulist[ii].TantouType == FM1[index].TantouType)
                                     {
                                         devicemodel.Tantoulist[ii].Temxiaoyan = FM1[index].Temxiaoyan;
                                     }
@@ -2031,7 +2049,7 @@ namespace TcpTest.ZALDEREN
                                 }
                                 for (int ii = 0; ii < devicemodel.Tantoulist.Count; ii++)
                                 {
-                                    if (devicemodel.Tantoulist[ii].TantouId == FM2[index].TantouId)
+                                    if (devicemodel.Tantoulist[ii].TantouId == FM2[index].TantouId && devicemodel.Tantoulist[ii].TantouType == FM2[index].TantouType)
                                     {
                                         devicemodel.Tantoulist[ii].Temxiaoyan = FM2[index].Temxiaoyan;
                                     }
@@ -2284,8 +2302,8 @@ namespace TcpTest.ZALDEREN
                 {
                     return false;
                 }
-                // The comparison covers only the bytes received, so the result depends on how much
-                // of the acknowledgement arrived.
+                // The comparison covers the bytes received, and only the whole 4-byte
+                // acknowledgement counts; zero bytes is no success.
                 for (int i = 0; i < readbyte; i++)
                 {
                     if (mybytes[i] != requescammad[i])
@@ -2293,7 +2311,7 @@ namespace TcpTest.ZALDEREN
                         checkbyte = false;
                     }
                 }
-                return checkbyte;
+                return checkbyte && readbyte == requescammad.Length;
             }
             return false;
         }
@@ -2325,11 +2343,12 @@ namespace TcpTest.ZALDEREN
                 }
                 else
                 {
-                    // Negative values go through Convert.ToSByte, which rounds and throws outside
-                    // −128..127, and then 256 is added to give the two's-complement byte.
-                    int cc = 256 + Convert.ToSByte(chizhitem / 0.0625 / 256);
+                    // Zero and negative values are sent as the 16-bit two's complement of the
+                    // count, as the device sends negative DS18B20 readings. For example, −10 °C
+                    // is −160 steps, 0xFF60.
+                    int cc = ((int)(chizhitem / 0.0625) >> 8) & 0xFF;
                     qf = cc;
-                    int dd = 256 + Convert.ToSByte((chizhitem / 0.0625) % 256);
+                    int dd = (int)(chizhitem / 0.0625) & 0xFF;
                     qh = dd;
                 }
                 if (paojintem > 0)
@@ -2341,8 +2360,8 @@ namespace TcpTest.ZALDEREN
                 }
                 else
                 {
-                    int dd = 256 + Convert.ToSByte((paojintem / 0.0625) % 256);
-                    int cc = 256 + Convert.ToSByte(paojintem / 0.0625 / 256);
+                    int dd = (int)(paojintem / 0.0625) & 0xFF;
+                    int cc = ((int)(paojintem / 0.0625) >> 8) & 0xFF;
                     pf = dd;
                     ph = cc;
                 }
@@ -2353,14 +2372,17 @@ namespace TcpTest.ZALDEREN
                 if (chizhitem > 0)
                 {
                     qf = (int)chizhitem;
-                    // In the FM75 form the whole degrees go into the first byte. Convert.ToByte
-                    // throws above 255.
-                    qh = Convert.ToInt32((Convert.ToByte(chizhitem) >> 4 & 0x0F) * 0.0625);
+                    // In the FM75 form the whole degrees go into the first byte and the
+                    // sixteenths of the fraction into the upper nibble of the second. For
+                    // example, 25.5 gives 0x19, 0x80. Convert.ToByte throws above 255.
+                    qh = (int)((chizhitem - qf) * 16) << 4;
                 }
                 else
                 {
-                    int cc = 256 + Convert.ToSByte(chizhitem);
-                    int dd = 256 + Convert.ToSByte(Convert.ToDouble(((cc >> 4) & 0x0F) * 0.0625));
+                    // Zero and negative values are two's complement, whole degrees rounded
+                    // down: −10.25 gives 0xF5 (−11) and 0xC0 (+0.75).
+                    int cc = (int)Math.Floor(chizhitem) & 0xFF;
+                    int dd = (int)((chizhitem - Math.Floor(chizhitem)) * 16) << 4;
                     qf = cc;
                     qh = dd;
                 }
@@ -2368,12 +2390,12 @@ namespace TcpTest.ZALDEREN
                 if (paojintem > 0)
                 {
                     pf = (int)paojintem;
-                    ph = Convert.ToInt32((Convert.ToByte(paojintem) >> 4 & 0x0F) * 0.0625);
+                    ph = (int)((paojintem - pf) * 16) << 4;
                 }
                 else
                 {
-                    int cc = 256 + Convert.ToSByte(paojintem);
-                    int dd = 256 + Convert.ToSByte(Convert.ToDouble(((cc >> 4) & 0x0F) * 0.0625));
+                    int cc = (int)Math.Floor(paojintem) & 0xFF;
+                    int dd = (int)((paojintem - Math.Floor(paojintem)) * 16) << 4;
                     pf = cc;
                     ph = dd;
                 }
@@ -2423,9 +2445,9 @@ namespace TcpTest.ZALDEREN
                 {
                     MessageBox.Show(ex.Message);
                 }
-                bool checkbyte = true;
-                // Only the bytes actually received are compared with the 4-byte acknowledgement.
-                // The model is updated only when none of them differ.
+                // The reply must be the whole 4-byte acknowledgement; a failed Receive or zero bytes
+                // is no success. The model is updated only when none of the bytes differ.
+                bool checkbyte = readbyte == requescammad.Length;
                 for (int i = 0; i < readbyte; i++)
                 {
                     if (mybytes[i] != requescammad[i])

@@ -6,8 +6,8 @@ using System.Threading;
 namespace TcpTest.ZALDEREN
 {
     /// <summary>
-    /// Sends nothing; it connects to port 5200, reads one reply and keeps it in retdata. The bytes
-    /// argument is stored in by but never written.
+    /// Connects to ip:port, writes the bytes and returns the one reply read, or null when none
+    /// came within 200 ms.
     /// </summary>
     public class TcpCommand
     {
@@ -22,25 +22,24 @@ namespace TcpTest.ZALDEREN
             tcpClient = new TcpClient(AddressFamily.InterNetwork);
             IPAddress serverIp = IPAddress.Parse(ip);
             by = bytes;
+            retdata = null;
             AsyncCallback tcpcallback = new AsyncCallback(RequestCallBack);//客户端请求时的回调方法
             allDone.Reset();
-            // The port parameter is ignored; 5200 is always used.
-            tcpClient.BeginConnect(serverIp, 5200, tcpcallback, tcpClient);
-            // Returns after at most 200 ms whether or not data arrived, usually before ReadData
-            // runs, so retdata can be null or from the previous call.
+            tcpClient.BeginConnect(serverIp, port, tcpcallback, tcpClient);
+            // Returns once ReadData has kept the reply, or after at most 200 ms with null; a
+            // failed connect or read leaves retdata null.
             allDone.WaitOne(200, false);
+            tcpClient.Close();
             return retdata;
         }
         public void RequestCallBack(IAsyncResult iar)
         {
             try
             {
-                // Set first so TcpGetData stops waiting as soon as the connect finishes, before
-                // any read has started.
-                allDone.Set();
                 tcpClient = (TcpClient)iar.AsyncState;//还原传入的原始数据类型
                 tcpClient.EndConnect(iar);
                 ns = tcpClient.GetStream();
+                ns.BeginWrite(by, 0, by.Length, new AsyncCallback(SendCallBack), tcpClient);
                 refdata = new byte[tcpClient.ReceiveBufferSize];
                 ns.BeginRead(refdata, 0, refdata.Length, new AsyncCallback(ReadData), tcpClient);
             }
@@ -63,6 +62,8 @@ namespace TcpTest.ZALDEREN
                     // retdata is newly allocated and zeroed, so += copies the byte.
                     retdata[i] +=refdata[i];
                 }
+                // Set only now, so TcpGetData returns this reply.
+                allDone.Set();
             }
             catch (Exception ex)
             {
