@@ -8,7 +8,10 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using _1W340;
 using _1W340.Properties;
+using DeviceStub;
+using TcpTest.Model;
 using TEMPerV21;
 using Xunit;
 
@@ -21,12 +24,25 @@ namespace Tests
         {
             Devices.Found();
             using (Smtp smtp = new Smtp())
+            using (DeviceServer third = new DeviceServer())
             {
                 Dictionary<string, object> settings = Mail.SaveSettings();
                 Dictionary<string, string> fields = Mail.Fields(App.Main.emial);
+                TantouModel h0 = App.Ui(() => ArryModel.GetDevice(Devices.B).Tantoulist.First(t => t.Tantouname == "H0"));
+                bool polling = App.Ui(() => App.Main.RealTempTimer.Enabled);
+                string ip = Devices.Net + "4";
                 Email loaded = null;
                 try
                 {
+                    // Polling ends once both devices are read, with the SH10 probe H0 as before its first
+                    // humidity reading; the stand-in serves 100 %, taken for no reading until the fourth.
+                    App.Ui(() => App.Main.RealTempTimer.Enabled = true);
+                    Devices.Shows(Devices.B, "H0", 3, "22.50C");
+                    Devices.Shows(Devices.D, "F0-1", 3, "26.25C");
+                    App.Ui(() => App.Main.RealTempTimer.Enabled = false);
+                    Assert.True(App.WaitFor(() => App.Main.thread == null || !App.Main.thread.IsAlive, 10000));
+                    Devices.Server.SetValue(Devices.B, 1, 22.5, 100);
+                    App.Ui(() => h0.Hum = null);
                     App.Main.BeginInvoke(new Action(delegate
                     {
                         App.Main.tsmEmail.PerformClick();
@@ -50,6 +66,8 @@ namespace Tests
                     Assert.Equal("alarm", again["tbx_sendEMailName"]);
                     Assert.Equal("lab.example", again["textBox5"]);
                     Assert.Equal("ops@lab.example", again["tbx_receviceEmailName"]);
+                    Assert.Equal("secret", again["tbx_sendEMailPassword"]);
+                    Assert.NotEqual("secret", App.Ui(() => Settings.Default.fromemailpassword));
                     App.Ui(delegate
                     {
                         HScrollBar interval = (HScrollBar)Mail.Find(loaded, "hScrollBar_EmailInterval");
@@ -69,9 +87,29 @@ namespace Tests
                     Assert.Contains("Device:" + Devices.D + ": ", body);
                     foreach (string probe in new[] { "H0", "B0", "F0-1", "F0-2" })
                         Assert.Contains("Name:" + probe + ",", body);
+
+                    // Send on alarm: the probes past 20 C, H0 with its temperature alone; then a
+                    // device added between two ticks.
+                    App.Ui(delegate
+                    {
+                        Settings.Default.EmailAll = true;
+                        Settings.Default.TemAlerting = "20";
+                        Mail.Raise(Mail.Find(loaded, "checkBox_AlarmSend"), "OnClick", EventArgs.Empty);
+                    });
+                    Assert.True(smtp.WaitFor(m => m.Contains("Device:" + Devices.B + "\n"), 1, 20000), "no alarm mail:\n" + smtp.Log);
+                    string alarm = smtp.Received().First(m => m.Value.Contains("Device:" + Devices.B + "\n")).Value;
+                    Assert.Contains("Name:H0,\tTemp:22.50C", alarm);
+                    Assert.DoesNotContain("Hum:", alarm);
+                    third.Start(ip + ":B:ds18b20=21.5");
+                    AddDevice add = App.Ui(() => new AddDevice { mainForm = App.Main, MdiParent = App.Main });
+                    App.Ui(delegate { add.Show(); add.txtip.Text = ip; });
+                    App.Main.BeginInvoke(new Action(() => add.btnAdd.PerformClick()));
+                    Assert.Contains("added", App.MessageBoxText(30000) ?? "");
+                    Assert.True(smtp.WaitFor(m => m.Contains("Device:" + ip + "\n"), 1, 20000), "no alarm mail of " + ip + ":\n" + smtp.Log);
                 }
                 finally
                 {
+                    Devices.Server.SetValue(Devices.B, 1, 22.5, 45);
                     App.Ui(delegate
                     {
                         if (loaded != null)
@@ -83,6 +121,12 @@ namespace Tests
                     });
                     Mail.Restore(App.Main.emial, fields);
                     Mail.RestoreSettings(settings);
+                    App.Ui(() => App.Main.RealTempTimer.Enabled = polling);
+                    if (App.Ui(() => ArryModel.GetDevice(ip) != null))
+                    {
+                        Devices.Search(Devices.B, Devices.D);
+                        Assert.True(App.WaitFor(() => !App.Main.selectDevice.Visible && ArryModel.devicelist.Count == 2, 60000));
+                    }
                 }
             }
         }

@@ -192,7 +192,7 @@ namespace TEMPerV21
                             avgtemp = "error";
                         }
 
-                        if (tantou.TantouType != "SH10")
+                        if (tantou.TantouType != "SH10" || tantou.Hum == null)
                         {
                             messages = messages + "ID:" + tantou.TantouId + ",\tName:" + tantou.Tantouname + ",\tTemp:" + temp + "\tMaxTemp:" + maxtemp + ",\tMinTemp:" + mintemp + ",\tAvgTemp:" + avgtemp + "\n";
                         }
@@ -266,19 +266,21 @@ namespace TEMPerV21
                 //邮件在网络中传输方式设置：以网络方式传输
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
                 client.Send(mailmsg);
-                ii++;
+                Interlocked.Increment(ref ii);
             }
             //发送邮件最好使用try catch
             catch (SmtpException)
             {
-                jj++;
+                Interlocked.Increment(ref jj);
             }
             catch (Exception)
             {
-                jj++;
+                Interlocked.Increment(ref jj);
             }
             finally
             {
+                client.Dispose();
+                mailmsg.Dispose();
                 changeUIValue ct = changeText;
                 this.Invoke(ct, lb_allmail, ii, jj);
             }
@@ -344,7 +346,7 @@ namespace TEMPerV21
             string messages = "";
             if (tbx_say.Text != "")
             {
-                if (tantou.TantouType != "SH10")
+                if (tantou.TantouType != "SH10" || tantou.Hum == null)
                 {
                     messages = tbx_say.Text + ":" + "\n" + "Device:" + address + "\n" + "ID:" + tantou.TantouId + ",\tName:" +
                         tantou.Tantouname + ",\tTemp:" + temp + ",\tMaxTemp:" + maxtemp + ",\tMinTemp:" + mintemp + ",\tAvgTemp:" + avgtemp + ",\tTime:" + DateTime.Now + "\n";
@@ -357,7 +359,7 @@ namespace TEMPerV21
             }
             else
             {
-                if (tantou.TantouType != "SH10")
+                if (tantou.TantouType != "SH10" || tantou.Hum == null)
                 {
                     messages = "Device:" + address + "\n" + "ID:" + tantou.TantouId + ",\tName:" +
                         tantou.Tantouname + ",\tTemp:" + temp + ",\tMaxTemp:" + maxtemp + ",\tMinTemp:" + mintemp + ",\tAvgTemp:" + avgtemp +
@@ -435,19 +437,21 @@ namespace TEMPerV21
                 //邮件在网络中传输方式设置：以网络方式传输
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
                 client.Send(mailmsg);
-                ii++;
+                Interlocked.Increment(ref ii);
             }
             //发送邮件最好使用try catch
             catch (SmtpException)
             {
-                jj++;
+                Interlocked.Increment(ref jj);
             }
             catch (Exception)
             {
-                jj++;
+                Interlocked.Increment(ref jj);
             }
             finally
             {
+                client.Dispose();
+                mailmsg.Dispose();
                 changeUIValue ct = changeText;
                 this.Invoke(ct, lb_allmail, ii, jj);
             }
@@ -813,7 +817,7 @@ namespace TEMPerV21
         private void btn_applyemail_Click(object sender, EventArgs e)
         {
             Settings.Default.fromemail = tbx_sendEMailName.Text.Trim();
-            Settings.Default.fromemailpassword = tbx_sendEMailPassword.Text.Trim();
+            Settings.Default.fromemailpassword = MSN.ProtectPassword(tbx_sendEMailPassword.Text.Trim());
             Settings.Default.toemail2 = tbx_receviceEmailName2.Text.Trim();
             Settings.Default.toemail = tbx_receviceEmailName.Text.Trim();
             Settings.Default.mailpop3smtp = textBox5.Text.Trim();
@@ -1063,7 +1067,7 @@ namespace TEMPerV21
             }
             this.Icon = new Icon(Application.StartupPath + "/evleno.ico");
             this.tbx_sendEMailName.Text = Settings.Default.fromemail;
-            this.tbx_sendEMailPassword.Text = Settings.Default.fromemailpassword;
+            this.tbx_sendEMailPassword.Text = MSN.UnprotectPassword(Settings.Default.fromemailpassword);
             this.tbx_receviceEmailName2.Text = Settings.Default.toemail2;
             this.tbx_receviceEmailName.Text = Settings.Default.toemail;
             this.textBox5.Text = Settings.Default.mailpop3smtp;
@@ -1230,8 +1234,8 @@ namespace TEMPerV21
                         for (int i = 0; i < ArryModel.devicelist.Count; i++)
                         {
                             List<TantouModel> tolist = new List<TantouModel>();
-                            DeviceModel device = ArryModel.devicelist[index];
-                            for (int j = 0; j < device.Tantoulist.Count; j++)
+                            DeviceModel device = ArryModel.devicelist[i];
+                            for (int j = 0; device.Tantoulist != null && j < device.Tantoulist.Count; j++)
                             {
                                 bool falg = false;
                                 TantouModel tantou = device.Tantoulist[j];
@@ -1544,7 +1548,7 @@ namespace TEMPerV21
 			this.textBox_S_M_H.Name = "textBox_S_M_H";
 			this.textBox_S_M_H.ReadOnly = true;
 			resources.ApplyResources(this.hScrollBar_EmailInterval, "hScrollBar_EmailInterval");
-			this.hScrollBar_EmailInterval.Maximum = 186;
+			this.hScrollBar_EmailInterval.Maximum = 177;
 			this.hScrollBar_EmailInterval.Minimum = 1;
 			this.hScrollBar_EmailInterval.Name = "hScrollBar_EmailInterval";
 			this.hScrollBar_EmailInterval.Scroll += new global::System.Windows.Forms.ScrollEventHandler(this.hScrollBar_EmailInterval_Scroll);

@@ -205,7 +205,7 @@ namespace TEMPerV21
         {
             // When not connected the connection steps are skipped, but the login controls are
             // still reset below.
-            if (messenger.Connected)
+            if (messenger != null && messenger.Connected)
             {
                 messenger.Owner.Status = MSNStatus.Offline;
                 messenger.CloseConnection();                
@@ -349,7 +349,7 @@ namespace TEMPerV21
         /// Base64 lets the result be kept in a string setting. Null or empty passes through
         /// unchanged.
         /// </summary>
-        private static string ProtectPassword(string password)
+        internal static string ProtectPassword(string password)
         {
             if (string.IsNullOrEmpty(password))
                 return password;
@@ -361,7 +361,7 @@ namespace TEMPerV21
         /// A value that is not Base64, or that this user cannot decrypt, is returned as stored and
         /// used as the password text.
         /// </summary>
-        private static string UnprotectPassword(string stored)
+        internal static string UnprotectPassword(string stored)
         {
             if (string.IsNullOrEmpty(stored))
                 return stored;
