@@ -84,8 +84,14 @@ namespace Tests
                 TantouModel b0 = Probe(Devices.B, "B0"), h0 = Probe(Devices.B, "H0");
                 try
                 {
+                    // H0 as before its first humidity reading: the stand-in serves 100 %, taken for
+                    // no reading until the fourth.
+                    App.Ui(() => App.Main.RealTempTimer.Enabled = false);
+                    Assert.True(App.WaitFor(() => App.Main.thread == null || !App.Main.thread.IsAlive, 10000));
+                    Devices.Server.SetValue(Devices.B, 1, 22.5, 100);
                     App.Ui(delegate
                     {
+                        h0.Hum = null;
                         Mail.Fill(App.Main.emial, "alarm", "lab.example", "ops@lab.example", "");
                         // Global: above 20 C. B0 (25.5) has its own upper limit 30, H0 (22.5) its
                         // own lower limit 23; both kept in Address.xml and read back by LoadXML.
@@ -104,6 +110,7 @@ namespace Tests
                     Assert.True(smtp.WaitFor(m => m.Contains("Device:" + Devices.B + "\n"), 1, 30000), "no alarm mail of " + Devices.B + ":\n" + smtp.Log);
                     Assert.True(smtp.WaitFor(m => m.Contains("Device:" + Devices.D + "\n"), 1, 30000), "no alarm mail of " + Devices.D + ":\n" + smtp.Log);
                     Assert.True(Listed(smtp, Devices.B).SequenceEqual(new[] { "H0" }), smtp.Log);
+                    Assert.DoesNotContain("Hum:", smtp.Received().First(m => m.Value.Contains("Device:" + Devices.B + "\n")).Value);
                     Assert.Equal(new[] { "F0-1" }, Listed(smtp, Devices.D));
                     Assert.Contains("To: ops@lab.example", smtp.Received()[0].Value);
                 }
@@ -112,6 +119,7 @@ namespace Tests
                     App.Ui(delegate
                     {
                         Settings.Default.EmailFunction = false;
+                        Devices.Server.SetValue(Devices.B, 1, 22.5, 45);
                         b0.AlarmValue = h0.DelayValue = null;
                         XMLOperating.changnode(MainForm.xmlurl);
                     });

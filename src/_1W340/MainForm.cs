@@ -695,7 +695,7 @@ namespace _1W340
                         if (tantou.Tem > tantou.AlarmValue && tantou.AlarmValue != null)
                         {
                             msg = msg + "ID:" + tantou.TantouId + "\tProbeName:" + tantou.Tantouname + "\tTemp:" + temp + "\tMaxTemp:" + maxtem + "\tMinTemp:" + mintem + "\t" + avgtem + "\t";
-                            if (tantou.TantouType == "SH10")
+                            if (tantou.TantouType == "SH10" && tantou.Hum != null)
                             {
                                 msg += "Hum:" + tantou.Hum.Value.ToString("F2") + "\tMaxHum:" + tantou.Maxhum.ToString("F2") + "\tMinHum:" + tantou.Minhum.ToString("F2") + "\tAvgHum:" + tantou.Avghum.ToString("F2") + "\t";
                             }
@@ -712,7 +712,7 @@ namespace _1W340
                         if (tantou.Tem < tantou.DelayValue && tantou.DelayValue != null)
                         {
                             msg = msg + "ID:" + tantou.TantouId + "\tProbeName:" + tantou.Tantouname + "\tTemp:" + temp + "\tMaxTemp:" + maxtem + "\tMinTemp:" + mintem + "\t" + avgtem + "\t";
-                            if (tantou.TantouType == "SH10")
+                            if (tantou.TantouType == "SH10" && tantou.Hum != null)
                             {
                                 msg += "Hum:" + tantou.Hum.Value.ToString("F2") + "\tMaxHum:" + tantou.Maxhum.ToString("F2") + "\tMinHum:" + tantou.Minhum.ToString("F2") + "\tAvgHum:" + tantou.Avghum.ToString("F2") + "\t";
                             }
@@ -751,7 +751,7 @@ namespace _1W340
                         if (tantou.Tem > value)
                         {
                             msg = msg + "ID:" + tantou.TantouId + "\tProbeName:" + tantou.Tantouname + "\tTemp:" + temp + "\tMaxTemp:" + maxtem + "\tMinTemp:" + mintem + "\t" + avgtem + "\t";
-                            if (tantou.TantouType == "SH10")
+                            if (tantou.TantouType == "SH10" && tantou.Hum != null)
                             {
                                 msg += "Hum:" + tantou.Hum.Value.ToString("F2") + "\tMaxHum:" + tantou.Maxhum.ToString("F2") + "\tMinHum:" + tantou.Minhum.ToString("F2") + "\tAvgHum:" + tantou.Avghum.ToString("F2") + "\t";
                             }
@@ -765,7 +765,7 @@ namespace _1W340
                         {
 
                             msg = msg + "ID:" + tantou.TantouId + "\tProbeName:" + tantou.Tantouname + "\tTemp:" + temp + "\tMaxTemp:" + maxtem + "\tMinTemp:" + mintem + "\t" + avgtem + "\t";
-                            if (tantou.TantouType == "SH10")
+                            if (tantou.TantouType == "SH10" && tantou.Hum != null)
                             {
                                 msg += "Hum:" + tantou.Hum.Value.ToString("F2") + "\tMaxHum:" + tantou.Maxhum.ToString("F2") + "\tMinHum:" + tantou.Minhum.ToString("F2") + "\tAvgHum:" + tantou.Avghum.ToString("F2") + "\t";
                             }
@@ -781,7 +781,7 @@ namespace _1W340
                             {
 
                                 msg = msg + "ID:" + tantou.TantouId + "\tProbeName:" + tantou.Tantouname + "\tTemp:" + temp + "\tMaxTemp:" + maxtem + "\tMinTemp:" + mintem + "\t" + avgtem + "\t";
-                                if (tantou.TantouType == "SH10")
+                                if (tantou.TantouType == "SH10" && tantou.Hum != null)
                                 {
                                     msg += "Hum:" + tantou.Hum.Value.ToString("F2") + "\tMaxHum:" + tantou.Maxhum.ToString("F2") + "\tMinHum:" + tantou.Minhum.ToString("F2") + "\tAvgHum:" + tantou.Avghum.ToString("F2") + "\t";
                                 }
@@ -794,7 +794,7 @@ namespace _1W340
                             if (tantou.Hum > value3)
                             {
                                 msg = msg + "ID:" + tantou.TantouId + "\tProbeName:" + tantou.Tantouname + "\tTemp:" + temp + "\tMaxTemp:" + maxtem + "\tMinTemp:" + mintem + "\t" + avgtem + "\t";
-                                if (tantou.TantouType == "SH10")
+                                if (tantou.TantouType == "SH10" && tantou.Hum != null)
                                 {
                                     msg += "Hum:" + tantou.Hum.Value.ToString("F2") + "\tMaxHum:" + tantou.Maxhum.ToString("F2") + "\tMinHum:" + tantou.Minhum.ToString("F2") + "\tAvgHum:" + tantou.Avghum.ToString("F2") + "\t";
                                 }
