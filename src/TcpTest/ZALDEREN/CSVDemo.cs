@@ -26,14 +26,14 @@ namespace TcpTest.ZALDEREN
         /// <param name="mainForm">Interface</param>
         public static void WriteTxt(TcpTest.Model.DeviceModel device, object[] text, DataGridView gv, MainForm mainForm)
         {
-            // Declared outside the try, so the catch can close what was opened.
+            // Declared outside the try, so the catch can close the writer and the file.
             StreamWriter sw = null;
-            StreamReader sr = null;
             FileStream fs = null;
             try
             {
                 string path = _1W340.Properties.Settings.Default.FilePath;//Path
                 string filePath = path + "\\" + device.Ip + ".csv"; //Equipment log path
+                StreamReader sr = null;
                 int count = 0;// Used to record the number of files saved
                 int filenum = _1W340.Properties.Settings.Default.MaxFileNum;//Number of drop files
                 // A MaxFileNum of zero turns off the row limit, and every write goes straight to
