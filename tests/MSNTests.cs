@@ -175,7 +175,7 @@ namespace Tests
         /// <summary>Clicks "Sign out" when it is shown.</summary>
         private static void SignOut(Form msn)
         {
-            ((Button)msn.Controls.Find("s", true)[0]).PerformClick();
+            ((Button)msn.Controls.Find("btn_MSNlogout", true)[0]).PerformClick();
         }
 
         private static List<string> Contacts(Form msn)

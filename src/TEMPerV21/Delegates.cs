@@ -5,7 +5,7 @@ using TcpTest.Model;
 namespace TEMPerV21
 {
     // Delegates through which the mail threads update the Email form and send alarm mail.
-    public delegate void changeUIValue(Label lblTxt, int ii, int jj);
+    public delegate void changeUIValue(Label lblTxt, int sent, int failed);
     public delegate void xianshijindu();
     public delegate void mysendmail(string ip, Dictionary<string, List<TantouModel>> dics);
 }

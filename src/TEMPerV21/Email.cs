@@ -18,9 +18,9 @@ namespace TEMPerV21
     {
         public MainForm mainform;
         private IContainer components;
-        private int ii;
+        private int sentCount;
         private Label lb_allmail;
-        private int jj;
+        private int failedCount;
         private GroupBox groupBox4;
         private TextBox textBox5;
         private TextBox textBox4;
@@ -65,7 +65,7 @@ namespace TEMPerV21
         private Label label_timer1by1emailInterval;
         private Label label1;
         private Label label2;
-        private static bool exietsstmp;
+        private static bool smtpIsPlaceholder;
         EvleNoHelp help = new EvleNoHelp();
 
 
@@ -74,10 +74,10 @@ namespace TEMPerV21
             InitializeComponent();
         }
 
-        public void changeText(Label lblTxt, int ii, int jj)
+        public void changeText(Label lblTxt, int sent, int failed)
         {
             progressBar_emailRemain.Value = 0;
-            lblTxt.Text = Convert.ToString(ii) + "" + "/" + "" + Convert.ToString(ii + jj);
+            lblTxt.Text = sent + "/" + (sent + failed);
         }
 
         public void SendbaojinMail(string msgtext)
@@ -266,23 +266,23 @@ namespace TEMPerV21
                 //邮件在网络中传输方式设置：以网络方式传输
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
                 client.Send(mailmsg);
-                Interlocked.Increment(ref ii);
+                Interlocked.Increment(ref sentCount);
             }
             //发送邮件最好使用try catch
             catch (SmtpException)
             {
-                Interlocked.Increment(ref jj);
+                Interlocked.Increment(ref failedCount);
             }
             catch (Exception)
             {
-                Interlocked.Increment(ref jj);
+                Interlocked.Increment(ref failedCount);
             }
             finally
             {
                 client.Dispose();
                 mailmsg.Dispose();
                 changeUIValue ct = changeText;
-                this.Invoke(ct, lb_allmail, ii, jj);
+                this.Invoke(ct, lb_allmail, sentCount, failedCount);
             }
         }
 
@@ -437,23 +437,23 @@ namespace TEMPerV21
                 //邮件在网络中传输方式设置：以网络方式传输
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
                 client.Send(mailmsg);
-                Interlocked.Increment(ref ii);
+                Interlocked.Increment(ref sentCount);
             }
             //发送邮件最好使用try catch
             catch (SmtpException)
             {
-                Interlocked.Increment(ref jj);
+                Interlocked.Increment(ref failedCount);
             }
             catch (Exception)
             {
-                Interlocked.Increment(ref jj);
+                Interlocked.Increment(ref failedCount);
             }
             finally
             {
                 client.Dispose();
                 mailmsg.Dispose();
                 changeUIValue ct = changeText;
-                this.Invoke(ct, lb_allmail, ii, jj);
+                this.Invoke(ct, lb_allmail, sentCount, failedCount);
             }
         }
 
@@ -612,8 +612,6 @@ namespace TEMPerV21
 
             if (tbx_sendEMailName.Text.Trim() != "" && tbx_sendEMailPassword.Text.Trim() != "" && textBox5.Text != "")
             {
-                string type = comboBox_emailType.Text;
-
                 string mail = tbx_sendEMailName.Text + "@" + textBox5.Text;
                          
                 if (!EvleNoHelp.checkemial(mail))
@@ -728,7 +726,7 @@ namespace TEMPerV21
                 {
                     if (EvleNoHelp.checkemial(tbx_receviceEmailName2.Text) && help.validAtSym(tbx_receviceEmailName2.Text))
                     {
-                        bl1 = true; ;
+                        bl1 = true;
 
                     }
                     else
@@ -836,7 +834,7 @@ namespace TEMPerV21
             Settings.Default.Save();
             if (Settings.Default.popsmtp != null && Settings.Default.popsmtp != "")
             {
-                exietsstmp = false;
+                smtpIsPlaceholder = false;
             }
             if (Settings.Default.Language)
             {
@@ -1059,7 +1057,7 @@ namespace TEMPerV21
         {
             if (Settings.Default.popsmtp == null || Settings.Default.popsmtp == "")
             {
-                exietsstmp = true;
+                smtpIsPlaceholder = true;
             }
             else
             {
@@ -1426,7 +1424,7 @@ namespace TEMPerV21
 
         private void textBox4_Click(object sender, EventArgs e)
         {
-            if (exietsstmp)
+            if (smtpIsPlaceholder)
             {
                 textBox4.Text = null;
             }
@@ -1441,11 +1439,11 @@ namespace TEMPerV21
             if (textBox4.Text == "" || textBox4.Text == null)
             {
                 textBox4.Text = "smtp.163.com";
-                exietsstmp = true;
+                smtpIsPlaceholder = true;
             }
             else
             {
-                exietsstmp = false;
+                smtpIsPlaceholder = false;
             }
         }
 
@@ -1566,14 +1564,12 @@ namespace TEMPerV21
 			this.textBox4.Leave += new global::System.EventHandler(this.textBox4_Leave);
 			this.textBox4.Move += new global::System.EventHandler(this.textBox4_Move);
 			this.comboBox_emailType.FormattingEnabled = true;
-			global::System.Windows.Forms.ComboBox.ObjectCollection items = this.comboBox_emailType.Items;
-			object[] emailTypeItems = new object[5];
-			emailTypeItems[0] = resources.GetString("comboBox_emailType.Items");
-			emailTypeItems[1] = resources.GetString("comboBox_emailType.Items1");
-			emailTypeItems[2] = resources.GetString("comboBox_emailType.Items2");
-			emailTypeItems[3] = resources.GetString("comboBox_emailType.Items3");
-			emailTypeItems[4] = resources.GetString("comboBox_emailType.Items4");
-			items.AddRange(emailTypeItems);
+			this.comboBox_emailType.Items.AddRange(new object[] {
+			resources.GetString("comboBox_emailType.Items"),
+			resources.GetString("comboBox_emailType.Items1"),
+			resources.GetString("comboBox_emailType.Items2"),
+			resources.GetString("comboBox_emailType.Items3"),
+			resources.GetString("comboBox_emailType.Items4")});
 			resources.ApplyResources(this.comboBox_emailType, "comboBox_emailType");
 			this.comboBox_emailType.Name = "comboBox_emailType";
 			this.comboBox_emailType.SelectedIndexChanged += new global::System.EventHandler(this.comboBox_emailType_SelectedIndexChanged);

@@ -17,7 +17,7 @@ namespace TEMPerV21
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MSN));
             this.checkBox_msnAutoLogin = new System.Windows.Forms.CheckBox();
-            this.s = new System.Windows.Forms.Button();
+            this.btn_MSNlogout = new System.Windows.Forms.Button();
             this.lb_hellomsnloading = new System.Windows.Forms.Label();
             this.panel_login = new System.Windows.Forms.Panel();
             this.label21 = new System.Windows.Forms.Label();
@@ -43,12 +43,12 @@ namespace TEMPerV21
             this.checkBox_msnAutoLogin.UseVisualStyleBackColor = true;
             this.checkBox_msnAutoLogin.Click += new System.EventHandler(this.checkBox_msnAutoLogin_CheckedChanged);
             // 
-            // s
+            // btn_MSNlogout
             // 
-            resources.ApplyResources(this.s, "s");
-            this.s.Name = "s";
-            this.s.UseVisualStyleBackColor = true;
-            this.s.Click += new System.EventHandler(this.btn_MSNlogout_Click);
+            resources.ApplyResources(this.btn_MSNlogout, "btn_MSNlogout");
+            this.btn_MSNlogout.Name = "btn_MSNlogout";
+            this.btn_MSNlogout.UseVisualStyleBackColor = true;
+            this.btn_MSNlogout.Click += new System.EventHandler(this.btn_MSNlogout_Click);
             // 
             // lb_hellomsnloading
             // 
@@ -130,7 +130,7 @@ namespace TEMPerV21
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.checkBox_msnAutoLogin);
-            this.Controls.Add(this.s);
+            this.Controls.Add(this.btn_MSNlogout);
             this.Controls.Add(this.lb_hellomsnloading);
             this.Controls.Add(this.panel_login);
             this.Controls.Add(this.tVContactor);
@@ -154,7 +154,7 @@ namespace TEMPerV21
         }
 
         private System.Windows.Forms.CheckBox checkBox_msnAutoLogin;
-        private System.Windows.Forms.Button s;
+        private System.Windows.Forms.Button btn_MSNlogout;
         private System.Windows.Forms.Label lb_hellomsnloading;
         private System.Windows.Forms.Panel panel_login;
         private System.Windows.Forms.Label label21;

@@ -16,7 +16,6 @@ namespace TEMPerV21
         public MainForm mainForm;
         Messenger messenger;
         private delegate void ShowLoadString(string Svalue);
-        private delegate void ShowLoadString2(string Svalue);
         private delegate void addtree(string Sroot, string SdelChild, string SaddChild);
         private delegate void ShowOnlinepic();
         private delegate void ShowOffline();
@@ -57,7 +56,7 @@ namespace TEMPerV21
                     messenger.SynchronizeList();
                 }
             }
-            catch(Exception e1)
+            catch (Exception)
             {
                 // The ticker is still null when the failure happens before it was created.
                 if (thShowLoadingTimer != null)
@@ -161,7 +160,7 @@ namespace TEMPerV21
         {
             try
             {
-                Settings.Default.MSNname = MSNname.Text.ToString();
+                Settings.Default.MSNname = MSNname.Text;
                 Settings.Default.Save();
                 int Flag = 0;
                 if (InternetGetConnectedState(ref Flag, 0))
@@ -221,7 +220,7 @@ namespace TEMPerV21
             MSNname.Show(); MSNpassword.Show();
 
             lloadTimeTips.Hide();
-            panel_login.Visible = true; lb_hellomsnloading.Visible = false; s.Visible = false;
+            panel_login.Visible = true; lb_hellomsnloading.Visible = false; btn_MSNlogout.Visible = false;
 
 
         }
@@ -255,7 +254,7 @@ namespace TEMPerV21
             MSNname.Show(); MSNpassword.Show();
 
             lloadTimeTips.Hide();
-            panel_login.Visible = true; lb_hellomsnloading.Visible = false; s.Visible = false;
+            panel_login.Visible = true; lb_hellomsnloading.Visible = false; btn_MSNlogout.Visible = false;
         }
 
         /// <summary>
@@ -264,12 +263,11 @@ namespace TEMPerV21
         /// </summary>
         private void LoadTimeTipsFun()
         {
-            string sDate = "";
             int i = 1;
             while (true)
             {
-                sDate = ((i).ToString()) + "     Loading......";
-                ShowLoadString2 ssLoadStringShow = new ShowLoadString2(ShowLoadingStringTips);
+                string sDate = i + "     Loading......";
+                ShowLoadString ssLoadStringShow = new ShowLoadString(ShowLoadingStringTips);
                 this.BeginInvoke(ssLoadStringShow, new object[1] { sDate });
                 i = i + 1;
                 Thread.Sleep(1000);
@@ -279,7 +277,7 @@ namespace TEMPerV21
         {
             panel_login.Visible = false;
             lb_hellomsnloading.Visible = true;
-            s.Visible = true;
+            btn_MSNlogout.Visible = true;
             lb_hellomsnloading.Text = Svalue;
 
         }
@@ -299,8 +297,8 @@ namespace TEMPerV21
             if (checkBox_msnAutoLogin.Checked == true)
             {
                 Settings.Default.MSNAutoLogin = true;
-                Settings.Default.MSNname = MSNname.Text.ToString();
-                Settings.Default.MSNpassword = ProtectPassword(MSNpassword.Text.ToString());
+                Settings.Default.MSNname = MSNname.Text;
+                Settings.Default.MSNpassword = ProtectPassword(MSNpassword.Text);
                 Settings.Default.Save();
                 
             }
@@ -339,8 +337,8 @@ namespace TEMPerV21
                         tbh.BeginInvoke(null, null);
                     }
                 }
-                catch (Exception E2)
-                { E2.Message.ToString(); }
+                catch (Exception)
+                { }
             }
         }
 
@@ -383,7 +381,7 @@ namespace TEMPerV21
         private void MSN_Load(object sender, EventArgs e)
         {
             this.Icon = new Icon(Application.StartupPath + "/rding.ico");    
-            s.Visible = false;
+            btn_MSNlogout.Visible = false;
             lb_hellomsnloading.Visible = false;
             msnautologin();
         }
