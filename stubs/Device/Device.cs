@@ -1,5 +1,5 @@
 // Stand-in for the 1W340 temperature/humidity collectors (TCP 5200), not their firmware.
-// This file holds a device's state and the value encodings of shared/DEVICE-PROTOCOL.md §1c/§1d,
+// This file holds a device's state and the value encodings,
 // written from the client code in src/TcpTest/ZALDEREN/IpDAL.cs.
 using System;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace DeviceStub
     public enum ProbeKind { DS18B20, FM75, Max6675, SH10, AD, PIO }
 
     /// <summary>One probe. Temp/Hum are the sensor's values; calibrations are the raw bytes the client wrote. The client
-    /// shows the values plus the calibration: it adds FM75, Max6675 and SH10 calibrations itself (IpDAL.cs 519, 663-687),
+    /// shows the values plus the calibration: it adds FM75, Max6675 and SH10 calibrations itself (IpDAL.GetMax6675Temp, GetTemdata),
     /// the device adds a DS18B20 calibration to the reading it sends (the client does not).</summary>
     public class Probe
     {
@@ -29,8 +29,6 @@ namespace DeviceStub
         public byte HumCal { get; internal set; }
         /// <summary>8-byte 1-Wire ROM for DS18B20/AD/PIO, else null.</summary>
         public byte[] Rom { get; internal set; }
-
-        // SH10: the client's model.Tem and Shetemperrornum after our last reply (IpDAL.cs 687-704).
 
         public override string ToString()
         {
@@ -106,7 +104,7 @@ namespace DeviceStub
         /// <summary>DS18B20 calibration: signed high nibble in whole degrees (GetCalibraition).</summary>
         public static int DsCal(byte b) { int n = b / 16; return n >= 8 ? n - 16 : n; }
 
-        /// <summary>FM75/Max6675 calibration the client decodes from a code byte (GetFMxiaozhun 1869-1965).</summary>
+        /// <summary>FM75/Max6675 calibration the client decodes from a code byte (GetFMxiaozhun).</summary>
         public static double FmCal(byte b)
         {
             string str = b.ToString();

@@ -1,6 +1,6 @@
 // Stand-in for the 1W340 temperature/humidity collectors (TCP 5200), not their firmware.
-// Serves one or more devices, each on its own loopback address, answering the commands of
-// shared/DEVICE-PROTOCOL.md §1 from the device state: one reply per request, one Send per reply.
+// Serves one or more devices, each on its own loopback address, answering the client's commands
+// from the device state: one reply per request, one Send per reply.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -275,7 +275,7 @@ namespace DeviceStub
             lock (logLock) { w.WriteLine(line); w.Flush(); }
         }
 
-        // ---- text commands (§1b) ----
+        // ---- text commands ----
 
         byte[] Text(Device d, string cmd, out bool reset)
         {
@@ -352,7 +352,7 @@ namespace DeviceStub
             Say(oldIp + " device reset!" + note);
         }
 
-        // ---- binary commands (§1a) ----
+        // ---- binary commands ----
 
         static byte[] Frame(byte c, byte s, int n, IEnumerable<byte> payload)
         {

@@ -343,7 +343,7 @@ namespace TcpTest.Model
         /// <summary>
         /// 探测温度出错个数
         /// </summary>
-        public int Shetemperrornum
+        public int Shtemperrornum
         {
             get { return shtemperrornum; }
             set { shtemperrornum = value; }

@@ -51,13 +51,13 @@ namespace TcpTest.ZALDEREN
                     {
                         fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                         sr = new StreamReader(fs, Encoding.Default);
-                        string strHtml = sr.ReadToEnd();
+                        string content = sr.ReadToEnd();
                         // The piece count is one more than the number of '\n' characters, so a
                         // file ending in a newline counts its empty tail as a row.
-                        string[] sp_text = strHtml.Split('\n');
+                        string[] sp_text = content.Split('\n');
                         count = sp_text.Length; //number of rows;
                         string[] sps = { "NO,time" };
-                        string[] sps_text = strHtml.Split(sps, StringSplitOptions.RemoveEmptyEntries);
+                        string[] sps_text = content.Split(sps, StringSplitOptions.RemoveEmptyEntries);
                         // Each header section after the first piece takes 5 off the row count, so
                         // section framing is mostly not counted toward the limit. For example, 40
                         // pieces with 3 split parts give sum 10 and count 30.
@@ -74,15 +74,15 @@ namespace TcpTest.ZALDEREN
                     // "ip-1.csv", "ip-2.csv", and so on.
                     if (count > filenum)
                     {
-                        int deviceindex = 0;
+                        int fileIndex = 0;
                         bool openedNew = false;
                         // Walks the numbered files in order. It stops at the first missing file,
                         // or at the first existing one whose count is below the limit. Inside this
                         // loop the test is >=, while the check above uses >.
                         do
                         {
-                            deviceindex++;
-                            filePath = path + "\\" + device.Ip + "-" + deviceindex + ".csv";
+                            fileIndex++;
+                            filePath = path + "\\" + device.Ip + "-" + fileIndex + ".csv";
                             if (File.Exists(filePath))
                             {
                                 // count is recomputed for each numbered file using the same
@@ -90,10 +90,10 @@ namespace TcpTest.ZALDEREN
                                 count = 0;
                                 fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                                 sr = new StreamReader(fs, Encoding.Default);
-                                string strHtml = sr.ReadToEnd();
-                                string[] sp_text = strHtml.Split('\n');
+                                string content = sr.ReadToEnd();
+                                string[] sp_text = content.Split('\n');
                                 string[] sps = { "NO,time" };
-                                string[] sps_text = strHtml.Split(sps, StringSplitOptions.RemoveEmptyEntries);
+                                string[] sps_text = content.Split(sps, StringSplitOptions.RemoveEmptyEntries);
                                 int sum = sps_text.Length - 1;
                                 sum *= 5;
                                 count = sp_text.Length;//number of rows;
@@ -121,23 +121,23 @@ namespace TcpTest.ZALDEREN
                                 sw = new StreamWriter(fs, Encoding.Default);
                                 // Forces a date and header section at the top of the new file.
                                 device.Isloadwrite = false;
-                                if (!dicip.ContainsKey(device.Ip + "-" + deviceindex))
+                                if (!dicip.ContainsKey(device.Ip + "-" + fileIndex))
                                 {
-                                    dicip.Add(device.Ip + "-" + deviceindex, false);
+                                    dicip.Add(device.Ip + "-" + fileIndex, false);
                                 }
-                                if (!dicip[device.Ip + "-" + deviceindex])
+                                if (!dicip[device.Ip + "-" + fileIndex])
                                 {
-                                    dicip[device.Ip + "-" + deviceindex] = true;
-                                    string str9 = "";
+                                    dicip[device.Ip + "-" + fileIndex] = true;
+                                    string message = "";
                                     if (device.DeviceName == null)
                                     {
-                                        str9 = device.Ip + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + deviceindex + ".csv。" + "\n";
+                                        message = device.Ip + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + fileIndex + ".csv。" + "\n";
                                     }
                                     else
                                     {
-                                        str9 = device.DeviceName + "(" + device.Ip + ")" + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + deviceindex + ".csv。" + "\n";
+                                        message = device.DeviceName + "(" + device.Ip + ")" + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + fileIndex + ".csv。" + "\n";
                                     }
-                                    mainForm.tbxmessage.AppendText(str9);
+                                    mainForm.tbxmessage.AppendText(message);
                                 }
                                 openedNew = true;
                                 break;
@@ -147,23 +147,23 @@ namespace TcpTest.ZALDEREN
                         // appends to that file.
                         if (!openedNew)
                         {
-                            if (!dicip.ContainsKey(device.Ip + "-" + deviceindex))
+                            if (!dicip.ContainsKey(device.Ip + "-" + fileIndex))
                             {
-                                dicip.Add(device.Ip + "-" + deviceindex, false);
+                                dicip.Add(device.Ip + "-" + fileIndex, false);
                             }
-                            if (!dicip[device.Ip + "-" + deviceindex])
+                            if (!dicip[device.Ip + "-" + fileIndex])
                             {
-                                dicip[device.Ip + "-" + deviceindex] = true;
-                                string str9 = "";
+                                dicip[device.Ip + "-" + fileIndex] = true;
+                                string message = "";
                                 if (device.DeviceName == null)
                                 {
-                                    str9 = device.Ip + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + deviceindex + ".csv。" + "\n";
+                                    message = device.Ip + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + fileIndex + ".csv。" + "\n";
                                 }
                                 else
                                 {
-                                    str9 = device.DeviceName + "(" + device.Ip + ")" + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + deviceindex + ".csv。" + "\n";
+                                    message = device.DeviceName + "(" + device.Ip + ")" + "Equipment log file has exceeded the maximum value you set will be saved to another file:" + device.Ip + "-" + fileIndex + ".csv。" + "\n";
                                 }
-                                mainForm.tbxmessage.AppendText(str9);
+                                mainForm.tbxmessage.AppendText(message);
                             }
                             // The header flag is reset only when the computed count is zero.
                             // Otherwise the current section continues in this file.
@@ -243,21 +243,20 @@ namespace TcpTest.ZALDEREN
                 sw.Flush();
                 sw.Close();
                 fs.Close();
-                text = null;
             }
             catch (Exception)
             {
-                string str22 = "";
+                string message = "";
                 if (device.DeviceName == null)
                 {
-                    str22 = device.Ip + ".CSV An unexpected error occurred writing file,This file may be opened \n";
+                    message = device.Ip + ".CSV An unexpected error occurred writing file,This file may be opened \n";
                 }
                 else
                 {
-                    str22 = device.DeviceName + "(" + device.Ip + ")" + ".CSV An unexpected error occurred writing file,This file may be opened \n";
+                    message = device.DeviceName + "(" + device.Ip + ")" + ".CSV An unexpected error occurred writing file,This file may be opened \n";
                 }
 
-                mainForm.tbxmessage.AppendText(str22);
+                mainForm.tbxmessage.AppendText(message);
                 // The streams opened before the failure are closed, so the file is not left locked.
                 if (sw != null)
                 {

@@ -109,7 +109,7 @@ namespace TcpTest.ZALDEREN
             // if the result exceeds 255.
             byte bytes = Convert.ToByte(((units << 3) | (backline << 1) | show));
             byte[] cmd = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("81", 16), Convert.ToByte("07", 16), Convert.ToByte("01", 16), bytes, Convert.ToByte("ff", 16) };
-            byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
+            byte[] expectedAck = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
             Socket socket = DBHerpal.sockets[device.Ip];
             socket.ReceiveTimeout = 5000;
             if (socket.Connected)
@@ -130,7 +130,7 @@ namespace TcpTest.ZALDEREN
                     {
                         for (int j = 0; j < 4; j++)
                         {
-                            if (receivedata[j] != requescammad[j])
+                            if (receivedata[j] != expectedAck[j])
                             {
                                 ISsucess = false;
                             }
@@ -185,8 +185,8 @@ namespace TcpTest.ZALDEREN
                 if (length > 0)
                 {
                     // Status replies keep the input state in byte 4 and the relay state in byte 5.
-                    devicemodel.InPutStatus = (int)receiveBytes[4];
-                    devicemodel.InRelayStatus = (int)receiveBytes[5];
+                    devicemodel.InPutStatus = receiveBytes[4];
+                    devicemodel.InRelayStatus = receiveBytes[5];
                 }
             }
             else
@@ -224,8 +224,8 @@ namespace TcpTest.ZALDEREN
                     }
                     if (length > 0)
                     {
-                        devicemodel.InPutStatus = (int)receiveBytes[4];
-                        devicemodel.InRelayStatus = (int)receiveBytes[5];
+                        devicemodel.InPutStatus = receiveBytes[4];
+                        devicemodel.InRelayStatus = receiveBytes[5];
                         // Remove comes before Add because Dictionary.Add throws on a key that
                         // already exists.
                         DBHerpal.sockets.Remove(devicemodel.Ip);
@@ -347,7 +347,7 @@ namespace TcpTest.ZALDEREN
                     }
                     // Byte 3 of the reply is the number of probes. Zero means none, and the reply
                     // is not parsed.
-                    if (Convert.ToInt16(mybytes[3]) != 0)
+                    if (mybytes[3] != 0)
                     {
                         int index = 0; int tindex = 0;
                         // Each probe record is 8 bytes starting at offset 4. The loop stops five
@@ -459,10 +459,10 @@ namespace TcpTest.ZALDEREN
                         device.RFCount = data[3];
                     }
                     byte[] mydata = new byte[] { data[5], data[7] };
-                    int flag = 0;
+                    int channel = 0;
                     for (int i = 0; i < mydata.Length; i++)
                     {
-                        flag++;
+                        channel++;
                         char[] bits_data = GetBits(mydata[i]);
                         int index = 0;
                         foreach (var item in bits_data)
@@ -476,10 +476,10 @@ namespace TcpTest.ZALDEREN
                                 {
                                     // Channel-2 IDs start at 8, so they differ from channel 1's:
                                     // the tree, the log columns, the curves and the XML key probes by ID.
-                                    model.TantouId = (index + 8 * (flag - 1)).ToString();
+                                    model.TantouId = (index + 8 * (channel - 1)).ToString();
                                     // The name ends in "-1" or "-2" for the channel.
                                     // GetFMModellist splits probes by that suffix.
-                                    model.Tantouname = "F" + index + "-" + flag;
+                                    model.Tantouname = "F" + index + "-" + channel;
                                     model.TantouType = "FM75";
                                 }
                                 else
@@ -500,10 +500,10 @@ namespace TcpTest.ZALDEREN
             }
         }
         /// <summary>
-        /// Reads Max6675 temperatures into the existing probe models. Any exception sets bl to
+        /// Reads Max6675 temperatures into the existing probe models. Any exception sets failed to
         /// true, as GetTemdata does, so the caller reconnects.
         /// </summary>
-        private static void GetMax6565Temp(byte[] by,Socket clienttest,TcpTest.Model.DeviceModel device,ref bool bl)
+        private static void GetMax6675Temp(byte[] by,Socket clienttest,TcpTest.Model.DeviceModel device,ref bool failed)
         {
             conncount++;
             try
@@ -523,14 +523,14 @@ namespace TcpTest.ZALDEREN
                     {
                         // Max6675 raw units are 0.25 °C. For example, 0x01, 0x90 = 400 gives 100
                         // °C, and the stored offset is then added.
-                        model.Tem = (double)((mybytes[j] * 256 + mybytes[j + 1]) * 0.25) + model.Temxiaoyan;
+                        model.Tem = (mybytes[j] * 256 + mybytes[j + 1]) * 0.25 + model.Temxiaoyan;
                     }
                     index++; i++; j += 2;
                 }
             }
             catch (Exception)
             {
-                bl = true;
+                failed = true;
             }
         }
 
@@ -538,42 +538,42 @@ namespace TcpTest.ZALDEREN
         /// Sends each reading command in order and updates the probe models in place. The lists
         /// must be in the same order as the probes the device reports.
         /// </summary>
-        private static void GetTemdata(TcpTest.Model.DeviceModel device, ArrayList arraylist, List<TantouModel> blist, List<TantouModel> alist, List<TantouModel> plist,List<TantouModel> rlist,List<TantouModel> slist,Socket clienttest,ref bool bl )
+        private static void GetTemdata(TcpTest.Model.DeviceModel device, ArrayList arraylist, List<TantouModel> blist, List<TantouModel> alist, List<TantouModel> plist,List<TantouModel> rlist,List<TantouModel> slist,Socket clienttest,ref bool failed )
         {
             conncount++;
-            int flag = 0;
+            int commandIndex = 0;
             foreach (var item in arraylist)
             {
                 byte[] kk = (byte[])item;
                 byte[] mybytes = new byte[clienttest.ReceiveBufferSize];
                 try
                 {
-                    // flag tracks the position in arraylist: 0 DS18B20, 1 AD, 2 IO, 3 FM75 and 4
-                    // SH10. A command whose probe list is empty is not sent, but flag still
+                    // commandIndex tracks the position in arraylist: 0 DS18B20, 1 AD, 2 IO, 3 FM75 and 4
+                    // SH10. A command whose probe list is empty is not sent, but commandIndex still
                     // advances so later replies are matched to the right list.
-                    if (blist.Count == 0 && flag == 0)
+                    if (blist.Count == 0 && commandIndex == 0)
                     {
-                        flag++;
+                        commandIndex++;
                         continue;
                     }
-                    if (alist.Count == 0 && flag == 1)
+                    if (alist.Count == 0 && commandIndex == 1)
                     {
-                        flag++;
+                        commandIndex++;
                         continue;
                     }
-                    if (plist.Count == 0 && flag == 2)
+                    if (plist.Count == 0 && commandIndex == 2)
                     {
-                        flag++;
+                        commandIndex++;
                         continue;
                     }
-                    if (rlist.Count == 0 && flag == 3)
+                    if (rlist.Count == 0 && commandIndex == 3)
                     {
-                        flag++;
+                        commandIndex++;
                         continue;
                     }
-                    if (slist.Count == 0 && flag == 4)
+                    if (slist.Count == 0 && commandIndex == 4)
                     {
-                        flag++;
+                        commandIndex++;
                         continue;
                     }
                     clienttest.Send(kk, kk.Length, SocketFlags.None);
@@ -582,11 +582,11 @@ namespace TcpTest.ZALDEREN
                 }
                 catch
                 {
-                    // bl = true tells the caller that a send or receive failed, which makes GetTem
-                    // reconnect. flag still advances, so the remaining commands are still tried
+                    // failed = true tells the caller that a send or receive failed, which makes GetTem
+                    // reconnect. commandIndex still advances, so the remaining commands are still tried
                     // and matched to their own lists.
-                    bl = true;
-                    flag++;
+                    failed = true;
+                    commandIndex++;
                     continue;
                 }
                 try
@@ -595,7 +595,7 @@ namespace TcpTest.ZALDEREN
                     while (i < mybytes[3])
                     {
                         TantouModel model = null;
-                        if (flag == 0)
+                        if (commandIndex == 0)
                         {
                             if (blist.Count == 0)
                             {
@@ -603,7 +603,7 @@ namespace TcpTest.ZALDEREN
                             }
                             model = blist[j];
                         }
-                        if (flag == 1)
+                        if (commandIndex == 1)
                         {
                             if (alist.Count == 0)
                             {
@@ -611,7 +611,7 @@ namespace TcpTest.ZALDEREN
                             }
                             model = alist[j];
                         }
-                        if (flag == 2)
+                        if (commandIndex == 2)
                         {
                             if (plist.Count == 0)
                             {
@@ -619,7 +619,7 @@ namespace TcpTest.ZALDEREN
                             }
                             model = plist[j];
                         }
-                        if (flag == 3)
+                        if (commandIndex == 3)
                         {
                             if (rlist.Count == 0)
                             {
@@ -627,29 +627,29 @@ namespace TcpTest.ZALDEREN
                             }
                             model = rlist[j];
                         }
-                        if (flag == 4)
+                        if (commandIndex == 4)
                         {
                             // SH10 replies use 4 bytes per probe, so they are decoded in the
                             // separate loop below instead of this 2-byte loop.
                             break;
                         }
-                        if (flag == 0 && model.TantouType == "DS18B20")
+                        if (commandIndex == 0 && model.TantouType == "DS18B20")
                         {
                             if (mybytes[index] <= 7)
                             {
                                 // DS18B20 readings are 16-bit two's complement in 0.0625 °C steps,
                                 // and a high byte of 7 or less is positive. For example, 0x01,
                                 // 0x91 = 401 gives 25.0625 °C.
-                                model.Tem = (Convert.ToInt32(mybytes[index]) * 256 + Convert.ToInt32(mybytes[index + 1])) * 0.0625;
+                                model.Tem = (mybytes[index] * 256 + mybytes[index + 1]) * 0.0625;
                             }
                             else
                             {
                                 // A negative example: 0xFF, 0x5E is 65374, and 65536 − 65374 =
                                 // 162, giving −10.125 °C.
-                                model.Tem = -1 * ((65536 - (Convert.ToInt32(mybytes[index]) * 256 + Convert.ToInt32(mybytes[index + 1]))) * 0.0625);
+                                model.Tem = -1 * ((65536 - (mybytes[index] * 256 + mybytes[index + 1])) * 0.0625);
                             }
                         }
-                        if (flag == 2)
+                        if (commandIndex == 2)
                         {
                             // If both bit 2 and bit 0 are clear, "A" wins because it is assigned
                             // last. If both are set, Iobanbei keeps its old value.
@@ -662,26 +662,26 @@ namespace TcpTest.ZALDEREN
                                 model.Iobanbei = "A";
                             }
 
-                            model.Iostate = Convert.ToInt32(mybytes[index + 1]);
+                            model.Iostate = mybytes[index + 1];
                         }
-                        if (flag == 3 && model.TantouType == "FM75")
+                        if (commandIndex == 3 && model.TantouType == "FM75")
                         {
                             // FM75 readings keep whole degrees in the first byte and sixteenths in
                             // the upper nibble of the second. For example, 0x19, 0x80 gives 25 + 8
                             // × 0.0625 = 25.5 °C, plus the offset.
                             if (mybytes[index] <= 128)
                             {
-                                model.Tem = (double)mybytes[index] + (double)((mybytes[index + 1] >> 4) & 0x0F) * 0.0625 + model.Temxiaoyan;
+                                model.Tem = mybytes[index] + ((mybytes[index + 1] >> 4) & 0x0F) * 0.0625 + model.Temxiaoyan;
                             }
                             else
                             {
-                                model.Tem = -1 * ((Convert.ToDouble(256 - mybytes[index])) + (double)((mybytes[index + 1] >> 4) & 0x0F) * 0.0625) + model.Temxiaoyan;
+                                model.Tem = -1 * ((256 - mybytes[index]) + ((mybytes[index + 1] >> 4) & 0x0F) * 0.0625) + model.Temxiaoyan;
                             }
                         }
                         j++; i++; index += 2;
                     }
                     
-                    if (flag == 4)
+                    if (commandIndex == 4)
                     {
                         int t_slist_count = 0;int k = 0;int index1 = 4;
                         while (k<mybytes[3])
@@ -693,17 +693,17 @@ namespace TcpTest.ZALDEREN
                                 double hh = 0;  //湿度
                                 // SH10 temperature is raw × 0.01 − 40. For example, 0x19, 0x64 =
                                 // 6500 gives 25 °C, plus the temperature offset.
-                                tt = (double)(mybytes[index1] * 256 + mybytes[index1 + 1]) * 0.01 - 40 + model.Temxiaoyan;
+                                tt = (mybytes[index1] * 256 + mybytes[index1 + 1]) * 0.01 - 40 + model.Temxiaoyan;
                                 // Humidity compensation uses tt, the temperature of this same reading.
                                 hh = GetHUM(tt, mybytes[index1 + 2], mybytes[index1 + 3]) + model.HumCalib;
                                 //判断如是温度异常为死值不跳转
                                 if (tt > 120)
                                 {
-                                    model.Shetemperrornum += 1;
-                                    if (model.Shetemperrornum == 4)
+                                    model.Shtemperrornum += 1;
+                                    if (model.Shtemperrornum == 4)
                                     {
                                         model.Tem = tt;
-                                        model.Shetemperrornum = 0;
+                                        model.Shtemperrornum = 0;
                                     }
                                 }
                                 else
@@ -729,12 +729,12 @@ namespace TcpTest.ZALDEREN
                         }
                     }
                     
-                    flag++;
+                    commandIndex++;
                 }
                 catch (Exception)
                 {
-                    // A reply that does not fit its list still moves flag on to the next list.
-                    flag++;
+                    // A reply that does not fit its list still moves commandIndex on to the next list.
+                    commandIndex++;
                 }
                 
             }
@@ -745,9 +745,8 @@ namespace TcpTest.ZALDEREN
         /// </summary>
         public static double GetHUM(double temp, byte humg, byte humd)
         {
-            double humRead = 0;
             // The raw humidity is high byte × 256 + low byte.
-            humRead = ((Convert.ToInt32(humg) * 256) + humd);
+            double humRead = humg * 256 + humd;
             // This is a quadratic conversion of the raw 16-bit humidity followed by a temperature
             // correction around 25 °C. For example, raw 1000 gives −2.8 + 40.5 − 4 = 33.7 %, and
             // at 25 °C the correction is 0.
@@ -756,8 +755,8 @@ namespace TcpTest.ZALDEREN
             // The result is clamped to the range 0.1 to 100.
             if (val > 100)
                 val = 100;
-            if (val < (double)0.1)
-                val = (double)0.1;
+            if (val < 0.1)
+                val = 0.1;
             return val;
 
         }
@@ -772,7 +771,7 @@ namespace TcpTest.ZALDEREN
             byte[] FM75 = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("80", 16), Convert.ToByte("04", 16) };
             byte[] SH10 = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("80", 16), Convert.ToByte("05", 16) };
             ArrayList arraylist = new ArrayList();
-            bool bl = false;
+            bool failed = false;
             arraylist.Add(DS18B20);
             arraylist.Add(AD);
             arraylist.Add(IO);
@@ -817,27 +816,27 @@ namespace TcpTest.ZALDEREN
             clienttest.ReceiveTimeout = 5000;
             if (clienttest.Connected)
             {
-                GetTemdata(devicemodel, arraylist, blist, alist, plist, rlist,slist, clienttest, ref bl);
+                GetTemdata(devicemodel, arraylist, blist, alist, plist, rlist,slist, clienttest, ref failed);
             }
         }
         /// <summary>
         /// Makes up to five reconnect attempts. The return value is the number of attempts that did
         /// not succeed, so 5 means every attempt failed.
         /// </summary>
-        public static int Conntion(TcpTest.Model.DeviceModel devicemodel, byte[] bytes6,Socket clienttest, ref bool bl)
+        public static int Conntion(TcpTest.Model.DeviceModel devicemodel, byte[] bytes6,Socket clienttest, ref bool failed)
         {
             Socket socket = null;
             int num = 0;
             for (int i = 0; i < 5; i++, num++)
             {
-                // bl is reset for each pass, so only a pass that fails continues.
-                bl = false;
+                // failed is reset for each pass, so only a pass that fails continues.
+                failed = false;
                 socket = DBHerpal.GetSocket(devicemodel.Ip, devicemodel.Duankong);
                 Thread.Sleep(100);
                 if (socket.Connected)
                 {
-                    GetMax6565Temp(bytes6, socket, devicemodel, ref bl);
-                    if (bl)
+                    GetMax6675Temp(bytes6, socket, devicemodel, ref failed);
+                    if (failed)
                     {
                         continue;
                     }
@@ -867,7 +866,7 @@ namespace TcpTest.ZALDEREN
             byte[] SH10 = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("80", 16), Convert.ToByte("05", 16) };
             byte[] max6675 = new byte[] {Convert.ToByte("bb", 16),Convert.ToByte("80",16),Convert.ToByte("06",16)};
             ArrayList arraylist = new ArrayList(8);
-            bool bl = false;
+            bool failed = false;
             arraylist.Add(DS18B20);
             arraylist.Add(AD);
             arraylist.Add(IO);
@@ -911,15 +910,15 @@ namespace TcpTest.ZALDEREN
             {
                 if (devicemodel.Type != "E")
                 {
-                    GetTemdata(devicemodel, arraylist, blist, alist, plist, rlist, slist, clienttest, ref bl);
+                    GetTemdata(devicemodel, arraylist, blist, alist, plist, rlist, slist, clienttest, ref failed);
                 }
                 else
                 {
-                    GetMax6565Temp(max6675, clienttest, devicemodel, ref bl);
+                    GetMax6675Temp(max6675, clienttest, devicemodel, ref failed);
                 }
                 // Any send or receive failure in the first poll triggers a full reconnect and a
                 // re-poll.
-                if (bl)
+                if (failed)
                 {
                     int cc = 0;
                     if (devicemodel.Type != "E")
@@ -928,7 +927,7 @@ namespace TcpTest.ZALDEREN
                     }
                     else
                     {
-                        cc = Conntion(devicemodel,max6675,clienttest,ref bl);
+                        cc = Conntion(devicemodel,max6675,clienttest,ref failed);
                     }
                     // A value of 5 means all reconnects failed. In that case the error is written
                     // to msg and truecount is not increased.
@@ -937,11 +936,11 @@ namespace TcpTest.ZALDEREN
                         msg = devicemodel.Ip + "连接失败";
                         return;
                     }
-                    TcpTest.ZALDEREN.IpDAL.truecount++;
+                    truecount++;
                 }
                 else
                 {
-                    TcpTest.ZALDEREN.IpDAL.truecount++;
+                    truecount++;
                 }
             }
             else
@@ -953,33 +952,33 @@ namespace TcpTest.ZALDEREN
                 }
                 else
                 {
-                    cc = Conntion(devicemodel, max6675, clienttest, ref bl);
+                    cc = Conntion(devicemodel, max6675, clienttest, ref failed);
                 }
                 if (cc == 5)
                 {
                     msg = devicemodel.Ip + "连接失败";
                     return;
                 }
-                TcpTest.ZALDEREN.IpDAL.truecount ++;
+                truecount++;
             }
         }
 
        public static int  Connection(ArrayList arraylist, List<TantouModel> blist, List<TantouModel> alist, List<TantouModel> plist, List<TantouModel> rlist, List<TantouModel> slist,TcpTest.Model.DeviceModel devicemodel)
        {
            Socket socket = null;
-           bool bl = false;
+           bool failed = false;
            int num = 0;
            // num counts the attempts before success, and GetTem treats 5 as a failed connection.
-           // bl is reset for each pass, so only a pass that fails continues.
+           // failed is reset for each pass, so only a pass that fails continues.
            for (int i = 0; i < 5; i++, num++)
            {
-               bl = false;
+               failed = false;
                socket = DBHerpal.GetSocket(devicemodel.Ip, devicemodel.Duankong);
                Thread.Sleep(100);
                if (socket.Connected)
                {
-                   GetTemdata(devicemodel, arraylist, blist, alist, plist, rlist, slist, socket, ref bl);
-                   if (bl)
+                   GetTemdata(devicemodel, arraylist, blist, alist, plist, rlist, slist, socket, ref failed);
+                   if (failed)
                    {
                        socket.Close();
                        continue;
@@ -1048,55 +1047,52 @@ namespace TcpTest.ZALDEREN
                         return;
                     }
                     msg += Encoding.ASCII.GetString(data, 0, bytecount);
-                    string deviceinfo = msg;
                     // The reply is split on '\n', so each line keeps its trailing '\r' until Trim.
                     // At least five lines are read by index, and an exception is thrown if fewer
                     // arrive.
-                    string[] deviceinforarray = deviceinfo.Split('\n');
-                    string one = deviceinforarray[2];
-                    string three = deviceinforarray[3];
+                    string[] deviceinforarray = msg.Split('\n');
+                    string line2 = deviceinforarray[2];
+                    string line3 = deviceinforarray[3];
 
-                    string four = deviceinforarray[1];
-                    string five = deviceinforarray[2];
+                    string line1 = deviceinforarray[1];
 
-                    string six = deviceinforarray[0];
+                    string line0 = deviceinforarray[0];
                     // Line 0 must carry "MAC" for the MAC to be read. The value is whatever
                     // follows the first colon, so only the first group of a colon-separated MAC is
                     // kept.
-                    if (six.Contains("MAC"))
+                    if (line0.Contains("MAC"))
                     {
-                        string[] deviceMAC = six.Split(':');
+                        string[] deviceMAC = line0.Split(':');
                         devicemodel.MAC = deviceMAC[1].Trim();
                     }
 
-                    string seven = deviceinforarray[3];
-                    string eight = deviceinforarray[4];
+                    string line4 = deviceinforarray[4];
                     // The host address may be on line 3 or line 4. Both lines are checked, and
                     // line 4 wins if both match.
-                    if (seven.Contains("host ipaddress:"))
+                    if (line3.Contains("host ipaddress:"))
                     {
-                        string[] devicehostipaddress = seven.Split(':');
+                        string[] devicehostipaddress = line3.Split(':');
                         devicemodel.HostAddress = devicehostipaddress[1].Trim();
                     }
-                    if (eight.Contains("host ipaddress:"))
+                    if (line4.Contains("host ipaddress:"))
                     {
-                        string[] devicehostipaddress = eight.Split(':');
+                        string[] devicehostipaddress = line4.Split(':');
                         devicemodel.HostAddress = devicehostipaddress[1].Trim();
                     }
                     // The gateway may be on line 2 or line 3, and the netmask on line 1 or line 2.
                     // Each field is taken from whichever of its lines has the label.
-                    string[] comapdata = one.Split(':');
+                    string[] comapdata = line2.Split(':');
                     if (comapdata[0].Contains("device gateway"))
                     {
                         devicemodel.Wangguan = comapdata[1].Trim();
                     }
-                    string[] compatedataT = three.Split(':');
+                    string[] compatedataT = line3.Split(':');
                     if (compatedataT[0].Contains("device gateway"))
                     {
                         devicemodel.Wangguan = compatedataT[1].Trim();
                     }
-                    string[] deviceinfor = four.Split(':');
-                    string[] deviceinforT = five.Split(':');
+                    string[] deviceinfor = line1.Split(':');
+                    string[] deviceinforT = line2.Split(':');
                     if (deviceinfor[0].Contains("device netmask"))
                     {
                         // The netmask is stored untrimmed, which keeps "device netmask:" + Netmask
@@ -1117,7 +1113,6 @@ namespace TcpTest.ZALDEREN
                     catch (Exception ex)
                     {
                     }
-                    string result = Encoding.ASCII.GetString(data, 0, bytecount);
                 }
             }
             else
@@ -1171,7 +1166,7 @@ namespace TcpTest.ZALDEREN
             if (socket.Connected)
             {
                 byte[] mybytes = new byte[socket.ReceiveBufferSize];
-                byte[] requescammad = new byte[] { Convert.ToByte("83", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
+                byte[] expectedAck = new byte[] { Convert.ToByte("83", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
                 byte OK1 = Convert.ToByte("83", 16);
                 byte OK2 = Convert.ToByte("FF", 16);
                 byte OK3 = Convert.ToByte("FF", 16);
@@ -1204,7 +1199,7 @@ namespace TcpTest.ZALDEREN
                 {
                     for (int j = 0; j < receiveddata.Length; j++)
                     {
-                        if (requescammad[j] != receiveddata[j])
+                        if (expectedAck[j] != receiveddata[j])
                         {
                             checkbyte = true;
 
@@ -1365,13 +1360,11 @@ namespace TcpTest.ZALDEREN
                 }
                 catch (Exception ex)
                 {
-                    string strff = device.EditionInfo;
                     string deviceold = "device gateway:" + device.Wangguan;
                     string devicenew = "device gateway:" + Gateway;
                     // The cached config text is updated by matching "device gateway:" plus the old
                     // value. If the stored value differs in spacing, nothing is replaced.
-                    strff = strff.Replace(deviceold, devicenew);
-                    device.EditionInfo = strff;
+                    device.EditionInfo = device.EditionInfo.Replace(deviceold, devicenew);
                     device.Wangguan = Gateway;
                     return true;
                 }
@@ -1384,20 +1377,20 @@ namespace TcpTest.ZALDEREN
         /// </summary>
         public static bool UpdateDeviceNetmask(TcpTest.Model.DeviceModel device, string netmask)
         {
-            Socket mySocket1 = DBHerpal.sockets[device.Ip];
-            mySocket1.ReceiveTimeout = 5000;
+            Socket socket = DBHerpal.sockets[device.Ip];
+            socket.ReceiveTimeout = 5000;
             int readbyte = 0;
             string msg = "";
-            if (mySocket1.Connected)
+            if (socket.Connected)
             {
                 string modifyip = "set device netmask:" + netmask;
-                byte[] data = new byte[mySocket1.ReceiveBufferSize];
+                byte[] data = new byte[socket.ReceiveBufferSize];
                 byte[] sinBuf = System.Text.Encoding.Default.GetBytes("call obtafen!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf, sinBuf.Length, SocketFlags.None);
+                    socket.Send(sinBuf, sinBuf.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                 }
                 catch (Exception ex1)
                 {
@@ -1407,9 +1400,9 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf1 = System.Text.Encoding.Default.GetBytes(modifyip.ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf1, sinBuf1.Length, SocketFlags.None);
+                    socket.Send(sinBuf1, sinBuf1.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(sinBuf1);
+                    readbyte = socket.Receive(sinBuf1);
                 }
                 catch (Exception ex)
                 {
@@ -1419,9 +1412,9 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf2 = System.Text.Encoding.Default.GetBytes("save configs!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf2, sinBuf2.Length, SocketFlags.None);
+                    socket.Send(sinBuf2, sinBuf2.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                 }
                 catch (Exception ex1)
                 {
@@ -1431,19 +1424,17 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf3 = System.Text.Encoding.Default.GetBytes("device reset!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf3, sinBuf3.Length, SocketFlags.None);
+                    socket.Send(sinBuf3, sinBuf3.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(sinBuf3);
+                    readbyte = socket.Receive(sinBuf3);
                 }
                 catch (Exception ex)
                 {
-                    string kkk = device.EditionInfo;
                     string oldinfo = "device netmask:" + device.Netmask;
                     string newinfo = "device netmask:" + netmask;
                     // The Replace matches only if Netmask still holds the exact text read by
                     // getAllVersion.
-                    kkk = kkk.Replace(oldinfo, newinfo);
-                    device.EditionInfo = kkk;
+                    device.EditionInfo = device.EditionInfo.Replace(oldinfo, newinfo);
                     device.Netmask = netmask;
                     return true;
                 }
@@ -1453,20 +1444,20 @@ namespace TcpTest.ZALDEREN
 
         public static bool UpdateHostAddress(TcpTest.Model.DeviceModel device, string hostip)
         {
-            Socket mySocket1 = DBHerpal.sockets[device.Ip];
-            mySocket1.ReceiveTimeout = 5000;
+            Socket socket = DBHerpal.sockets[device.Ip];
+            socket.ReceiveTimeout = 5000;
             int readbyte = 0;
             string msg = "";
-            if (mySocket1.Connected)
+            if (socket.Connected)
             {
                 string modifyip = "set host ipaddress:" + hostip;
-                byte[] data = new byte[mySocket1.ReceiveBufferSize];
+                byte[] data = new byte[socket.ReceiveBufferSize];
                 byte[] sinBuf = System.Text.Encoding.Default.GetBytes("call obtafen!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf, sinBuf.Length, SocketFlags.None);
+                    socket.Send(sinBuf, sinBuf.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                 }
                 catch (Exception ex1)
                 {
@@ -1476,9 +1467,9 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf1 = System.Text.Encoding.Default.GetBytes(modifyip.ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf1, sinBuf1.Length, SocketFlags.None);
+                    socket.Send(sinBuf1, sinBuf1.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(sinBuf1);
+                    readbyte = socket.Receive(sinBuf1);
                 }
                 catch (Exception ex)
                 {
@@ -1488,9 +1479,9 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf2 = System.Text.Encoding.Default.GetBytes("save configs!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf2, sinBuf2.Length, SocketFlags.None);
+                    socket.Send(sinBuf2, sinBuf2.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                 }
                 catch (Exception ex1)
                 {
@@ -1500,17 +1491,15 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf3 = System.Text.Encoding.Default.GetBytes("device reset!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf3, sinBuf3.Length, SocketFlags.None);
+                    socket.Send(sinBuf3, sinBuf3.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(sinBuf3);
+                    readbyte = socket.Receive(sinBuf3);
                 }
                 catch (Exception ex)
                 {
-                    string kkk = device.EditionInfo;
                     string oldinfo = "host ipaddress:" + device.HostAddress;
                     string newinfo = "host ipaddress:" + hostip;
-                    kkk = kkk.Replace(oldinfo, newinfo);
-                    device.EditionInfo = kkk;
+                    device.EditionInfo = device.EditionInfo.Replace(oldinfo, newinfo);
                     device.HostAddress = hostip;
                     return true;
                 }
@@ -1520,21 +1509,21 @@ namespace TcpTest.ZALDEREN
 
         public static bool UpdateIp(TcpTest.Model.DeviceModel devicemodel, string newip)
         {
-            Socket mySocket1 = DBHerpal.sockets[devicemodel.Ip];
+            Socket socket = DBHerpal.sockets[devicemodel.Ip];
             string msg = "";
             int readbyte = 0;
-            mySocket1.ReceiveTimeout = 5000;
+            socket.ReceiveTimeout = 5000;
 
-            if (mySocket1.Connected)
+            if (socket.Connected)
             {
-                byte[] data = new byte[mySocket1.ReceiveBufferSize];
+                byte[] data = new byte[socket.ReceiveBufferSize];
                 string modifyip = "set device ipaddress:" + newip;
                 byte[] sinBuf = System.Text.Encoding.Default.GetBytes("call obtafen!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf, sinBuf.Length, SocketFlags.None);
+                    socket.Send(sinBuf, sinBuf.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                     // A short pause after each reply before the next config command is sent.
                     Thread.Sleep(50);
                 }
@@ -1547,9 +1536,9 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf1 = System.Text.Encoding.Default.GetBytes(modifyip.ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf1, sinBuf1.Length, SocketFlags.None);
+                    socket.Send(sinBuf1, sinBuf1.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                     Thread.Sleep(50);
                 }
                 catch (Exception ex)
@@ -1560,9 +1549,9 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf2 = System.Text.Encoding.Default.GetBytes("save configs!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf2, sinBuf2.Length, SocketFlags.None);
+                    socket.Send(sinBuf2, sinBuf2.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                     Thread.Sleep(50);
 
                 }
@@ -1576,9 +1565,9 @@ namespace TcpTest.ZALDEREN
                 byte[] sinBuf3 = System.Text.Encoding.Default.GetBytes("device reset!".ToCharArray());
                 try
                 {
-                    mySocket1.Send(sinBuf3, sinBuf3.Length, SocketFlags.None);
+                    socket.Send(sinBuf3, sinBuf3.Length, SocketFlags.None);
                     Thread.Sleep(100);
-                    readbyte = mySocket1.Receive(data);
+                    readbyte = socket.Receive(data);
                     Thread.Sleep(50);
                 }
                 catch (Exception ex)
@@ -1649,32 +1638,32 @@ namespace TcpTest.ZALDEREN
             byte[] wSetOffset = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("81", 16), Convert.ToByte("05", 16), Convert.ToByte(num), Convert.ToByte(tempindex), Convert.ToByte(tempcalib), Convert.ToByte("ff", 16) };
             byte[] eSetOffset = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("81", 16), Convert.ToByte("08", 16), Convert.ToByte(num), Convert.ToByte(tempindex), Convert.ToByte(tempcalib), Convert.ToByte("ff", 16) };
             byte[] gSetOffset = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("81", 16), Convert.ToByte("0f", 16), Convert.ToByte(num), Convert.ToByte(tempindex), Convert.ToByte(tempcalib), Convert.ToByte("ff", 16) };
-            byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
+            byte[] expectedAck = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
             socket.ReceiveTimeout = 5000;
             if (socket.Connected)
             {
-                byte[] requescammadone = null;
+                byte[] reply = null;
                 if (devicemodel.Type == "E")
                 {
-                    requescammadone = ReadData(socket, eSetOffset);
+                    reply = ReadData(socket, eSetOffset);
                 }
                 else if (devicemodel.Type == "G")
                 {
-                    requescammadone = ReadData(socket, gSetOffset);
+                    reply = ReadData(socket, gSetOffset);
                 }
                 else
                 {
-                    requescammadone = ReadData(socket, wSetOffset);
+                    reply = ReadData(socket, wSetOffset);
                 }
-                if (requescammadone != null)
+                if (reply != null)
                 {
                     // Success requires exactly the four bytes 81 55 55 55. Any other length or
                     // content, or null, is a failure.
-                    if (requescammadone.Length == 4)
+                    if (reply.Length == 4)
                     {
-                        for (int i = 0; i < requescammadone.Length; i++)
+                        for (int i = 0; i < reply.Length; i++)
                         {
-                            if (requescammadone[i] != requescammad[i])
+                            if (reply[i] != expectedAck[i])
                             {
                                 ISsucess = false;
                             }
@@ -1760,21 +1749,21 @@ namespace TcpTest.ZALDEREN
                             {
                                 if (databyte[j] <= 127)
                                 {
-                                    model.Temxiaoyan = Convert.ToDouble(databyte[j] * 0.0625);
+                                    model.Temxiaoyan = databyte[j] * 0.0625;
                                 }
                                 else
                                 {
                                     int ll = 256 - databyte[j];
-                                    model.Temxiaoyan = -1 * Convert.ToDouble(ll * 0.0625);
+                                    model.Temxiaoyan = -1 * (ll * 0.0625);
                                 }
                                 if (databyte[j + 1] <= 127)
                                 {
-                                    model.HumCalib = Convert.ToDouble(databyte[j + 1] * 0.0625);
+                                    model.HumCalib = databyte[j + 1] * 0.0625;
                                 }
                                 else
                                 {
                                     int ll = 256 - databyte[j + 1];
-                                    model.HumCalib = -1 * Convert.ToDouble(ll * 0.0625);
+                                    model.HumCalib = -1 * (ll * 0.0625);
                                 }
                                 index++;
                             }
@@ -1792,19 +1781,19 @@ namespace TcpTest.ZALDEREN
             // Convert.ToByte on a double rounds to the nearest value and throws for negatives or
             // anything above 255, so calibrations must already be encoded as unsigned bytes.
             byte[] tcmd = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("81", 16), Convert.ToByte("06", 16), Convert.ToByte(num), Convert.ToByte(probeindex), Convert.ToByte(tempcalib), Convert.ToByte(humcalib), Convert.ToByte("ff", 16) };
-            byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
+            byte[] expectedAck = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
             Socket socket = DBHerpal.sockets[device.Ip];
             socket.ReceiveTimeout = 5000;
             if (socket.Connected)
             {
-                byte[] requescammadone = ReadData(socket, tcmd);
-                if (requescammadone != null)
+                byte[] reply = ReadData(socket, tcmd);
+                if (reply != null)
                 {
-                    if (requescammadone.Length == 4)
+                    if (reply.Length == 4)
                     {
-                        for (int i = 0; i < requescammadone.Length; i++)
+                        for (int i = 0; i < reply.Length; i++)
                         {
-                            if (requescammadone[i] != requescammad[i])
+                            if (reply[i] != expectedAck[i])
                             {
                                 ISsucess = false;
                             }
@@ -1895,35 +1884,34 @@ namespace TcpTest.ZALDEREN
                     {
                         try
                         {
-                            int readbyte1 = data[i];
                             string str = data[i].ToString();
-                            string strl = str.Substring(str.Length - 1, 1);
-                            string strr = "";
-                            strr = str.Substring(0, str.Length - 1);
-                            int lennow = 0;
-                            if (strr.Length >= 1)
+                            string code = str.Substring(str.Length - 1, 1);
+                            string digits = "";
+                            digits = str.Substring(0, str.Length - 1);
+                            int decimals = 0;
+                            if (digits.Length >= 1)
                             {
                                 // Codes 0/1 place the decimal point one digit from the end of the
                                 // value, codes 2/3 put it before every digit, and codes 4/5 mean a
                                 // whole number. For example, byte 52 has code 2 and value "5",
                                 // giving 0.5. Byte 101 has code 1 and value "10", giving 1.0.
-                                if (strl == "0" || strl == "1")
+                                if (code == "0" || code == "1")
                                 {
-                                    lennow = strr.Length - 1;
+                                    decimals = digits.Length - 1;
                                 }
-                                else if (strl == "2" || strl == "3")
+                                else if (code == "2" || code == "3")
                                 {
-                                    lennow = strr.Length;
+                                    decimals = digits.Length;
                                 }
-                                else if (strl == "4" || strl == "5")
+                                else if (code == "4" || code == "5")
                                 {
-                                    lennow = 0;
+                                    decimals = 0;
                                 }
                             }
-                            int sss = 0;
+                            int value = 0;
                             try
                             {
-                                sss = Convert.ToInt32(strr);
+                                value = Convert.ToInt32(digits);
                             }
                             catch (Exception) { }
                             if (j == 0)
@@ -1937,23 +1925,23 @@ namespace TcpTest.ZALDEREN
                                 // In the whole-number form, code 4 is positive and code 5 is
                                 // negative. For example, byte 254 gives +25 and byte 255 gives
                                 // −25. A single-digit byte has an empty value and gives 0.
-                                if (lennow == 0)
+                                if (decimals == 0)
                                 {
                                     if (data[i] == 0)
                                     {
                                         FM1[index].Temxiaoyan = 0;
                                     }
-                                    else if (strr == "")
+                                    else if (digits == "")
                                     {
                                         FM1[index].Temxiaoyan = 0;
                                     }
-                                    else if (strl == "4")
+                                    else if (code == "4")
                                     {
-                                        FM1[index].Temxiaoyan = sss;
+                                        FM1[index].Temxiaoyan = value;
                                     }
-                                    else if (strl == "5")
+                                    else if (code == "5")
                                     {
-                                        FM1[index].Temxiaoyan = -sss;
+                                        FM1[index].Temxiaoyan = -value;
                                     }
                                     else
                                     {
@@ -1966,17 +1954,17 @@ namespace TcpTest.ZALDEREN
                                     {
                                         FM1[index].Temxiaoyan = 0;
                                     }
-                                    else if (strr == "")
+                                    else if (digits == "")
                                     {
                                         FM1[index].Temxiaoyan = 0;
                                     }
-                                    else if (strl == "1" || strl == "2")
+                                    else if (code == "1" || code == "2")
                                     {
-                                        FM1[index].Temxiaoyan = Convert.ToDouble(sss / Math.Pow(10, lennow));
+                                        FM1[index].Temxiaoyan = value / Math.Pow(10, decimals);
                                     }
-                                    else if (strl == "0" || strl == "3")
+                                    else if (code == "0" || code == "3")
                                     {
-                                        FM1[index].Temxiaoyan = -Convert.ToDouble(sss / Math.Pow(10, lennow));
+                                        FM1[index].Temxiaoyan = -value / Math.Pow(10, decimals);
                                     }
                                     else
                                     {
@@ -2001,23 +1989,23 @@ namespace TcpTest.ZALDEREN
                                 {
                                     continue;
                                 }
-                                if (lennow == 0)
+                                if (decimals == 0)
                                 {
                                     if (data[i] == 0)
                                     {
                                         FM2[index].Temxiaoyan = 0;
                                     }
-                                    else if (strr == "")
+                                    else if (digits == "")
                                     {
                                         FM2[index].Temxiaoyan = 0;
                                     }
-                                    else if (strl == "4")
+                                    else if (code == "4")
                                     {
-                                        FM2[index].Temxiaoyan = sss;
+                                        FM2[index].Temxiaoyan = value;
                                     }
-                                    else if (strl == "5")
+                                    else if (code == "5")
                                     {
-                                        FM2[index].Temxiaoyan = -sss;
+                                        FM2[index].Temxiaoyan = -value;
                                     }
                                     else
                                     {
@@ -2030,17 +2018,17 @@ namespace TcpTest.ZALDEREN
                                     {
                                         FM2[index].Temxiaoyan = 0;
                                     }
-                                    else if (strr == "")
+                                    else if (digits == "")
                                     {
                                         FM2[index].Temxiaoyan = 0;
                                     }
-                                    else if (strl == "1" || strl == "2")
+                                    else if (code == "1" || code == "2")
                                     {
-                                        FM2[index].Temxiaoyan = Convert.ToDouble(sss / Math.Pow(10, lennow));
+                                        FM2[index].Temxiaoyan = value / Math.Pow(10, decimals);
                                     }
-                                    else if (strl == "0" || strl == "3")
+                                    else if (code == "0" || code == "3")
                                     {
-                                        FM2[index].Temxiaoyan = -Convert.ToDouble(sss / Math.Pow(10, lennow));
+                                        FM2[index].Temxiaoyan = -value / Math.Pow(10, decimals);
                                     }
                                     else
                                     {
@@ -2175,7 +2163,7 @@ namespace TcpTest.ZALDEREN
                     // Byte 3 of the reply holds the entry count. Zero means the device returned no
                     // calibrations for this command, and kk still advances so the next command is
                     // matched to its sensor type.
-                    if (Convert.ToInt32(info[3]) == 0)
+                    if (info[3] == 0)
                     {
                         kk++;
                         continue;
@@ -2214,7 +2202,7 @@ namespace TcpTest.ZALDEREN
                                 {
                                     for (int k = 0; k < 4; k++)
                                     {
-                                        item1.Adxiaoyan[k] = Convert.ToDouble(info[index]);
+                                        item1.Adxiaoyan[k] = info[index];
                                         index++;
                                     }
                                 }
@@ -2277,9 +2265,7 @@ namespace TcpTest.ZALDEREN
             // This is the same relay-set frame as in SetRelayInfo, but with control byte 0 and all
             // thresholds 0, which GetRelayInfo reads back as no rule.
             byte[] bytes = new byte[] { Convert.ToByte("bb", 16), Convert.ToByte("81", 16), Convert.ToByte("04", 16), Convert.ToByte("06", 16), Convert.ToByte("00", 16), 0, 0, 0, 0, 0 };
-            int index = 0;
-            bytes[5] = Convert.ToByte(index);
-            byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
+            byte[] expectedAck = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
             Socket socket = DBHerpal.sockets[devicemodel.Ip];
             socket.ReceiveTimeout = 5000;
 
@@ -2306,12 +2292,12 @@ namespace TcpTest.ZALDEREN
                 // acknowledgement counts; zero bytes is no success.
                 for (int i = 0; i < readbyte; i++)
                 {
-                    if (mybytes[i] != requescammad[i])
+                    if (mybytes[i] != expectedAck[i])
                     {
                         checkbyte = false;
                     }
                 }
-                return checkbyte && readbyte == requescammad.Length;
+                return checkbyte && readbyte == expectedAck.Length;
             }
             return false;
         }
@@ -2326,7 +2312,7 @@ namespace TcpTest.ZALDEREN
             // The control byte is 0x80 | type << 4 | index, and GetRelayInfo reads it back with
             // the same layout. For example, type 2 with index 3 gives 0x80 | 0x20 | 3 = 0xA3. The
             // index must stay below 16 so it does not spill into the type bits.
-            int ef = 0x80 | type << 4 | index;
+            int control = 0x80 | type << 4 | index;
             int qf = 0;
             int qh = 0;
             int pf = 0;
@@ -2339,17 +2325,15 @@ namespace TcpTest.ZALDEREN
                     // into a high and a low byte. For example, 30 °C gives 480 steps, so qf = 1
                     // and qh = 224.
                     qf = (int)(chizhitem / 0.0625 / 256);
-                    qh =(int)( (int)(chizhitem / 0.0625) % 256);
+                    qh = (int)(chizhitem / 0.0625) % 256;
                 }
                 else
                 {
                     // Zero and negative values are sent as the 16-bit two's complement of the
                     // count, as the device sends negative DS18B20 readings. For example, −10 °C
                     // is −160 steps, 0xFF60.
-                    int cc = ((int)(chizhitem / 0.0625) >> 8) & 0xFF;
-                    qf = cc;
-                    int dd = (int)(chizhitem / 0.0625) & 0xFF;
-                    qh = dd;
+                    qf = ((int)(chizhitem / 0.0625) >> 8) & 0xFF;
+                    qh = (int)(chizhitem / 0.0625) & 0xFF;
                 }
                 if (paojintem > 0)
                 {
@@ -2360,10 +2344,8 @@ namespace TcpTest.ZALDEREN
                 }
                 else
                 {
-                    int dd = (int)(paojintem / 0.0625) & 0xFF;
-                    int cc = ((int)(paojintem / 0.0625) >> 8) & 0xFF;
-                    pf = dd;
-                    ph = cc;
+                    pf = (int)(paojintem / 0.0625) & 0xFF;
+                    ph = ((int)(paojintem / 0.0625) >> 8) & 0xFF;
                 }
 
             }
@@ -2381,10 +2363,8 @@ namespace TcpTest.ZALDEREN
                 {
                     // Zero and negative values are two's complement, whole degrees rounded
                     // down: −10.25 gives 0xF5 (−11) and 0xC0 (+0.75).
-                    int cc = (int)Math.Floor(chizhitem) & 0xFF;
-                    int dd = (int)((chizhitem - Math.Floor(chizhitem)) * 16) << 4;
-                    qf = cc;
-                    qh = dd;
+                    qf = (int)Math.Floor(chizhitem) & 0xFF;
+                    qh = (int)((chizhitem - Math.Floor(chizhitem)) * 16) << 4;
                 }
 
                 if (paojintem > 0)
@@ -2394,10 +2374,8 @@ namespace TcpTest.ZALDEREN
                 }
                 else
                 {
-                    int cc = (int)Math.Floor(paojintem) & 0xFF;
-                    int dd = (int)((paojintem - Math.Floor(paojintem)) * 16) << 4;
-                    pf = cc;
-                    ph = dd;
+                    pf = (int)Math.Floor(paojintem) & 0xFF;
+                    ph = (int)((paojintem - Math.Floor(paojintem)) * 16) << 4;
                 }
             }
             if (type == 3)
@@ -2411,7 +2389,7 @@ namespace TcpTest.ZALDEREN
                 pf = (ff >> 8) & 0xff;
                 ph = (ff) & 0xff;
             }
-            bytes[5] = Convert.ToByte(ef);
+            bytes[5] = Convert.ToByte(control);
             // The type 3 branch swaps the roles of qf/qh and pf/ph so that every form goes out
             // high byte first in bytes 6–7 and 8–9.
             if (type == 3)
@@ -2428,7 +2406,7 @@ namespace TcpTest.ZALDEREN
                 bytes[8] = Convert.ToByte(ph);
                 bytes[9] = Convert.ToByte(pf);
             }
-            byte[] requescammad = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
+            byte[] expectedAck = new byte[] { Convert.ToByte("81", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16), Convert.ToByte("55", 16) };
             Socket socket = DBHerpal.sockets[devicemodel.Ip];
             socket.ReceiveTimeout = 5000;
             int readbyte = 0;
@@ -2447,10 +2425,10 @@ namespace TcpTest.ZALDEREN
                 }
                 // The reply must be the whole 4-byte acknowledgement; a failed Receive or zero bytes
                 // is no success. The model is updated only when none of the bytes differ.
-                bool checkbyte = readbyte == requescammad.Length;
+                bool checkbyte = readbyte == expectedAck.Length;
                 for (int i = 0; i < readbyte; i++)
                 {
-                    if (mybytes[i] != requescammad[i])
+                    if (mybytes[i] != expectedAck[i])
                     {
                         checkbyte = false;
                     }
@@ -2508,27 +2486,27 @@ namespace TcpTest.ZALDEREN
                 // SetRelayInfo always does through 0x80. Substring(4, 4) then takes the low nibble
                 // as the controlling probe index. For example, 0xA3 gives "10100011", then "0011",
                 // then probe 3.
-                string ww = Convert.ToString(mybytes[5], 2);
-                string zzz = ww.Substring(4, 4);
+                string bits = Convert.ToString(mybytes[5], 2);
+                string lowNibble = bits.Substring(4, 4);
                 string[] data = new string[4];
                 for (int k = 0; k < data.Length; k++)
                 {
-                    data[k] = zzz.Substring(k, 1);
+                    data[k] = lowNibble.Substring(k, 1);
                 }
                 int number = zhuanhuan(data);
                 devicemodel.Kongzhitantou = number;
                 // Bits 4 to 6 of byte 5 hold the sensor type written by SetRelayInfo. 0x00 means
                 // the DS18B20 form, 0x20 the FM75 form and 0x30 the SH10 form. Any other value
                 // leaves both thresholds unchanged.
-                int mm = mybytes[5] & 0x70;
-                if (mm == 0x00)
+                int sensorType = mybytes[5] & 0x70;
+                if (sensorType == 0x00)
                 {
                     // Each threshold is a 16-bit high-byte-first count of 0.0625 °C. For example,
                     // bytes 0x01, 0xE0 give 480 × 0.0625 = 30 °C.
                     devicemodel.Chizhitem = (mybytes[6] * 256 + mybytes[7]) * 0.0625;
                     devicemodel.Paojintem = (mybytes[8] * 256 + mybytes[9]) * 0.0625;
                 }
-                if (mm == 0x20)
+                if (sensorType == 0x20)
                 {
                     devicemodel.Chizhitem = mybytes[6] + ((mybytes[7] >> 4 & 0x0F) * 0.0625);
                     // In the FM75 form the second threshold keeps its whole degrees in byte 9 and
@@ -2536,7 +2514,7 @@ namespace TcpTest.ZALDEREN
                     // first threshold, and it mirrors the ph/pf placement in SetRelayInfo.
                     devicemodel.Paojintem = mybytes[9] + ((mybytes[8] >> 4 & 0x0F) * 0.0625);
                 }
-                if (mm == 0x30)
+                if (sensorType == 0x30)
                 {
                     // This is the SH10 form, raw × 0.01 − 40. For example, 0x19, 0x64 = 6500 gives
                     // 25 °C.

@@ -54,7 +54,6 @@ namespace TcpTest.ZALDEREN
             try
             {
                 tcpClient = (TcpClient)iar.AsyncState;//还原传入的原始数据类型
-                AddressFamily family = tcpClient.Client.AddressFamily;
                 int numberOfBytesRead = ns.EndRead(iar);
                retdata= new byte[numberOfBytesRead];
                 for (int i = 0; i < numberOfBytesRead; i++)
