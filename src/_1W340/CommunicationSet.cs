@@ -91,7 +91,7 @@ namespace _1W340
             resources.ApplyResources(this.btnSave, "btnSave");
             this.btnSave.Name = "btnSave";
             this.btnSave.UseVisualStyleBackColor = true;
-            this.btnSave.Click += new System.EventHandler(this.button1_Click);
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // label1
             // 
@@ -108,7 +108,7 @@ namespace _1W340
             this.MinimizeBox = false;
             this.Name = "CommunicationSet";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.CommunicationSet_FormClosed);
-            this.Load += new System.EventHandler(this.UpdateIp_Load);
+            this.Load += new System.EventHandler(this.CommunicationSet_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.ResumeLayout(false);
@@ -125,7 +125,7 @@ namespace _1W340
         public bool blstart;
         public bool blend;
         public bool isrun;
-        private void UpdateIp_Load(object sender, EventArgs e)
+        private void CommunicationSet_Load(object sender, EventArgs e)
         {
             this.Icon = new Icon(Application.StartupPath + "/rding.ico");
             // Monitoring counts as running when Stop is enabled. The timer is paused here, and
@@ -241,7 +241,7 @@ namespace _1W340
             xmldoc.Save(xmlurl);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             // Short-circuit order means the connection probe runs only after the text has passed
             // format checks. checkip and isTakeip both return true on failure.
@@ -272,8 +272,8 @@ namespace _1W340
                 {
                     TcpTest.Model.DeviceModel deviceModel = TcpTest.ZALDEREN.IpDAL.GetDeviceModelByIp(cboips.Text);
                     AddDevice.Reconnect(deviceModel.Ip);
-                    bool b = TcpTest.ZALDEREN.IpDAL.UpdateIp(deviceModel, txtip.Text);
-                    if (b == true)
+                    bool updated = TcpTest.ZALDEREN.IpDAL.UpdateIp(deviceModel, txtip.Text);
+                    if (updated == true)
                     {
                         // The new address's CSV begins with its own header and row numbers.
                         deviceModel.Isloadwrite = false;
@@ -290,12 +290,11 @@ namespace _1W340
                             TcpTest.ZALDEREN.DBHerpal.sockets.Add(txtip.Text.Trim(), clientsocket);
                             Thread.Sleep(100);
                             TcpTest.ZALDEREN.IpDAL.getAllVersion(deviceModel);
-                            ToolStripItemCollection _ts = null;
-                            _ts = ((ToolStripDropDownItem)(mainForm.tsmlogin)).DropDownItems;                   
+                            ToolStripItemCollection _ts = mainForm.tsmlogin.DropDownItems;                   
                             Updatetools(cboips.Text.Trim(), txtip.Text.Trim(), _ts, deviceModel);
-                            _ts = ((ToolStripDropDownItem)(mainForm.tsmcurr)).DropDownItems;
+                            _ts = mainForm.tsmcurr.DropDownItems;
                             Updatetools(cboips.Text.Trim(), txtip.Text.Trim(), _ts, deviceModel);
-                            _ts = ((ToolStripDropDownItem)(mainForm.tsmshi)).DropDownItems;
+                            _ts = mainForm.tsmshi.DropDownItems;
                             // The real-time menu is renamed only in multi-window mode. In
                             // single-window mode, UpdateRealTemp below handles the rename.
                             if (Settings.Default.IsOneForm == false)
@@ -315,27 +314,27 @@ namespace _1W340
                             }
 
 
-                            TreeNode _f = null;
+                            TreeNode deviceNode;
                             // The display text falls back to the address when the device has no
                             // name. Probes likewise fall back to Tantouname.
                             if (deviceModel.DeviceName == null)
                             {
-                                _f = mainForm.treeView1.Nodes[0].Nodes.Add(deviceModel.Ip, deviceModel.Ip);
+                                deviceNode = mainForm.treeView1.Nodes[0].Nodes.Add(deviceModel.Ip, deviceModel.Ip);
                             }
                             else
                             {
-                                _f = mainForm.treeView1.Nodes[0].Nodes.Add(deviceModel.Ip, deviceModel.DeviceName);
+                                deviceNode = mainForm.treeView1.Nodes[0].Nodes.Add(deviceModel.Ip, deviceModel.DeviceName);
                             }
-                            _f.ContextMenuStrip = mainForm.cmsTreeView;
+                            deviceNode.ContextMenuStrip = mainForm.cmsTreeView;
                             foreach (TcpTest.Model.TantouModel t in deviceModel.Tantoulist)
                             {
                                 if (t.ProbeUserName == null)
                                 {
-                                    _f.Nodes.Add(t.TantouId, t.Tantouname).ContextMenuStrip = mainForm.cmsProbeedit;
+                                    deviceNode.Nodes.Add(t.TantouId, t.Tantouname).ContextMenuStrip = mainForm.cmsProbeedit;
                                 }
                                 else
                                 {
-                                    _f.Nodes.Add(t.TantouId, t.ProbeUserName).ContextMenuStrip = mainForm.cmsProbeedit;
+                                    deviceNode.Nodes.Add(t.TantouId, t.ProbeUserName).ContextMenuStrip = mainForm.cmsProbeedit;
                                 }
                             }
                             // Sorting after the add puts the rebuilt node back in order among its

@@ -15,5 +15,5 @@ namespace _1W340
     public delegate void changgv1(DataGridView gv, object[] o);
     public delegate void changgv(DeviceModel device, DataGridView gv, object[] o, object[] oo);
     public delegate void AlarmFunction(DeviceModel device);
-    public delegate void bindtreiw();
+    public delegate void bindtreeview();
 }

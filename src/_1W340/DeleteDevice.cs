@@ -13,7 +13,7 @@ namespace _1W340
         public MainForm mainform = null;
         public bool blend;
         public bool blstart;
-        public bool isbtn = false;
+        public bool timerPaused = false;
         public DeleteDevice()
         {
             InitializeComponent();
@@ -140,13 +140,13 @@ namespace _1W340
         /// <summary>
         /// Start and stop stay disabled while this window is open, and their states are saved for
         /// FormClosing to restore. The polling timer is paused only if either button was enabled,
-        /// and isbtn records that.
+        /// and timerPaused records that.
         /// </summary>
         private void DeleteDevice_Load(object sender, EventArgs e)
         {
             if (mainform.btnStop.Enabled || mainform.btnStart.Enabled)
             {
-                isbtn = true;
+                timerPaused = true;
                 mainform.RealTempTimer.Enabled = false;
                 
                 mainform.tbxmessage.AppendText("Stop operation equipment\n");
@@ -181,7 +181,7 @@ namespace _1W340
         /// </summary>
         private void DeleteDevice_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (isbtn)
+            if (timerPaused)
             {
                 mainform.RealTempTimer.Enabled = true;
                 mainform.tbxmessage.AppendText("Run Device...\n");

@@ -36,12 +36,12 @@ namespace _1W340
         /// connect-failure message, so it names the last scanned address, not the one being
         /// queried.
         /// </summary>
-        public static string ip1;
+        public static string lastScannedIp;
         public static MainForm mainForm;
         public static NetworkStream ns;
         public string banben;
         public byte[] refdata;
-        public static string ip = @"^(2[5][0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})$";
+        public static string ipv4Pattern = @"^(2[5][0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})\.(25[0-5]|2[0-4]\d|1\d{2}|\d{1,2})$";
         //判断ip是否合法
         /// <summary>
         /// 判断输入的IP地址是否合法
@@ -55,17 +55,17 @@ namespace _1W340
             // non-numeric parts throw FormatException.
             string[] ipArray = startIP.Split('.');
             string[] ip2Array = endIP.Split('.');
-            long[] ip = new long[4];
-            long[] ip1 = new long[4];
+            long[] startOctets = new long[4];
+            long[] endOctets = new long[4];
             for (int i = 0; i < 4; i++)
             {
-                ip[i] = long.Parse(ipArray[i].Trim());
-                ip1[i] = long.Parse(ip2Array[i].Trim());
+                startOctets[i] = long.Parse(ipArray[i].Trim());
+                endOctets[i] = long.Parse(ip2Array[i].Trim());
             }
-            long lIP = (ip[0] * 256 * 256 * 256) + (ip[1] * 256 * 256) + (ip[2] * 256) + ip[3];
-            long lIP1 = (ip1[0] * 256 * 256 * 256) + (ip1[1] * 256 * 256) + (ip1[2] * 256) + ip1[3];
+            long startValue = (startOctets[0] * 256 * 256 * 256) + (startOctets[1] * 256 * 256) + (startOctets[2] * 256) + startOctets[3];
+            long endValue = (endOctets[0] * 256 * 256 * 256) + (endOctets[1] * 256 * 256) + (endOctets[2] * 256) + endOctets[3];
             // Equal start and end is accepted as a one-address range.
-            if (lIP > lIP1)
+            if (startValue > endValue)
             {
 
                 return false;
@@ -78,8 +78,8 @@ namespace _1W340
         /// </summary>
         public static bool VaildIpv4(string startIP, string endIP)
         {
-            bool sip = System.Text.RegularExpressions.Regex.IsMatch(startIP, ip);
-            bool eip = System.Text.RegularExpressions.Regex.IsMatch(endIP, ip);
+            bool sip = System.Text.RegularExpressions.Regex.IsMatch(startIP, ipv4Pattern);
+            bool eip = System.Text.RegularExpressions.Regex.IsMatch(endIP, ipv4Pattern);
             if (sip)
             {
                 if (eip)
@@ -138,7 +138,6 @@ namespace _1W340
             int ipFieldStop_2 = System.Convert.ToInt32(ia_end[1]);
             int ipFieldStop_3 = System.Convert.ToInt32(ia_end[2]);
             int ipFieldStop_4 = System.Convert.ToInt32(ia_end[3]);
-            int i_tmp = 0;
             //循环计算搜索IP区域内的每一个IP地址  
             for (int i = ipFieldStart_1; i <= ipFieldStop_1; i++)
             {
@@ -162,8 +161,6 @@ namespace _1W340
                                 {
                                     //加入到某个集合里  
                                     deviceIP.Add(alreadySendIP);
-                                    // Counted but never returned or read.
-                                    i_tmp++;
                                 }
                                 tcpSend.Close();
                             }
@@ -234,16 +231,16 @@ namespace _1W340
                             {
 
                                 //已经发送的IP。
-                                 ip1 = i + "." + j + "." + k + "." + m;
+                                 lastScannedIp = i + "." + j + "." + k + "." + m;
 
-                                IPEndPoint iep = new IPEndPoint(IPAddress.Parse(ip1), port);
+                                IPEndPoint iep = new IPEndPoint(IPAddress.Parse(lastScannedIp), port);
                                 Socket tcpSend = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                                 IAsyncResult asyncResult = tcpSend.BeginConnect(iep, null, tcpSend);
                                 asyncResult.AsyncWaitHandle.WaitOne(500, true);
                                 if (tcpSend.Connected)
                                 {
                                     //加入到某个集合里  
-                                    deviceIP.Add(ip1);
+                                    deviceIP.Add(lastScannedIp);
 
                                     tcpSend.Close();
                                 }
@@ -257,7 +254,7 @@ namespace _1W340
                                         if (tcpSend.Connected)
                                         {
                                             //加入到某个集合里  
-                                            deviceIP.Add(ip1);
+                                            deviceIP.Add(lastScannedIp);
 
                                             tcpSend.Close();
                                             break;
@@ -308,7 +305,7 @@ namespace _1W340
             catch (Exception ex)
             {
                 Connectbl = false;
-                mainForm.tbxmessage.AppendText(IPClass.ip1 + "连接失败\n");
+                mainForm.tbxmessage.AppendText(IPClass.lastScannedIp + "连接失败\n");
             }
         }
         /// <summary>
@@ -481,8 +478,6 @@ namespace _1W340
         public static void GetDeviceState(DeviceModel devicemodel)
         {
 
-            //"bb84000B"
-            List<TantouModel> models = new List<TantouModel>();
             Socket tcpSend = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
             byte[] hexs = new byte[3] { Convert.ToByte("bb", 16), Convert.ToByte("80", 16), Convert.ToByte("03", 16) };
@@ -528,10 +523,8 @@ namespace _1W340
             {
                 byte[] revdata = new byte[tcpSend.ReceiveBufferSize];
                 tcpSend.Send(hexs, hexs.Length, SocketFlags.None);
-                int s = tcpSend.Receive(revdata);
-
                 // Only one Receive is done, so records beyond the first packet are lost.
-                int length = s;
+                int length = tcpSend.Receive(revdata);
                 int t = 0;
                 int z = 0;
                 for (int i = 4; i < length - 7; i += 8)
@@ -577,7 +570,6 @@ namespace _1W340
         //获取IP地址个数
         public static int FindIPnum(string tBIPStart, string tBIPEnd)
         {
-            int totleVar = 0;
             string[] ia_start = tBIPStart.Trim().Split('.');
             string[] ia_end = tBIPEnd.Trim().Split('.');
             int span_1 = int.Parse(ia_end[0]) - int.Parse(ia_start[0]);
@@ -587,8 +579,7 @@ namespace _1W340
 
 
 
-            totleVar = span_1 * 16777216 + span_2 * 65536 + span_3 * 256 + span_4 + 1;
-            return totleVar;
+            return span_1 * 16777216 + span_2 * 65536 + span_3 * 256 + span_4 + 1;
         }
     }
 }

@@ -1287,7 +1287,7 @@ namespace _1W340
             {
                 SelectDevice select = new SelectDevice();
                 select.MdiParent = this;
-                select.mianForm = this;
+                select.mainForm = this;
                 select.Show();
             }
         }
@@ -3567,7 +3567,7 @@ namespace _1W340
             // other children exist.
             selectDevice = new SelectDevice();//搜索设备
             selectDevice.MdiParent = this;
-            selectDevice.mianForm = this;
+            selectDevice.mainForm = this;
             selectDevice.Hide();
             emial = new TEMPerV21.Email();//邮件
             emial.mainform = this;

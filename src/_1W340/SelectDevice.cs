@@ -43,7 +43,7 @@ namespace _1W340
         /// <summary>
         /// 主窗体
         /// </summary>
-        public MainForm mianForm;
+        public MainForm mainForm;
         /// <summary>
         /// 线程对象
         /// </summary>
@@ -69,7 +69,7 @@ namespace _1W340
         /// <summary>
         /// IP地址
         /// </summary>
-        private string ip1;
+        private string scanIp;
         /// <summary>
         ///总IP计数
         /// </summary>
@@ -81,39 +81,39 @@ namespace _1W340
         /// <summary>
         ///开始IP网段1
         /// </summary>
-        private int oneIP1; 
+        private int startOctet1; 
         /// <summary>
         ///开始IP网段2
         /// </summary>
-        private int oneIP2;
+        private int startOctet2;
         /// <summary>
         ///开始IP网段3
         /// </summary>
-        private int oneIP3;
+        private int startOctet3;
         /// <summary>
         ///开始IP网段4
         /// </summary>
-        private int oneIP4;
+        private int startOctet4;
         /// <summary>
         ///结束IP网段1
         /// </summary>
-        private int twoIP1;
+        private int endOctet1;
          /// <summary>
         ///结束IP网段2
         /// </summary>
-        private int twoIP2;
+        private int endOctet2;
         /// <summary>
         ///结束IP网段3
         /// </summary>
-        private int twoIP3;
+        private int endOctet3;
         /// <summary>
         ///结束IP网段4
         /// </summary>
-        private int twoIP4;
+        private int endOctet4;
         /// <summary>
-        /// IP探测的次数
+        /// 1 while the search is paused (button3), else 0
         /// </summary>
-        private int i;
+        private int pauseFlag;
         #endregion
 
         #region 释放
@@ -262,22 +262,18 @@ namespace _1W340
             // Returns the end address less the start address, both read as one number (0 for a
             // single address). Both strings need four dot-separated numbers, otherwise int.Parse
             // or the array index throws.
-            int num = 0;
             //分割开始IP
-            string[] array1;
-            array1 = tBIPStart.Trim().Split('.');
-              //分割结束IP           
-            string[] array2;
-            array2 = tBIPEnd.Trim().Split('.');
+            string[] startParts = tBIPStart.Trim().Split('.');
+            //分割结束IP
+            string[] endParts = tBIPEnd.Trim().Split('.');
             //横向IP计数
 
-            int rankNum = int.Parse(array2[0]) - int.Parse(array1[0]);
-            int rankNum2 = int.Parse(array2[1]) - int.Parse(array1[1]);
-            int rankNum3 = int.Parse(array2[2]) - int.Parse(array1[2]);
-            int rankNum4 = int.Parse(array2[3]) - int.Parse(array1[3]);
+            int rankNum = int.Parse(endParts[0]) - int.Parse(startParts[0]);
+            int rankNum2 = int.Parse(endParts[1]) - int.Parse(startParts[1]);
+            int rankNum3 = int.Parse(endParts[2]) - int.Parse(startParts[2]);
+            int rankNum4 = int.Parse(endParts[3]) - int.Parse(startParts[3]);
             //总IP计数
-            num = rankNum * 16777216 + rankNum2 * 65536 + rankNum3 * 256 + rankNum4;
-            return num;
+            return rankNum * 16777216 + rankNum2 * 65536 + rankNum3 * 256 + rankNum4;
         }
         /// <summary>
         /// 读取设备版本
@@ -413,8 +409,8 @@ namespace _1W340
         /// <param name="iar"></param>
         public void RequestCallBack(IAsyncResult iar)
         {
-            // ip1 is copied first because the scan loop overwrites it for every address.
-            string ips = this.ip1;
+            // scanIp is copied first because the scan loop overwrites it for every address.
+            string ips = this.scanIp;
             allDone.Set();
             try
             {
@@ -429,7 +425,6 @@ namespace _1W340
                 //创建网络流
                 this.ns = tcpclient.GetStream();
 
-                String message = ips + "连接成功\n";
                 DBHerpal.sockets.Add(ips, tcpclient.Client);
 
                 DeviceModel device = new DeviceModel(ips, 5200, this.banben);
@@ -512,22 +507,21 @@ namespace _1W340
             // only when none is set.
             if (device.MAC == null || device.MAC == "")
             {
-                string mac = DBHerpal.GetRemoteMac(device.Ip);
-                device.MAC = mac;
+                device.MAC = DBHerpal.GetRemoteMac(device.Ip);
             }   
             TreeNode treenode = null;
             //新建设备ID
             if (device.DeviceName == null)
             {
                 // Device nodes are keyed by IP and labelled with DeviceName when it is set.
-                treenode = mianForm.treeView1.Nodes[0].Nodes.Add(device.Ip, device.Ip);
+                treenode = mainForm.treeView1.Nodes[0].Nodes.Add(device.Ip, device.Ip);
             }
             else
             {
-                treenode = mianForm.treeView1.Nodes[0].Nodes.Add(device.Ip, device.DeviceName);
+                treenode = mainForm.treeView1.Nodes[0].Nodes.Add(device.Ip, device.DeviceName);
             }
             //设备ID增加节点
-            treenode.ContextMenuStrip = mianForm.cmsTreeView;
+            treenode.ContextMenuStrip = mainForm.cmsTreeView;
             if (treenode != null)
             {
                 foreach (TantouModel t in device.Tantoulist)
@@ -537,29 +531,29 @@ namespace _1W340
                     if (t.ProbeUserName != null)
                     {
                         treenode.Nodes.Add(t.TantouId, t.ProbeUserName).ContextMenuStrip
-                        = mianForm.cmsProbeedit;
+                        = mainForm.cmsProbeedit;
                     }
                     else
                     {
                         treenode.Nodes.Add(t.TantouId, t.Tantouname).ContextMenuStrip
-                        = mianForm.cmsProbeedit;
+                        = mainForm.cmsProbeedit;
                     }
                 }
             }
-            mianForm.treeView1.ExpandAll();
+            mainForm.treeView1.ExpandAll();
 
-            mianForm.LoadLog(device);
+            mainForm.LoadLog(device);
             // IsOneForm chooses one shared live-value window (LoadRealTempForm) or one per device
             // (NewLoadShi).
             if (Properties.Settings.Default.IsOneForm)
             {
-                mianForm.LoadRealTempForm(device);
+                mainForm.LoadRealTempForm(device);
             }
             else
             {
-                mianForm.NewLoadShi(device);
+                mainForm.NewLoadShi(device);
             }
-            mianForm.Loadcur(device);
+            mainForm.Loadcur(device);
 
 
         }
@@ -570,41 +564,41 @@ namespace _1W340
         public void ResetForm()
         {
             // 窗体控件重置
-            mianForm.treeView1.ExpandAll();
+            mainForm.treeView1.ExpandAll();
             // Called through Invoke when SearchIP finishes; turns the live timer back on and hides
             // the stop, pause and resume buttons.
             this.Visible = false;
             pbar.Value = 0;
-            mianForm.RealTempTimer.Enabled = true;
-            mianForm.btnStop.Enabled = true;
+            mainForm.RealTempTimer.Enabled = true;
+            mainForm.btnStop.Enabled = true;
             button1.Enabled = true;
             button2.Visible = false;
             button3.Visible = false;
             button4.Visible = false;
 
-            mianForm.isfouce = false;
+            mainForm.isfouce = false;
             
-            mianForm.tbxmessage.AppendText("run device...\n");
+            mainForm.tbxmessage.AppendText("run device...\n");
         }
 
-        public void BindTreewive()
+        public void BindTreeView()
         {
             // Rebuilds every device node from devicelist, replacing any nodes already under the
             // root.
-            mianForm.treeView1.Nodes[0].Nodes.Clear();
+            mainForm.treeView1.Nodes[0].Nodes.Clear();
             foreach (DeviceModel d in ArryModel.devicelist)
             {
                 TreeNode treenode = null;
                 if (d.DeviceName == null)
                 {
-                    treenode = mianForm.treeView1.Nodes[0].Nodes.Add(d.Ip, d.Ip);
+                    treenode = mainForm.treeView1.Nodes[0].Nodes.Add(d.Ip, d.Ip);
 
                 }
                 else
                 {
-                    treenode = mianForm.treeView1.Nodes[0].Nodes.Add(d.Ip, d.DeviceName);
+                    treenode = mainForm.treeView1.Nodes[0].Nodes.Add(d.Ip, d.DeviceName);
                 }
-                treenode.ContextMenuStrip = mianForm.cmsTreeView;
+                treenode.ContextMenuStrip = mainForm.cmsTreeView;
                 if (d.Tantoulist != null)
                 {
                     foreach (TantouModel t in d.Tantoulist)
@@ -612,21 +606,21 @@ namespace _1W340
                         if (t.ProbeUserName != null)
                         {
                             treenode.Nodes.Add(t.TantouId, t.ProbeUserName).ContextMenuStrip
-                            = mianForm.cmsProbeedit;
+                            = mainForm.cmsProbeedit;
                         }
                         else
                         {
-                            treenode.Nodes.Add(t.TantouId, t.Tantouname).ContextMenuStrip = mianForm.cmsProbeedit;
+                            treenode.Nodes.Add(t.TantouId, t.Tantouname).ContextMenuStrip = mainForm.cmsProbeedit;
                         }
                     }
                 }
             }
-            mianForm.treeView1.ExpandAll();
+            mainForm.treeView1.ExpandAll();
             this.Visible = false;
             pbar.Value = 0;
-            mianForm.timerload.Enabled = true;
+            mainForm.timerload.Enabled = true;
             button1.Enabled = true;
-            mianForm.isfouce = false;
+            mainForm.isfouce = false;
             
         }
 
@@ -665,10 +659,10 @@ namespace _1W340
             // RealTempTimer and btnStop stay off until ResetForm or button2_Click turns them back
             // on.
             button1.Enabled = false;
-            mianForm.RealTempTimer.Enabled = false;
-            mianForm.btnStart.Enabled = false;
-            mianForm.btnStop.Enabled = false;
-            mianForm.deviceindex = 0;
+            mainForm.RealTempTimer.Enabled = false;
+            mainForm.btnStart.Enabled = false;
+            mainForm.btnStop.Enabled = false;
+            mainForm.deviceindex = 0;
             // The range is saved before scanning so SelectDevice_Load can refill the boxes next
             // time.
             Properties.Settings.Default.beginIp = txtbeginSearchIP.Text;
@@ -679,14 +673,14 @@ namespace _1W340
             num = FindIPnum(txtbeginSearchIP.Text, txtendSearchIP.Text);
 
             // The octets are kept in fields because SearchIP reads them on the scan thread.
-            oneIP1 = Convert.ToInt32(sArray[0]);
-            oneIP2 = Convert.ToInt32(sArray[1]);
-            oneIP3 = Convert.ToInt32(sArray[2]);
-            oneIP4 = Convert.ToInt32(sArray[3]);
-            twoIP1 = Convert.ToInt32(sArray2[0]);
-            twoIP2 = Convert.ToInt32(sArray2[1]);
-            twoIP3 = Convert.ToInt32(sArray2[2]);
-            twoIP4 = Convert.ToInt32(sArray2[3]);
+            startOctet1 = Convert.ToInt32(sArray[0]);
+            startOctet2 = Convert.ToInt32(sArray[1]);
+            startOctet3 = Convert.ToInt32(sArray[2]);
+            startOctet4 = Convert.ToInt32(sArray[3]);
+            endOctet1 = Convert.ToInt32(sArray2[0]);
+            endOctet2 = Convert.ToInt32(sArray2[1]);
+            endOctet3 = Convert.ToInt32(sArray2[2]);
+            endOctet4 = Convert.ToInt32(sArray2[3]);
             // All per-device state is cleared first, so a rescan starts empty and each IP enters
             // DBHerpal.sockets only once.
             ArryModel.devicelist.Clear();
@@ -694,7 +688,7 @@ namespace _1W340
             LogForm.loglist.Clear();
             LogForm.shilist.Clear();
             DBHerpal.sockets.Clear();
-            foreach (var f in mianForm.MdiChildren)
+            foreach (var f in mainForm.MdiChildren)
             {
                 // Windows named here stay open across scans; every other MDI child is disposed.
                 if (f.Name != "Setting" && f.Name != "SelectDevice" && f.Name != "AddDevice" && f.Name != "Email" && f.Name != "Help" && f.Name != "CommunicationSet" && f.Name != "Showdata" && f.Name != "MSN"&& f.Name!="TestSensor" && f.Name!="Real_time_data")
@@ -708,12 +702,12 @@ namespace _1W340
                     
                 }
             }
-            mianForm.gvtest.rowUnitView1.Rows.Clear();
+            mainForm.gvtest.rowUnitView1.Rows.Clear();
             ArryModel.gvrows.Clear();
-            mianForm.tsmcurr.DropDownItems.Clear();
-            mianForm.tsmlogin.DropDownItems.Clear();
-            mianForm.tsmshi.DropDownItems.Clear();
-            mianForm.treeView1.Nodes[0].Nodes.Clear();
+            mainForm.tsmcurr.DropDownItems.Clear();
+            mainForm.tsmlogin.DropDownItems.Clear();
+            mainForm.tsmshi.DropDownItems.Clear();
+            mainForm.treeView1.Nodes[0].Nodes.Clear();
             pbar.Value = 0;
             // A single address has Maximum 1, as num + 1 also gives. For .10 to .20,
             // num is 10 and Maximum is 11, one step per address.
@@ -726,7 +720,7 @@ namespace _1W340
                 pbar.Maximum = num + 1;
             }
             
-            mianForm.tbxmessage.AppendText("The program is initializing...\n");
+            mainForm.tbxmessage.AppendText("The program is initializing...\n");
             // The scan runs on its own thread; button2 stops it, button3 pauses it and button4
             // resumes it.
             thread = new Thread(SearchIP);
@@ -743,7 +737,7 @@ namespace _1W340
         {
             LoadDevice();
             //异步委托回调
-            bindtreiw hd = BindTreewive;
+            bindtreeview hd = BindTreeView;
             this.Invoke(hd);
             thread.Abort();
 
@@ -764,18 +758,18 @@ namespace _1W340
 
             // 定义了4个循环，每个分别代表IP中的一个变量
 
-            for (int i1 = oneIP1; i1 <= twoIP1; i1++)
+            for (int i1 = startOctet1; i1 <= endOctet1; i1++)
             {
-                for (int i2 = i1 > oneIP1 ? 0 : oneIP2; i2 <= (i1 < twoIP1 ? 255 : twoIP2); i2++)
+                for (int i2 = i1 > startOctet1 ? 0 : startOctet2; i2 <= (i1 < endOctet1 ? 255 : endOctet2); i2++)
                 {
-                    for (int i3 = i1 > oneIP1 || i2 > oneIP2 ? 0 : oneIP3; i3 <= (i1 < twoIP1 || i2 < twoIP2 ? 255 : twoIP3); i3++)
+                    for (int i3 = i1 > startOctet1 || i2 > startOctet2 ? 0 : startOctet3; i3 <= (i1 < endOctet1 || i2 < endOctet2 ? 255 : endOctet3); i3++)
                     {
-                        for (int i4 = i1 > oneIP1 || i2 > oneIP2 || i3 > oneIP3 ? 0 : oneIP4; i4 <= (i1 < twoIP1 || i2 < twoIP2 || i3 < twoIP3 ? 255 : twoIP4); i4++)
+                        for (int i4 = i1 > startOctet1 || i2 > startOctet2 || i3 > startOctet3 ? 0 : startOctet4; i4 <= (i1 < endOctet1 || i2 < endOctet2 || i3 < endOctet3 ? 255 : endOctet4); i4++)
                         {
                             // Pause point, checked once per address. A fresh event per pause means
                             // an earlier Set cannot let the loop through; button4_Click releases
                             // it.
-                            if (this.i == 1)
+                            if (this.pauseFlag == 1)
                             {
                                 done = new ManualResetEvent(false);
                                 // 阻塞当前线程
@@ -801,11 +795,11 @@ namespace _1W340
                             try
                             {
                                 //实例化一个Socket对象
-                                this.ip1 = i1 + "." + i2 + "." + i3 + "." + i4;
+                                this.scanIp = i1 + "." + i2 + "." + i3 + "." + i4;
                            
                                 Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                                 //生成一个EndPoint
-                                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(ip1), 5200);
+                                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(scanIp), 5200);
 
                                 //开始异步链接
                                 IAsyncResult asr = sock.BeginConnect(endpoint, null, sock);
@@ -814,8 +808,8 @@ namespace _1W340
                                 asr.AsyncWaitHandle.WaitOne(3000, true);
                                 if (sock.Connected)
                                 {
-                                    DBHerpal.sockets.Add(ip1, sock);
-                                    DeviceModel device = new DeviceModel(ip1, 5200, this.banben);
+                                    DBHerpal.sockets.Add(scanIp, sock);
+                                    DeviceModel device = new DeviceModel(scanIp, 5200, this.banben);
                                     LoadDeviceData(device);
 
                                     // The add to devicelist is locked on this; LoadDeviceData and
@@ -823,8 +817,8 @@ namespace _1W340
                                     lock (this)
                                         ArryModel.devicelist.Add(device);
                                     IpDAL.Getxiaozhun(device);
-                                        mianForm.LoadXML();
-                                        mianForm.LoadXMLForAlert();
+                                        mainForm.LoadXML();
+                                        mainForm.LoadXMLForAlert();
                                     //异步委托回调
                                     HandleForm hd = DeviceBindTreeViewForm;
                                     this.Invoke(hd, device);
@@ -868,7 +862,7 @@ namespace _1W340
 
         private void SelectDevice_FormClosing(object sender, FormClosingEventArgs e)
         {
-            mianForm.isfouce = false;
+            mainForm.isfouce = false;
             // Closing is cancelled and the form hidden, so the same instance and its scan thread
             // survive.
             e.Cancel = true;
@@ -882,16 +876,16 @@ namespace _1W340
                 // Abort ends the scan at once. Unlike ResetForm, this leaves btnStart off and this
                 // form visible.
                 thread.Abort();
-                i = 0;
+                pauseFlag = 0;
                 button2.Visible = false;
                 button1.Visible = true;
-                mianForm.treeView1.ExpandAll();
+                mainForm.treeView1.ExpandAll();
                 pbar.Value = 0;
-                mianForm.RealTempTimer.Enabled = true;
-                mianForm.btnStop.Enabled = true;
-                mianForm.btnStart.Enabled = false;
+                mainForm.RealTempTimer.Enabled = true;
+                mainForm.btnStop.Enabled = true;
+                mainForm.btnStart.Enabled = false;
                 button1.Enabled = true;
-                mianForm.isfouce = false;
+                mainForm.isfouce = false;
                 button3.Visible = false;
                 button4.Visible = false;
             }
@@ -902,12 +896,12 @@ namespace _1W340
             // Sets the pause flag; SearchIP blocks before its next address.
             lock (this)
             {
-                i = 1;
+                pauseFlag = 1;
             }
             if (ArryModel.devicelist.Count > 0)
             {
                 // Start is allowed during a pause only if devices have been found so far.
-                mianForm.btnStart.Enabled = true;
+                mainForm.btnStart.Enabled = true;
             }
             button1.Enabled = true;
             button1.Visible = false;
@@ -918,13 +912,13 @@ namespace _1W340
 
         private void button4_Click(object sender, EventArgs e)
         {
-            // Resumes only a paused scan; i is cleared before done is set, so the loop does not
+            // Resumes only a paused scan; pauseFlag is cleared before done is set, so the loop does not
             // block again at once.
-            if (thread != null && this.i == 1)
+            if (thread != null && this.pauseFlag == 1)
             {
                 lock (this)
                 {
-                    i = 0;
+                    pauseFlag = 0;
                 }
                 if (done != null)
                 {
