@@ -80,7 +80,7 @@ namespace Tests
             using (Smtp smtp = new Smtp())
             {
                 Dictionary<string, object> settings = Mail.SaveSettings();
-                Dictionary<string, string> fields = Mail.Fields(App.Main.emial);
+                Dictionary<string, string> fields = Mail.Fields(App.Main.emailForm);
                 TantouModel b0 = Probe(Devices.B, "B0"), h0 = Probe(Devices.B, "H0");
                 try
                 {
@@ -92,7 +92,7 @@ namespace Tests
                     App.Ui(delegate
                     {
                         h0.Hum = null;
-                        Mail.Fill(App.Main.emial, "alarm", "lab.example", "ops@lab.example", "");
+                        Mail.Fill(App.Main.emailForm, "alarm", "lab.example", "ops@lab.example", "");
                         // Global: above 20 C. B0 (25.5) has its own upper limit 30, H0 (22.5) its
                         // own lower limit 23; both kept in Address.xml and read back by LoadXML.
                         b0.AlarmValue = 30;
@@ -123,7 +123,7 @@ namespace Tests
                         b0.AlarmValue = h0.DelayValue = null;
                         XMLOperating.changnode(MainForm.xmlurl);
                     });
-                    Mail.Restore(App.Main.emial, fields);
+                    Mail.Restore(App.Main.emailForm, fields);
                     Mail.RestoreSettings(settings);
                 }
             }

@@ -51,7 +51,7 @@ namespace Tests
             File.Delete(csv);
             // The row of a listed address that begins with the moved one.
             DataGridViewRow other = new DataGridViewRow();
-            App.Ui(delegate { other.CreateCells(App.Main.gvtest.rowUnitView1, "", Devices.D + "1", "B0"); ArryModel.gvrows.Add(Devices.D + "1:B0", other); });
+            App.Ui(delegate { other.CreateCells(App.Main.realTimeDataForm.rowUnitView1, "", Devices.D + "1", "B0"); ArryModel.gvrows.Add(Devices.D + "1:B0", other); });
             try
             {
                 Assert.True(App.WaitFor(() => device.Isloadwrite, 30000), "no CSV of " + Devices.D);

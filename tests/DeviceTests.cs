@@ -44,7 +44,7 @@ namespace Tests
                 Assert.Equal(2, LogForm.curlist.Count);
                 Assert.Equal(2, App.Main.tsmlogin.DropDownItems.Count);
                 Assert.Equal(2, App.Main.tsmcurr.DropDownItems.Count);
-                Assert.Equal(5, App.Main.gvtest.rowUnitView1.Rows.Count);
+                Assert.Equal(5, App.Main.realTimeDataForm.rowUnitView1.Rows.Count);
                 Assert.True(App.Main.RealTempTimer.Enabled);
             });
         }
@@ -67,7 +67,7 @@ namespace Tests
             Devices.Server.SetValue(Devices.B, 1, 30, 60);
             bool offUi = false;
             DataGridViewCellEventHandler written = (s, e) => offUi |= App.Main.InvokeRequired;
-            App.Ui(() => App.Main.gvtest.rowUnitView1.CellValueChanged += written);
+            App.Ui(() => App.Main.realTimeDataForm.rowUnitView1.CellValueChanged += written);
             try
             {
                 App.Ui(() => Settings.Default.Units = false);
@@ -77,7 +77,7 @@ namespace Tests
             }
             finally
             {
-                App.Ui(() => App.Main.gvtest.rowUnitView1.CellValueChanged -= written);
+                App.Ui(() => App.Main.realTimeDataForm.rowUnitView1.CellValueChanged -= written);
                 App.Ui(() => Settings.Default.Units = true);
                 Devices.Server.SetValue(Devices.B, 1, 22.5, 45);
             }

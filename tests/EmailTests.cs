@@ -27,7 +27,7 @@ namespace Tests
             using (DeviceServer third = new DeviceServer())
             {
                 Dictionary<string, object> settings = Mail.SaveSettings();
-                Dictionary<string, string> fields = Mail.Fields(App.Main.emial);
+                Dictionary<string, string> fields = Mail.Fields(App.Main.emailForm);
                 TantouModel h0 = App.Ui(() => ArryModel.GetDevice(Devices.B).Tantoulist.First(t => t.Tantouname == "H0"));
                 bool polling = App.Ui(() => App.Main.RealTempTimer.Enabled);
                 string ip = Devices.Net + "4";
@@ -46,8 +46,8 @@ namespace Tests
                     App.Main.BeginInvoke(new Action(delegate
                     {
                         App.Main.tsmEmail.PerformClick();
-                        Mail.Fill(App.Main.emial, "alarm", "lab.example", "ops@lab.example", "");
-                        ((Button)Mail.Find(App.Main.emial, "btn_applyemail")).PerformClick();
+                        Mail.Fill(App.Main.emailForm, "alarm", "lab.example", "ops@lab.example", "");
+                        ((Button)Mail.Find(App.Main.emailForm, "btn_applyemail")).PerformClick();
                     }));
                     List<string> shown = null;
                     Assert.True(App.WaitFor(() => (shown = App.CloseMessageBoxes()).Count > 0, 10000));
@@ -117,9 +117,9 @@ namespace Tests
                             ((CheckBox)Mail.Find(loaded, "checkBox_Emailenable")).Checked = false;
                             loaded.Dispose();
                         }
-                        App.Main.emial.Close();
+                        App.Main.emailForm.Close();
                     });
-                    Mail.Restore(App.Main.emial, fields);
+                    Mail.Restore(App.Main.emailForm, fields);
                     Mail.RestoreSettings(settings);
                     App.Ui(() => App.Main.RealTempTimer.Enabled = polling);
                     if (App.Ui(() => ArryModel.GetDevice(ip) != null))
@@ -141,14 +141,14 @@ namespace Tests
         [InlineData("alarm", "ops@lab.example", "desk@lab.example", null)]
         public void TheAlarmMailRefusesMalformedAddresses(string sender, string to1, string to2, string refusal)
         {
-            Dictionary<string, string> fields = Mail.Fields(App.Main.emial);
+            Dictionary<string, string> fields = Mail.Fields(App.Main.emailForm);
             try
             {
                 int start = App.Ui(() => App.Main.tbxmessage.TextLength);
                 bool accepted = App.Ui(delegate ()
                 {
-                    Mail.Fill(App.Main.emial, sender, "lab.example", to1, to2);
-                    return App.Main.emial.AlertCheckeEmail();
+                    Mail.Fill(App.Main.emailForm, sender, "lab.example", to1, to2);
+                    return App.Main.emailForm.AlertCheckeEmail();
                 });
                 string said = App.Ui(() => App.Main.tbxmessage.Text.Substring(start));
                 Assert.Equal(refusal == null, accepted);
@@ -156,7 +156,7 @@ namespace Tests
             }
             finally
             {
-                Mail.Restore(App.Main.emial, fields);
+                Mail.Restore(App.Main.emailForm, fields);
             }
         }
     }

@@ -10,7 +10,7 @@ namespace Tests
             Assert.NotNull(App.Main);
             Assert.True(App.SearchShownAtStart);
             Assert.Equal(1, App.Ui(() => App.Main.treeView1.Nodes.Count));
-            Assert.True(App.Ui(() => App.Main.emial != null && !App.Main.emial.Visible));
+            Assert.True(App.Ui(() => App.Main.emailForm != null && !App.Main.emailForm.Visible));
         }
     }
 }

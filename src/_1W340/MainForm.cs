@@ -50,7 +50,7 @@ namespace _1W340
         /// </summary>
         public static string xmlurlalarm = null;//报警点xml文件地址;
         public bool isplay = false;//是否播放声音
-        public TEMPerV21.Email emial;//邮件
+        public TEMPerV21.Email emailForm;//邮件
         public bool istishi = false;//是否提示
         public int count = 0;
         public bool isfouce;//隐藏，显示窗体
@@ -73,8 +73,8 @@ namespace _1W340
         public Thread formthread = null;
         public SelectDevice selectDevice;
         Form form;//启动提示窗口
-        public int namecout = 0;
-        public Real_time_data gvtest = null;
+        public int unnamedCount = 0;
+        public Real_time_data realTimeDataForm = null;
         #endregion
 
         #region DLL
@@ -578,7 +578,7 @@ namespace _1W340
         /// <summary>
         /// True while the left panel is expanded; btMove toggles it.
         /// </summary>
-        public bool isvaile = true;
+        public bool isPanelExpanded = true;
         #region 常用函数
 
 
@@ -636,7 +636,7 @@ namespace _1W340
             return bl;
         }
         //发送报警信息
-        public string sendmsg(DeviceModel deivce)
+        public string sendmsg(DeviceModel device)
         {
             string maxtem = "";
             string temp = "";
@@ -645,9 +645,9 @@ namespace _1W340
             bool iserror;
             // Header only. Alarm compares against this exact text to tell whether any probe line
             // was appended.
-            string msg = "Send alarm" + "\n" + "Device:" + deivce.Ip + "\n";
+            string msg = "Send alarm" + "\n" + "Device:" + device.Ip + "\n";
             bool isabove;
-            foreach (TantouModel tantou in deivce.Tantoulist)
+            foreach (TantouModel tantou in device.Tantoulist)
             {
                 isabove = false;
                 iserror = false;
@@ -659,21 +659,17 @@ namespace _1W340
                     {
                         // Alarm text follows the display unit; the comparisons below still use the
                         // stored Celsius values.
-                        var tem1 = tantou.Tem * 1.8 + 32;
-                        var maxtem1 = tantou.Maxtem * 1.8 + 32;
-                        var mintem1 = tantou.Mintem * 1.8 + 32;
-                        var chagtem = tantou.Avgtem * 1.8 + 32;
-                        temp = tem1.ToString("F2") + "F";
-                        mintem = mintem1.ToString("F2") + "F";
-                        avgtem = chagtem.ToString("F2") + "F";
-                        maxtem = maxtem1.ToString("F2") + "F";
+                        temp = (tantou.Tem * canshu + 32).ToString("F2") + "F";
+                        mintem = (tantou.Mintem * canshu + 32).ToString("F2") + "F";
+                        avgtem = (tantou.Avgtem * canshu + 32).ToString("F2") + "F";
+                        maxtem = (tantou.Maxtem * canshu + 32).ToString("F2") + "F";
                     }
                     else
                     {
-                        var tem1 = tantou.Tem; temp = tem1.ToString("F2") + "C";
-                        var amintem1 = tantou.Mintem; mintem = amintem1.ToString("F2") + "C";
-                        var amxtem1 = tantou.Maxtem; maxtem = amxtem1.ToString("F2") + "C";
-                        var plgtem = tantou.Avgtem; avgtem = plgtem.ToString("F2") + "C";
+                        temp = tantou.Tem.ToString("F2") + "C";
+                        mintem = tantou.Mintem.ToString("F2") + "C";
+                        maxtem = tantou.Maxtem.ToString("F2") + "C";
+                        avgtem = tantou.Avgtem.ToString("F2") + "C";
 
                     }
                 }
@@ -826,9 +822,9 @@ namespace _1W340
                 // one changes, this check sends mail or sounds on every poll.
                 if (msg != "Send alarm" + "\n" + "Device:" + device.Ip + "\n")
                 {
-                    if (emial.AlertCheckeEmail())
+                    if (emailForm.AlertCheckeEmail())
                     {
-                        emial.SendbaojinMail(msg);
+                        emailForm.SendbaojinMail(msg);
                         tbxmessage.AppendText(device.Ip + ": Equipment alarm has been sent e-mail!\n");
 
                     }
@@ -844,7 +840,6 @@ namespace _1W340
                 {
                     axWindowsMediaPlayer1.URL = _1W340.Properties.Settings.Default.SoundPath;//音乐路径
                     axWindowsMediaPlayer1.Ctlcontrols.play();
-                    WMPLib.WMPPlayState s = axWindowsMediaPlayer1.playState;
                     isplay = true;
                     tbxmessage.AppendText(device.Ip + ": Device sounds an alarm" + "\n");
                 }
@@ -1312,7 +1307,7 @@ namespace _1W340
                         device.MAC = mac;
                     }
                     LoadLog(device);
-                    // In IsOneForm mode all devices share one grid (gvtest). Otherwise each device
+                    // In IsOneForm mode all devices share one grid (realTimeDataForm). Otherwise each device
                     // gets its own real-time form.
                     if (_1W340.Properties.Settings.Default.IsOneForm)
                     {
@@ -2064,17 +2059,17 @@ namespace _1W340
 
                     foreach (TantouModel x in device.Tantoulist)
                     {
-                        int pool = tchart.AddSeries(TeeChart.ESeriesClass.scFastLine);
-                        tchart.Series(pool).Title = x.Tantouname;
+                        int seriesIndex = tchart.AddSeries(TeeChart.ESeriesClass.scFastLine);
+                        tchart.Series(seriesIndex).Title = x.Tantouname;
 
                         // The series stores the probe's TantouId, which Bindcur and UpdateFormText
                         // use to find the series again.
-                        tchart.Series(pool).LabelsSource = x.TantouId;
+                        tchart.Series(seriesIndex).LabelsSource = x.TantouId;
                         if (device.Sht10Count > 0)
                         {
-                            int pool1 = tchart1.AddSeries(TeeChart.ESeriesClass.scFastLine);
-                            tchart1.Series(pool1).Title = x.Tantouname;
-                            tchart1.Series(pool1).LabelsSource = x.TantouId;
+                            int humSeriesIndex = tchart1.AddSeries(TeeChart.ESeriesClass.scFastLine);
+                            tchart1.Series(humSeriesIndex).Title = x.Tantouname;
+                            tchart1.Series(humSeriesIndex).LabelsSource = x.TantouId;
                         }
                     }
                 }
@@ -2348,15 +2343,15 @@ namespace _1W340
 
         public void btnopen_onclick(object sender, EventArgs e)
         {
-            RadioButton colse = (RadioButton)sender;
-            DeviceModel device = IpDAL.GetDeviceModelByIp(colse.Tag.ToString());
-            bool iscurE = false;
+            RadioButton radio = (RadioButton)sender;
+            DeviceModel device = IpDAL.GetDeviceModelByIp(radio.Tag.ToString());
+            bool wasPolling = false;
             // Polling is paused and the running poll aborted, so the relay command does not share
             // the device connection with a read in progress. The 200 ms sleep gives the abort time
             // to take effect.
             if (RealTempTimer.Enabled == true)
             {
-                iscurE = true;
+                wasPolling = true;
                 RealTempTimer.Enabled = false;
             }
             if (thread != null)
@@ -2381,7 +2376,7 @@ namespace _1W340
                 bool bl = IpDAL.Channljidianstate(device, 1);
                 if (bl)
                 {
-                    colse.Checked = true;
+                    radio.Checked = true;
                     device.InPutStatus = 1;
                     if (_1W340.Properties.Settings.Default.Language)
                     {
@@ -2396,7 +2391,7 @@ namespace _1W340
                 {
                     // On failure or cancel, the radios go back to the relay's state (the clicked
                     // radio is already checked when Click is raised).
-                    ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
+                    ((RadioButton)radio.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
                     if (_1W340.Properties.Settings.Default.Language)
                     {
                         MessageBox.Show("open fail");
@@ -2410,22 +2405,22 @@ namespace _1W340
             else
             {
 
-                ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
+                ((RadioButton)radio.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
             }
             // Polling resumes only if it was running before the click.
-            if (iscurE == true)
+            if (wasPolling == true)
             {
                 RealTempTimer.Enabled = true;
             }
         }
         private void btncolse_onclick(object sender, EventArgs e)
         {
-            RadioButton colse = (RadioButton)sender;
-            DeviceModel device = IpDAL.GetDeviceModelByIp(colse.Tag.ToString());
-            bool iscurE = false;
+            RadioButton radio = (RadioButton)sender;
+            DeviceModel device = IpDAL.GetDeviceModelByIp(radio.Tag.ToString());
+            bool wasPolling = false;
             if (RealTempTimer.Enabled == true)
             {
-                iscurE = true;
+                wasPolling = true;
                 RealTempTimer.Enabled = false;
             }
 
@@ -2451,7 +2446,7 @@ namespace _1W340
                 bool bl = IpDAL.Channljidianstate(device, 0);
                 if (bl)
                 {
-                    colse.Checked = true;
+                    radio.Checked = true;
                     device.InPutStatus = 0;
                     if (_1W340.Properties.Settings.Default.Language)
                     {
@@ -2464,7 +2459,7 @@ namespace _1W340
                 }
                 else
                 {
-                    ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
+                    ((RadioButton)radio.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
                     if (_1W340.Properties.Settings.Default.Language)
                     {
                         MessageBox.Show("colse fail");
@@ -2478,9 +2473,9 @@ namespace _1W340
             else
             {
 
-                ((RadioButton)colse.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
+                ((RadioButton)radio.Parent.Controls[device.InRelayStatus == 1 ? "open" : "colse"]).Checked = true;
             }
-            if (iscurE == true)
+            if (wasPolling == true)
             {
                 RealTempTimer.Enabled = true;
             }
@@ -2700,7 +2695,7 @@ namespace _1W340
                     {
                         if (device.InRelayStatus == 0)
                         {
-                            bool falg = IpDAL.Channljidianstate(device, 1);
+                            IpDAL.Channljidianstate(device, 1);
                             device.InPutStatus = 1;
                         }
 
@@ -2711,7 +2706,7 @@ namespace _1W340
                     {
                         if (device.InRelayStatus == 1)
                         {
-                            bool falg = IpDAL.Channljidianstate(device,0);
+                            IpDAL.Channljidianstate(device, 0);
                             device.InPutStatus = 0;
                         }
                         chanltxt(device, tantou);
@@ -3477,13 +3472,11 @@ namespace _1W340
                                                 string[] s = xnnode.InnerText.Split(',');
                                                 if (s[0] != " ")
                                                 {
-                                                    double paojintem = Convert.ToDouble(s[0]);
-                                                    tan.AlarmValue = paojintem;
+                                                    tan.AlarmValue = Convert.ToDouble(s[0]);
                                                 }
                                                 if (s[1] != " ")
                                                 {
-                                                    double chizhetem = Convert.ToDouble(s[1]);
-                                                    tan.DelayValue = chizhetem;
+                                                    tan.DelayValue = Convert.ToDouble(s[1]);
                                                 }
                                                 if (xnnode.Attributes["HumiLowerlimit"].Value != "")
                                                 {
@@ -3562,26 +3555,26 @@ namespace _1W340
                 Garvoria.LanguageLibrary.SetLanguage.SetLang("zh-CHS", this, typeof(MainForm));
             }
             #endregion
-            Model_Settings.ChangMainFrom(this);
+            Model_Settings.ChangMainForm(this);
             // SelectDevice is created hidden and shown only after the language is applied and the
             // other children exist.
             selectDevice = new SelectDevice();//搜索设备
             selectDevice.MdiParent = this;
             selectDevice.mainForm = this;
             selectDevice.Hide();
-            emial = new TEMPerV21.Email();//邮件
-            emial.mainform = this;
-            emial.MdiParent = this;
-            emial.Show();
-            gvtest = new Real_time_data();
-            gvtest.MdiParent = this;
+            emailForm = new TEMPerV21.Email();//邮件
+            emailForm.mainform = this;
+            emailForm.MdiParent = this;
+            emailForm.Show();
+            realTimeDataForm = new Real_time_data();
+            realTimeDataForm.MdiParent = this;
             if (!_1W340.Properties.Settings.Default.IsOneForm)
             {
                 // Without IsOneForm, tsmshi only lists per-device forms, so the handler that opens
                 // the shared grid is removed.
                 tsmshi.Click -= new EventHandler(tsmshi_Click);
             }
-            emial.Hide();
+            emailForm.Hide();
             selectDevice.Show();
 
             // Autostart runs the device search at once, as if its button had been clicked.
@@ -3740,9 +3733,9 @@ namespace _1W340
                     XMLOperating.CreateXML(MainForm.xmlurlalarm);
                 }
             }
-            catch (Exception messy)
+            catch (Exception ex)
             {
-                MessageBox.Show(messy.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion
@@ -3753,13 +3746,13 @@ namespace _1W340
         /// </summary>
         private void btMove_Click(object sender, EventArgs e)
         {
-            if (isvaile)
+            if (isPanelExpanded)
             {
                 btMove.Text = ">";
                 splitter1.Size = new Size(12, 484);
                 btMove.Location = new Point(1, 241);
                 panel1.Visible = false;
-                isvaile = false;
+                isPanelExpanded = false;
             }
             else
             {
@@ -3767,7 +3760,7 @@ namespace _1W340
                 splitter1.Size = new Size(240, 484);
                 btMove.Location = new Point(230, 241);
                 panel1.Visible = true;
-                isvaile = true;
+                isPanelExpanded = true;
             }
         }
         #region 菜单事件
@@ -3845,7 +3838,7 @@ namespace _1W340
             {
                 Setting setting = new Setting();
                 setting.MdiParent = this;
-                setting.mianform = this;
+                setting.mainForm = this;
                 setting.Show();
             }
 
@@ -3870,7 +3863,7 @@ namespace _1W340
             {
                 ShowData ShowData = new ShowData();
                 ShowData.MdiParent = this;
-                ShowData.mianForm = this;
+                ShowData.mainForm = this;
                 ShowData.Show();
             }
 
@@ -4437,11 +4430,11 @@ namespace _1W340
             string defaultName = "";
             if (!Properties.Settings.Default.Language)
             {
-                defaultName = "未命名" + namecout.ToString();
+                defaultName = "未命名" + unnamedCount.ToString();
             }
             else
             {
-                defaultName = "Unnamed" + namecout.ToString();
+                defaultName = "Unnamed" + unnamedCount.ToString();
             }
             
             if (device.DeviceName != null && device.DeviceName != "")
@@ -4452,7 +4445,7 @@ namespace _1W340
             {
                 // The counter rises only for unnamed devices, giving "Unnamed0", "Unnamed1", and
                 // so on in load order.
-                namecout++;
+                unnamedCount++;
             }
             if (device.Tantoulist.Count == 0)
             {
@@ -4461,10 +4454,10 @@ namespace _1W340
                 // A device without probes gets a single row with an empty probe cell, keyed by the
                 // bare IP.
                 Object[] o = { defaultName, device.Ip, TantouId };
-                row.CreateCells(gvtest.rowUnitView1, o);
+                row.CreateCells(realTimeDataForm.rowUnitView1, o);
                 row.Tag = device.Ip;
                 row.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-                gvtest.rowUnitView1.Rows.Add(row);
+                realTimeDataForm.rowUnitView1.Rows.Add(row);
                 row.Selected = false;
                 // gvrows key is the bare IP for a device without probes, otherwise
                 // "IP:Tantouname". Dictionary.Add throws on a duplicate, so probe names must be
@@ -4485,12 +4478,12 @@ namespace _1W340
                     TantouName = tantou.Tantouname;
                 }
                 Object[] o = { defaultName, device.Ip, TantouName };
-                row.CreateCells(gvtest.rowUnitView1, o);
+                row.CreateCells(realTimeDataForm.rowUnitView1, o);
                 // The key uses Tantouname, not ProbeUserName, so renaming a probe in the tree
                 // keeps the key stable.
                 row.Tag = device.Ip + ":" + tantou.Tantouname;
                 row.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-                gvtest.rowUnitView1.Rows.Add(row);
+                realTimeDataForm.rowUnitView1.Rows.Add(row);
                 row.Selected = false;
                 ArryModel.gvrows.Add(row.Tag.ToString(), row);
             }
@@ -4791,8 +4784,8 @@ namespace _1W340
         /// <summary>
         /// 通信错误，删除该设备所有记录
         /// </summary>
-        /// <param name="deivce"></param>
-        public void RemoveGvRow(DeviceModel deivce)
+        /// <param name="device"></param>
+        public void RemoveGvRow(DeviceModel device)
         {
 
             List<string> keylist = new List<string>();
@@ -4802,7 +4795,7 @@ namespace _1W340
             {
                 // The part before ':' is the IP; a bare-IP key has no ':' and matches too.
                 string[] strs = key.Split(':');
-                if (strs[0] == deivce.Ip)
+                if (strs[0] == device.Ip)
                     keylist.Add(key);
 
             }
@@ -4810,7 +4803,7 @@ namespace _1W340
             {
                 DataGridViewRow row = ArryModel.gvrows[key];
 
-                gvtest.rowUnitView1.Rows.Remove(row);
+                realTimeDataForm.rowUnitView1.Rows.Remove(row);
                 ArryModel.gvrows.Remove(key);
             }
         }
@@ -4901,7 +4894,7 @@ namespace _1W340
 
         private void tsmshi_Click(object sender, EventArgs e)
         {
-            gvtest.Show();
+            realTimeDataForm.Show();
         }
         /// <summary>
         /// 节点修改
@@ -5036,13 +5029,11 @@ namespace _1W340
                                                 // Same "a,b" format with a single space for unset.
                                                 if (s[0] != " ")
                                                 {
-                                                    double paojintem = Convert.ToDouble(s[0]);
-                                                    tan.paojintem = paojintem;
+                                                    tan.paojintem = Convert.ToDouble(s[0]);
                                                 }
                                                 if (s[1] != " ")
                                                 {
-                                                    double chizhetem = Convert.ToDouble(s[1]);
-                                                    tan.chizhetem = chizhetem;
+                                                    tan.chizhetem = Convert.ToDouble(s[1]);
                                                 }
                                                 try
                                                 {

@@ -59,7 +59,7 @@ namespace _1W340
             Properties.Settings.Default.EmailModel = ckbemail.Checked;
             Properties.Settings.Default.MSNModel = ckbmsn.Checked;
             Properties.Settings.Default.LogModel = ckblog.Checked;
-            // Saved at once so the choice survives a restart; ChangMainFrom reads the settings,
+            // Saved at once so the choice survives a restart; ChangMainForm reads the settings,
             // not the checkboxes.
             Properties.Settings.Default.Save();
         }
@@ -67,7 +67,7 @@ namespace _1W340
         /// 改变菜单栏
         /// </summary>
         /// <param name="mainForm"></param>
-        public static void ChangMainFrom(MainForm mainForm)
+        public static void ChangMainForm(MainForm mainForm)
         {
             #region 菜单栏
             // Menus follow every flag both ways; the MSN and Email flags affect only their menu
@@ -150,10 +150,10 @@ namespace _1W340
                     f.Hide();
                     Thread.Sleep(100);
                 }
-                // gvtest may not have been created, so it is checked for null before hiding.
-                if (mainForm.gvtest != null)
+                // realTimeDataForm may not have been created, so it is checked for null before hiding.
+                if (mainForm.realTimeDataForm != null)
                 {
-                    mainForm.gvtest.Hide();
+                    mainForm.realTimeDataForm.Hide();
                 }
                 
             }
@@ -170,10 +170,10 @@ namespace _1W340
         /// <param name="e"></param>
         private void button1_Click(object sender, EventArgs e)
         {
-            // Order matters: ChangMainFrom reads the saved settings, so they must be written
+            // Order matters: ChangMainForm reads the saved settings, so they must be written
             // first.
             SetModelsValues();
-            ChangMainFrom(mainForm);
+            ChangMainForm(mainForm);
         }
         #endregion
 

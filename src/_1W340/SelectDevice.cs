@@ -702,7 +702,7 @@ namespace _1W340
                     
                 }
             }
-            mainForm.gvtest.rowUnitView1.Rows.Clear();
+            mainForm.realTimeDataForm.rowUnitView1.Rows.Clear();
             ArryModel.gvrows.Clear();
             mainForm.tsmcurr.DropDownItems.Clear();
             mainForm.tsmlogin.DropDownItems.Clear();

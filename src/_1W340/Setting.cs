@@ -31,25 +31,25 @@ namespace _1W340
         /// Must be assigned before the form is shown, because Load and FormClosed dereference it
         /// without a null check.
         /// </summary>
-        public MainForm mianform;
+        public MainForm mainForm;
         public Image c;  //设置无效的单位图片
         public Image f;
         #region 辅助方法
         /// <summary>
         /// 修改一下显示的曲线
         /// </summary>
-        public void celartcurt()
+        public void ClearCurves()
         {
             // Each form in curlist must have a top-level control named "Curve". Find returns an
             // empty array otherwise, and indexing it throws.
-            foreach (Form aa in TcpTest.Model.LogForm.curlist)
+            foreach (Form form in TcpTest.Model.LogForm.curlist)
             {
-                AxTeeChart.AxTChart tt = (AxTeeChart.AxTChart)aa.Controls.Find("Curve", false)[0];
-                for (int i = 0; i < tt.SeriesCount; i++)
+                AxTeeChart.AxTChart chart = (AxTeeChart.AxTChart)form.Controls.Find("Curve", false)[0];
+                for (int i = 0; i < chart.SeriesCount; i++)
                 {
                     // Points already plotted are in the old unit, so every series is emptied
                     // rather than converted.
-                    tt.Series(i).Clear();
+                    chart.Series(i).Clear();
                 }
             }
         }
@@ -177,7 +177,7 @@ namespace _1W340
             Settings.Default.Save();// 一定要保存!
             // TimeLag is in seconds and the timer interval is in milliseconds. For example, 3
             // becomes 3000 ms, and the allowed range gives 2000..10000 ms.
-            mianform.RealTempTimer.Interval = Properties.Settings.Default.TimeLag * 1000;
+            mainForm.RealTempTimer.Interval = Properties.Settings.Default.TimeLag * 1000;
 
             SetSave=true;
             if (Settings.Default.Language)
@@ -270,10 +270,10 @@ namespace _1W340
             catch (Exception)
             { }
             //判断是否在操作设备
-            if (mianform.btnStop.Enabled == true)
+            if (mainForm.btnStop.Enabled == true)
             {
-                mianform.RealTempTimer.Enabled =false;
-                mianform.tbxmessage.AppendText("Stop operation equipment\n");
+                mainForm.RealTempTimer.Enabled =false;
+                mainForm.tbxmessage.AppendText("Stop operation equipment\n");
             }
             // Marks the dialog as unsaved until btnSave succeeds.
             SetSave = false;          //加载的时候，要设置常量框为未保存的状态
@@ -475,10 +475,10 @@ namespace _1W340
         {          
             // Mirrors the pause in Setting_Load. The timer is only restarted when the main form
             // shows the device as running.
-            if(mianform.btnStop.Enabled==true)
+            if(mainForm.btnStop.Enabled==true)
             { 
-            mianform.RealTempTimer.Enabled = true;
-            mianform.tbxmessage.AppendText("Run Device...\n");
+            mainForm.RealTempTimer.Enabled = true;
+            mainForm.tbxmessage.AppendText("Run Device...\n");
             }
         }
 
@@ -651,8 +651,8 @@ namespace _1W340
                 }
                 // The edited probe values are written to the XML file, and only the result of that
                 // write decides the message shown.
-                bool iii=ZALDEREN.XMLOperating.changnode(MainForm.xmlurl);
-                if (iii)
+                bool saved=ZALDEREN.XMLOperating.changnode(MainForm.xmlurl);
+                if (saved)
                 {
                     if (!Settings.Default.Language)
                     {
@@ -757,15 +757,15 @@ namespace _1W340
 
             if (cboips.Text != "" && cboportnames.Text != "")
             {
-                TantouModel yy = IpDAL.GetProtByName(cboportnames.Text, cboips.Text);
+                TantouModel tamodel = IpDAL.GetProtByName(cboportnames.Text, cboips.Text);
 
                 #region 设置探头
-                if (yy != null)
+                if (tamodel != null)
                 {
                     button2.Enabled = true;
-                    if (yy.ProbeUserName != null)
+                    if (tamodel.ProbeUserName != null)
                     {
-                        lblUserProbeName.Text = yy.ProbeUserName;
+                        lblUserProbeName.Text = tamodel.ProbeUserName;
                     }
                     else
                     {
@@ -780,28 +780,28 @@ namespace _1W340
                 #endregion
 
                 #region 设置湿度上线湿度下限
-                if (yy.HumiUpperlimit == null)
+                if (tamodel.HumiUpperlimit == null)
                 {
                     txtHumiUpperlimit.Text = "";
                 }
                 else
                 {
-                    txtHumiUpperlimit.Text = yy.HumiUpperlimit.Value.ToString();
+                    txtHumiUpperlimit.Text = tamodel.HumiUpperlimit.Value.ToString();
                 }
-                if (yy.HumiLowerlimit == null)
+                if (tamodel.HumiLowerlimit == null)
                 {
                     txtHumiLowerlimit.Text = "";
                 }
                 else
                 {
-                    txtHumiLowerlimit.Text = yy.HumiLowerlimit.Value.ToString();
+                    txtHumiLowerlimit.Text = tamodel.HumiLowerlimit.Value.ToString();
                 }
                 #endregion
 
                 #region 设置报警和迟滞
                 // When both thresholds are null both boxes are cleared. If only one is null, its
                 // ToString in the Celsius branch gives an empty string.
-                if (yy.AlarmValue == null && yy.DelayValue == null)
+                if (tamodel.AlarmValue == null && tamodel.DelayValue == null)
                 {
                     txtprotvalue.Text = "";
                     txtdelay.Text = "";
@@ -810,22 +810,22 @@ namespace _1W340
                 if (Settings.Default.Units)
                 {
 
-                    txtprotvalue.Text = yy.AlarmValue.ToString();
-                    txtdelay.Text = yy.DelayValue.ToString();
+                    txtprotvalue.Text = tamodel.AlarmValue.ToString();
+                    txtdelay.Text = tamodel.DelayValue.ToString();
 
                 }
                 else
                 {
                     try
                     {
-                        double value = (double)yy.AlarmValue * 1.8 + 32;
+                        double value = (double)tamodel.AlarmValue * 1.8 + 32;
                         txtprotvalue.Text = value.ToString();
                     }
                     catch (Exception)
                     { }
                     try
                     {
-                        double value1 = (double)yy.DelayValue * 1.8 + 32;
+                        double value1 = (double)tamodel.DelayValue * 1.8 + 32;
                         txtdelay.Text = value1.ToString();
                     }
                     catch (Exception)
@@ -902,7 +902,7 @@ namespace _1W340
                 Settings.Default.Units = true;
                 Settings.Default.Save();
                 changportvalue();
-                celartcurt();
+                ClearCurves();
             }
         }
 
@@ -946,7 +946,7 @@ namespace _1W340
                 Settings.Default.Units = false;
                 Settings.Default.Save();
                 changportvalue();
-                celartcurt();
+                ClearCurves();
             }
 
         }

@@ -14,7 +14,7 @@ namespace _1W340
     /// </summary>
     public class ShowData : Form
     {
-        public MainForm mianForm;
+        public MainForm mainForm;
         public ComboBox cbofiles;
         public TextBox txtData;
         public Button btnRefresh;

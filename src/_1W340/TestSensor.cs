@@ -316,11 +316,11 @@ namespace _1W340
             {
                 // Show 0 checks rdoshow1 and Show 1 checks rdoshow0; button3_Click maps them back
                 // the same way.
-                if ((int)device.Show == 0)
+                if (device.Show == 0)
                 {
                     rdoshow1.Checked = true;
                 }
-                else if ((int)device.Show == 1)
+                else if (device.Show == 1)
                 {
                     rdoshow0.Checked = true;
                 }
@@ -330,11 +330,11 @@ namespace _1W340
             {
                 // Units 0 is Fahrenheit (rdof) and 1 is Celsius (rdoc), matching the tem value
                 // sent by button3_Click.
-                if ((int)device.Units == 0)
+                if (device.Units == 0)
                 {
                     rdof.Checked = true;
                 }
-                else if ((int)device.Units == 1)
+                else if (device.Units == 1)
                 {
                     rdoc.Checked = true;
                 }
@@ -342,15 +342,15 @@ namespace _1W340
             //设备状态
             if (device.BackLight != null)
             {
-                if ((int)device.BackLight == 0)
+                if (device.BackLight == 0)
                 {
                     rdoalloff.Checked = true;
                 }
-                else if ((int)device.BackLight == 1)
+                else if (device.BackLight == 1)
                 {
                     rdooneon.Checked = true;
                 }
-                else if ((int)device.BackLight == 2)
+                else if (device.BackLight == 2)
                 {
                     rdoallon.Checked = true;
                 }
@@ -424,8 +424,7 @@ namespace _1W340
         public int GetCalibraition(int value)
         {
             int result = 0;  
-            int line = value;
-            switch (line) {
+            switch (value) {
                 case -1:
                     result = 240;
                     break;
@@ -1438,7 +1437,7 @@ namespace _1W340
                 // The humidity label keeps its previous text when the probe has no humidity value.
                 if (tantou.Hum != null)
                 {
-                    lblSHHum.Text = ((double)tantou.Hum).ToString("F2");
+                    lblSHHum.Text = tantou.Hum.Value.ToString("F2");
                 }
                 txttempcalib.Text = tantou.Temxiaoyan.ToString();
                 txthumcalib.Text = tantou.HumCalib.ToString();

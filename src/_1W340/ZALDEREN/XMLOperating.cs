@@ -63,7 +63,7 @@ namespace _1W340.ZALDEREN
                    MainFormShow mainformshow = new MainFormShow(ShowRictText);
                    DeviceModel devicemodel=new DeviceModel(ip ,5200 );
                     //调用委托
-                  mainform.Invoke((Delegate)mainformshow, new Object[] { devicemodel });
+                  mainform.Invoke(mainformshow, new Object[] { devicemodel });
  
                    // Only a unit that accepts a socket connection is loaded and added; an
                    // unreachable one only shows the "connecting" message.
@@ -79,7 +79,7 @@ namespace _1W340.ZALDEREN
                        LoadXMLDeviceInfo(dm, node);
                        //加载到传感器界面
                       dlgLoadForm dlgloadform = new dlgLoadForm(LoadForm);
-                        mainform.Invoke((Delegate)dlgloadform, new Object[] { dm });
+                        mainform.Invoke(dlgloadform, new Object[] { dm });
            // The device is added to the list only after its form is built, so the finish message
            // counts only units that loaded.
            ArryModel.devicelist.Add(dm);
@@ -92,11 +92,11 @@ namespace _1W340.ZALDEREN
            // message instead of a connecting line.
            DeviceModel deviceInfo = new DeviceModel(null, 5200);
             //调用委托
-           mainform.Invoke((Delegate)finishshow, new Object[] {deviceInfo});
+           mainform.Invoke(finishshow, new Object[] {deviceInfo});
 
            // The refresh timer starts only after every stored unit has been tried.
            XMLOperating.StartTimer startTimer = new StartTimer(mainform.StartTick);
-           mainform.Invoke((Delegate)startTimer);
+           mainform.Invoke(startTimer);
         }
 
 
@@ -301,13 +301,11 @@ namespace _1W340.ZALDEREN
                                     string[] arr = data.Split(',');
                                     if (arr[0] != " ")
                                     {
-                                        double maxTemp = Convert.ToDouble(arr[0]);
-                                        tantou.AlarmValue = maxTemp;
+                                        tantou.AlarmValue = Convert.ToDouble(arr[0]);
                                     }
                                     if (arr[1] != " ")
                                     {
-                                        double delayTime = Convert.ToDouble(arr[1]);
-                                        tantou.DelayValue = delayTime;
+                                        tantou.DelayValue = Convert.ToDouble(arr[1]);
                                     }
                                     if (node.Attributes["HumiLowerlimit"].Value != "")
                                     {
@@ -366,13 +364,11 @@ namespace _1W340.ZALDEREN
                                             string[] arr = data.Split(',');
                                             if (arr[0] != " ")
                                             {
-                                                double maxTemp = Convert.ToDouble(arr[0]);
-                                                tantou.AlarmValue = maxTemp;
+                                                tantou.AlarmValue = Convert.ToDouble(arr[0]);
                                             }
                                             if (arr[1] != " ")
                                             {
-                                                double delayTime = Convert.ToDouble(arr[1]);
-                                                tantou.DelayValue = delayTime;
+                                                tantou.DelayValue = Convert.ToDouble(arr[1]);
                                             }
                                             if (node.Attributes["HumiLowerlimit"].Value != "")
                                             {
@@ -576,7 +572,7 @@ namespace _1W340.ZALDEREN
                                     // reads it as not set.
                                     if (tantou.AlarmValue != null)
                                     {
-                                        data = Convert.ToString(tantou.AlarmValue + ",");
+                                        data = tantou.AlarmValue + ",";
                                     }
                                     else
                                     {
@@ -852,7 +848,7 @@ namespace _1W340.ZALDEREN
                                     // set" are written the same way.
                                     if (tantou.Temxiaoyan != 0)
                                     {
-                                        data = Convert.ToString(tantou.Temxiaoyan + ",");
+                                        data = tantou.Temxiaoyan + ",";
                                     }
                                     else
                                     {
@@ -1077,7 +1073,7 @@ namespace _1W340.ZALDEREN
                                     string data = "";
                                     if (tantou.paojintem != null)
                                     {
-                                        data = Convert.ToString(tantou.paojintem + ",");
+                                        data = tantou.paojintem + ",";
                                     }
                                     else
                                     {
